@@ -1,0 +1,352 @@
+namespace Peldedex.UI.Importacao
+{
+    partial class uiImportaTabelaPrecos
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        #region Windows Form Designer generated code
+        private void InitializeComponent()
+        {
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle1 = new System.Windows.Forms.DataGridViewCellStyle();
+            System.Windows.Forms.DataGridViewCellStyle dataGridViewCellStyle2 = new System.Windows.Forms.DataGridViewCellStyle();
+            this.lblEmpresa = new ComponentFactory.Krypton.Toolkit.KryptonLabel();
+            this.cbEmpresas = new ComponentFactory.Krypton.Toolkit.KryptonComboBox();
+            this.GridListaDocumentos = new ComponentFactory.Krypton.Toolkit.KryptonDataGridView();
+            this.pnlBotton = new System.Windows.Forms.Panel();
+            this.btnExportarDados = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.btnLimparLista = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.btnTransmitirServidor = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.btnImportarExcel = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.pnlTop = new System.Windows.Forms.Panel();
+            this.btnBaixarModelo = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.lblProdutoModelo = new ComponentFactory.Krypton.Toolkit.KryptonLabel();
+            this.txtTabelaSelecionada = new ComponentFactory.Krypton.Toolkit.KryptonTextBox();
+            this.btnSelecionarTabela = new ComponentFactory.Krypton.Toolkit.KryptonButton();
+            this.openFileDialog1 = new System.Windows.Forms.OpenFileDialog();
+            this.CheckColumn = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewCheckBoxColumn();
+            this.ColCodigo = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn();
+            this.ColDesc = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn();
+            this.ColCustoUn = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn();
+            this.ColMargemLucro = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn();
+            this.ColPrecoUn = new ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn();
+            this.colStatus = new System.Windows.Forms.DataGridViewTextBoxColumn();
+            ((System.ComponentModel.ISupportInitialize)(this.cbEmpresas)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.GridListaDocumentos)).BeginInit();
+            this.pnlBotton.SuspendLayout();
+            this.pnlTop.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // lblEmpresa
+            // 
+            this.lblEmpresa.Location = new System.Drawing.Point(10, 7);
+            this.lblEmpresa.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.lblEmpresa.Name = "lblEmpresa";
+            this.lblEmpresa.Size = new System.Drawing.Size(125, 20);
+            this.lblEmpresa.TabIndex = 1;
+            this.lblEmpresa.TabStop = false;
+            this.lblEmpresa.Values.Text = "Selecione a Empresa:";
+            // 
+            // cbEmpresas
+            // 
+            this.cbEmpresas.DisplayMember = "Nome";
+            this.cbEmpresas.DropDownWidth = 400;
+            this.cbEmpresas.FormattingEnabled = true;
+            this.cbEmpresas.Items.AddRange(new object[] {
+            "Normal Combobox",
+            "Item 2",
+            "Item 3",
+            "Item 4"});
+            this.cbEmpresas.Location = new System.Drawing.Point(138, 7);
+            this.cbEmpresas.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.cbEmpresas.MaxDropDownItems = 15;
+            this.cbEmpresas.MinimumSize = new System.Drawing.Size(0, 22);
+            this.cbEmpresas.Name = "cbEmpresas";
+            this.cbEmpresas.Size = new System.Drawing.Size(400, 22);
+            this.cbEmpresas.TabIndex = 2;
+            this.cbEmpresas.TabStop = false;
+            this.cbEmpresas.SelectedIndexChanged += new System.EventHandler(this.cbEmpresas_SelectedIndexChanged);
+            // 
+            // GridListaDocumentos
+            // 
+            this.GridListaDocumentos.AllowUserToAddRows = false;
+            this.GridListaDocumentos.AllowUserToDeleteRows = false;
+            this.GridListaDocumentos.AllowUserToResizeRows = false;
+            dataGridViewCellStyle1.BackColor = System.Drawing.Color.White;
+            dataGridViewCellStyle1.ForeColor = System.Drawing.Color.Black;
+            dataGridViewCellStyle1.NullValue = null;
+            dataGridViewCellStyle1.SelectionBackColor = System.Drawing.Color.White;
+            dataGridViewCellStyle1.SelectionForeColor = System.Drawing.Color.Black;
+            this.GridListaDocumentos.AlternatingRowsDefaultCellStyle = dataGridViewCellStyle1;
+            this.GridListaDocumentos.ColumnHeadersHeightSizeMode = System.Windows.Forms.DataGridViewColumnHeadersHeightSizeMode.AutoSize;
+            this.GridListaDocumentos.Columns.AddRange(new System.Windows.Forms.DataGridViewColumn[] {
+            this.CheckColumn,
+            this.ColCodigo,
+            this.ColDesc,
+            this.ColCustoUn,
+            this.ColMargemLucro,
+            this.ColPrecoUn,
+            this.colStatus});
+            this.GridListaDocumentos.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.GridListaDocumentos.Location = new System.Drawing.Point(0, 66);
+            this.GridListaDocumentos.Margin = new System.Windows.Forms.Padding(4);
+            this.GridListaDocumentos.MultiSelect = false;
+            this.GridListaDocumentos.Name = "GridListaDocumentos";
+            this.GridListaDocumentos.RowHeadersVisible = false;
+            this.GridListaDocumentos.RowTemplate.Height = 18;
+            this.GridListaDocumentos.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.CellSelect;
+            this.GridListaDocumentos.ShowCellToolTips = false;
+            this.GridListaDocumentos.Size = new System.Drawing.Size(884, 390);
+            this.GridListaDocumentos.TabIndex = 131;
+            this.GridListaDocumentos.TabStop = false;
+            this.GridListaDocumentos.CellContentClick += new System.Windows.Forms.DataGridViewCellEventHandler(this.GridListaDocumentos_CellContentClick);
+            // 
+            // pnlBotton
+            // 
+            this.pnlBotton.Controls.Add(this.btnExportarDados);
+            this.pnlBotton.Controls.Add(this.btnLimparLista);
+            this.pnlBotton.Controls.Add(this.btnTransmitirServidor);
+            this.pnlBotton.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pnlBotton.Location = new System.Drawing.Point(0, 456);
+            this.pnlBotton.Name = "pnlBotton";
+            this.pnlBotton.Size = new System.Drawing.Size(884, 48);
+            this.pnlBotton.TabIndex = 134;
+            // 
+            // btnExportarDados
+            // 
+            this.btnExportarDados.AutoSize = true;
+            this.btnExportarDados.Location = new System.Drawing.Point(329, 3);
+            this.btnExportarDados.Name = "btnExportarDados";
+            this.btnExportarDados.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnExportarDados.Size = new System.Drawing.Size(104, 41);
+            this.btnExportarDados.TabIndex = 9;
+            this.btnExportarDados.Values.Image = global::Peldedex.Properties.Resources.arrow_document_down_32;
+            this.btnExportarDados.Values.Text = "Exportar";
+            this.btnExportarDados.Click += new System.EventHandler(this.btnExportarDados_Click);
+            // 
+            // btnLimparLista
+            // 
+            this.btnLimparLista.AutoSize = true;
+            this.btnLimparLista.Location = new System.Drawing.Point(10, 3);
+            this.btnLimparLista.Name = "btnLimparLista";
+            this.btnLimparLista.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnLimparLista.Size = new System.Drawing.Size(125, 41);
+            this.btnLimparLista.TabIndex = 8;
+            this.btnLimparLista.Values.Image = global::Peldedex.Properties.Resources.gridviewdelete;
+            this.btnLimparLista.Values.Text = "Limpar Lista";
+            this.btnLimparLista.Click += new System.EventHandler(this.btnLimparLista_Click);
+            // 
+            // btnTransmitirServidor
+            // 
+            this.btnTransmitirServidor.AutoSize = true;
+            this.btnTransmitirServidor.Location = new System.Drawing.Point(139, 3);
+            this.btnTransmitirServidor.Name = "btnTransmitirServidor";
+            this.btnTransmitirServidor.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnTransmitirServidor.Size = new System.Drawing.Size(185, 41);
+            this.btnTransmitirServidor.TabIndex = 7;
+            this.btnTransmitirServidor.Values.Image = global::Peldedex.Properties.Resources.ImportarCadastro;
+            this.btnTransmitirServidor.Values.Text = "Atualizar Banco de Dados";
+            this.btnTransmitirServidor.Click += new System.EventHandler(this.btnTransmitirServidor_Click);
+            // 
+            // btnImportarExcel
+            // 
+            this.btnImportarExcel.AutoSize = true;
+            this.btnImportarExcel.Location = new System.Drawing.Point(555, 12);
+            this.btnImportarExcel.Name = "btnImportarExcel";
+            this.btnImportarExcel.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnImportarExcel.Size = new System.Drawing.Size(133, 41);
+            this.btnImportarExcel.TabIndex = 2;
+            this.btnImportarExcel.Values.Image = global::Peldedex.Properties.Resources.FileImgExcel;
+            this.btnImportarExcel.Values.Text = "Importar Planilha";
+            this.btnImportarExcel.Click += new System.EventHandler(this.btnImportarExcel_Click);
+            // 
+            // pnlTop
+            // 
+            this.pnlTop.Controls.Add(this.btnBaixarModelo);
+            this.pnlTop.Controls.Add(this.lblEmpresa);
+            this.pnlTop.Controls.Add(this.btnImportarExcel);
+            this.pnlTop.Controls.Add(this.cbEmpresas);
+            this.pnlTop.Controls.Add(this.lblProdutoModelo);
+            this.pnlTop.Controls.Add(this.txtTabelaSelecionada);
+            this.pnlTop.Controls.Add(this.btnSelecionarTabela);
+            this.pnlTop.Dock = System.Windows.Forms.DockStyle.Top;
+            this.pnlTop.Location = new System.Drawing.Point(0, 0);
+            this.pnlTop.Name = "pnlTop";
+            this.pnlTop.Size = new System.Drawing.Size(884, 66);
+            this.pnlTop.TabIndex = 135;
+            // 
+            // btnBaixarModelo
+            // 
+            this.btnBaixarModelo.AutoSize = true;
+            this.btnBaixarModelo.Location = new System.Drawing.Point(694, 12);
+            this.btnBaixarModelo.Name = "btnBaixarModelo";
+            this.btnBaixarModelo.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnBaixarModelo.Size = new System.Drawing.Size(133, 41);
+            this.btnBaixarModelo.TabIndex = 6;
+            this.btnBaixarModelo.Values.Image = global::Peldedex.Properties.Resources.arrow_document_down_32;
+            this.btnBaixarModelo.Values.Text = "Baixar Modelo";
+            this.btnBaixarModelo.Click += new System.EventHandler(this.btnBaixarModelo_Click);
+            // 
+            // lblProdutoModelo
+            // 
+            this.lblProdutoModelo.Location = new System.Drawing.Point(10, 33);
+            this.lblProdutoModelo.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.lblProdutoModelo.Name = "lblProdutoModelo";
+            this.lblProdutoModelo.Size = new System.Drawing.Size(114, 20);
+            this.lblProdutoModelo.TabIndex = 3;
+            this.lblProdutoModelo.TabStop = false;
+            this.lblProdutoModelo.Values.Text = "Selecione a Tabela:";
+            // 
+            // txtTabelaSelecionada
+            // 
+            this.txtTabelaSelecionada.Location = new System.Drawing.Point(138, 33);
+            this.txtTabelaSelecionada.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.txtTabelaSelecionada.MinimumSize = new System.Drawing.Size(0, 22);
+            this.txtTabelaSelecionada.Name = "txtTabelaSelecionada";
+            this.txtTabelaSelecionada.ReadOnly = true;
+            this.txtTabelaSelecionada.Size = new System.Drawing.Size(375, 23);
+            this.txtTabelaSelecionada.TabIndex = 5;
+            this.txtTabelaSelecionada.TabStop = false;
+            // 
+            // btnSelecionarTabela
+            // 
+            this.btnSelecionarTabela.AutoSize = true;
+            this.btnSelecionarTabela.Location = new System.Drawing.Point(513, 32);
+            this.btnSelecionarTabela.Name = "btnSelecionarTabela";
+            this.btnSelecionarTabela.PaletteMode = ComponentFactory.Krypton.Toolkit.PaletteMode.ProfessionalSystem;
+            this.btnSelecionarTabela.Size = new System.Drawing.Size(24, 24);
+            this.btnSelecionarTabela.TabIndex = 4;
+            this.btnSelecionarTabela.Values.Text = "...";
+            this.btnSelecionarTabela.Click += new System.EventHandler(this.btnSelecionarProduto_Click);
+            // 
+            // openFileDialog1
+            // 
+            this.openFileDialog1.AddExtension = false;
+            this.openFileDialog1.Filter = "Excel 2007 XML (*.xlsx)|*.xlsx|Excel 2007 Binary (*.xlsb)|*.xlsb|Excel 2007 Macro-enabled (*.xlsm)|*.xlsm|Excel 97/2000/2003 (*.xls)|*.xls|Excel 5.0/95 (*.xls)|*.xls";
+            this.openFileDialog1.ReadOnlyChecked = true;
+            this.openFileDialog1.Title = "Open Excel Worksheet";
+            // 
+            // CheckColumn
+            // 
+            dataGridViewCellStyle2.Alignment = System.Windows.Forms.DataGridViewContentAlignment.MiddleCenter;
+            dataGridViewCellStyle2.NullValue = false;
+            this.CheckColumn.DefaultCellStyle = dataGridViewCellStyle2;
+            this.CheckColumn.FalseValue = "0";
+            this.CheckColumn.HeaderText = "";
+            this.CheckColumn.IndeterminateValue = "0";
+            this.CheckColumn.Name = "CheckColumn";
+            this.CheckColumn.TrueValue = "1";
+            this.CheckColumn.Width = 30;
+            // 
+            // ColCodigo
+            // 
+            this.ColCodigo.DataPropertyName = "Cod";
+            this.ColCodigo.HeaderText = "Codigo";
+            this.ColCodigo.MaxInputLength = 200;
+            this.ColCodigo.Name = "ColCodigo";
+            this.ColCodigo.ReadOnly = true;
+            this.ColCodigo.Resizable = System.Windows.Forms.DataGridViewTriState.False;
+            this.ColCodigo.ToolTipText = "ID do Produto";
+            this.ColCodigo.Width = 70;
+            // 
+            // ColDesc
+            // 
+            this.ColDesc.DataPropertyName = "xDesc";
+            this.ColDesc.HeaderText = "Descricao";
+            this.ColDesc.Name = "ColDesc";
+            this.ColDesc.ReadOnly = true;
+            this.ColDesc.ToolTipText = "Descrição do Produto";
+            this.ColDesc.Width = 300;
+            // 
+            // ColCustoUn
+            // 
+            this.ColCustoUn.DataPropertyName = "CustoUn";
+            this.ColCustoUn.HeaderText = "Custo Un.";
+            this.ColCustoUn.Name = "ColCustoUn";
+            this.ColCustoUn.ReadOnly = true;
+            this.ColCustoUn.ToolTipText = "Custo Unitário";
+            this.ColCustoUn.Width = 80;
+            // 
+            // ColMargemLucro
+            // 
+            this.ColMargemLucro.DataPropertyName = "Margem";
+            this.ColMargemLucro.HeaderText = "Mrg %";
+            this.ColMargemLucro.Name = "ColMargemLucro";
+            this.ColMargemLucro.ReadOnly = true;
+            this.ColMargemLucro.ToolTipText = "Margem de Lucro";
+            this.ColMargemLucro.Width = 80;
+            // 
+            // ColPrecoUn
+            // 
+            this.ColPrecoUn.DataPropertyName = "PrecoUn";
+            this.ColPrecoUn.HeaderText = "Preço Un";
+            this.ColPrecoUn.Name = "ColPrecoUn";
+            this.ColPrecoUn.ReadOnly = true;
+            this.ColPrecoUn.ToolTipText = "Preço Unitário do Produto";
+            this.ColPrecoUn.Width = 80;
+            // 
+            // colStatus
+            // 
+            this.colStatus.DataPropertyName = "cStatus";
+            this.colStatus.HeaderText = "Status";
+            this.colStatus.Name = "colStatus";
+            this.colStatus.ReadOnly = true;
+            // 
+            // uiImportaTabelaPrecos
+            // 
+            this.ClientSize = new System.Drawing.Size(884, 504);
+            this.Controls.Add(this.GridListaDocumentos);
+            this.Controls.Add(this.pnlTop);
+            this.Controls.Add(this.pnlBotton);
+            this.Margin = new System.Windows.Forms.Padding(3, 2, 3, 2);
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "uiImportaTabelaPrecos";
+            this.ShowIcon = false;
+            this.ShowInTaskbar = false;
+            this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
+            this.Text = "Importação de Preços";
+            this.Load += new System.EventHandler(this.uiImportaProdutos_Load);
+            this.Shown += new System.EventHandler(this.uiImportaProdutos_Shown);
+            ((System.ComponentModel.ISupportInitialize)(this.cbEmpresas)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.GridListaDocumentos)).EndInit();
+            this.pnlBotton.ResumeLayout(false);
+            this.pnlBotton.PerformLayout();
+            this.pnlTop.ResumeLayout(false);
+            this.pnlTop.PerformLayout();
+            this.ResumeLayout(false);
+
+        }
+        #endregion
+
+        private ComponentFactory.Krypton.Toolkit.KryptonLabel lblEmpresa;
+        private ComponentFactory.Krypton.Toolkit.KryptonComboBox cbEmpresas;
+        internal ComponentFactory.Krypton.Toolkit.KryptonDataGridView GridListaDocumentos;
+        internal System.Windows.Forms.Panel pnlBotton;
+        internal System.Windows.Forms.Panel pnlTop;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnImportarExcel;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnBaixarModelo;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnTransmitirServidor;
+        private System.Windows.Forms.OpenFileDialog openFileDialog1;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnLimparLista;
+        private ComponentFactory.Krypton.Toolkit.KryptonButton btnExportarDados;
+        public ComponentFactory.Krypton.Toolkit.KryptonButton btnSelecionarTabela;
+        public ComponentFactory.Krypton.Toolkit.KryptonTextBox txtTabelaSelecionada;
+        public ComponentFactory.Krypton.Toolkit.KryptonLabel lblProdutoModelo;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewCheckBoxColumn CheckColumn;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn ColCodigo;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn ColDesc;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn ColCustoUn;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn ColMargemLucro;
+        private ComponentFactory.Krypton.Toolkit.KryptonDataGridViewTextBoxColumn ColPrecoUn;
+        private System.Windows.Forms.DataGridViewTextBoxColumn colStatus;
+    }
+}
