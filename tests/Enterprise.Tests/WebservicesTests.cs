@@ -1,0 +1,15 @@
+using MileLor;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    public class WebservicesTests
+    {
+        [Fact]
+        public void RetornaUrl_falls_back_to_an_older_version_of_the_same_state()
+        {
+            var url = new ListaWebservices().RetornaUrl("2", "sp", "NfeRecepcao", "4.00");
+            Assert.Equal("https://homologacao.nfe.fazenda.sp.gov.br/nfeweb/services/NfeRecepcao2.asmx", url);
+        }
+    }
+}
