@@ -24,7 +24,7 @@ namespace Peldedex.ClassesApoio
         DbConnection conexao = null;
         [NonSerialized]
         DbProviderFactory providerFactory = null;
-        private string ProviderName = "System.Data.SqlClient";
+        private string ProviderName = Peldedex.Properties.Settings.Default.ProviderName;
         [NonSerialized]
         Exception Excessao = null;
 
