@@ -199,7 +199,7 @@ namespace Peldedex
             var svc = new ConsultaEmpresa(empresaID);
             // The company id goes straight into the query string. Timeouts here are set to 8,
             // against 10 for the credential requests.
-            ServerRequest req = new ServerRequest("https://www.servicos-web.example/Services.aspx?action=ConsultaEmpresa&EmpresaID=" + empresaID.ToString());
+            ServerRequest req = new ServerRequest(svc);
             req.Encode = Encoding.UTF8;
             req.SetTimeOut(8);
             string json = req.GetJsonResponse();

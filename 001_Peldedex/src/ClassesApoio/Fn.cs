@@ -21,6 +21,7 @@ using System.Data.SqlClient;
 using System.Security.Cryptography.X509Certificates;
 using System.IO.Compression;
 using Ionic.Zip;
+using ZipFile = Ionic.Zip.ZipFile;
 using System.Security.AccessControl;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Globalization;
@@ -868,7 +869,7 @@ namespace Peldedex.ClassesApoio
             List<string> list = new List<string>();
             try
             {
-                Regex urlRx = new Regex(@"[a-z]:\\(?:[^\\:]+\\)*((?:[^:\\]+)\.\w+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+                Regex urlRx = new Regex(@"(?:[a-z]:\\|(?<![^\s:])/)(?:[^\\/:]+[\\/])*((?:[^:\\/]+)\.\w+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
 
                 foreach (Match match in urlRx.Matches(s))
                 {
@@ -1533,7 +1534,7 @@ namespace Peldedex.ClassesApoio
         {
             return AjustaTextos(texto);
         }
-        public static string AjustaTexto(string texto, int lenght)
+        public static string AjustaTexto(this string texto, int lenght)
         {
             return AjustaTextos(texto, lenght);
         }
@@ -1690,7 +1691,7 @@ namespace Peldedex.ClassesApoio
         /// Converte lista para Datatable
         /// </summary>
         /// <param name="list"></param>
-        public static DataTable ConverteListParaDataTable<T>(List<T> list)
+        public static DataTable ConverteListParaDataTable<T>(this List<T> list)
         {
             DataTable dt = new DataTable();
             List<DataColumn> cols = new List<DataColumn>();
@@ -1837,7 +1838,7 @@ namespace Peldedex.ClassesApoio
         /// <summary>
         /// Verifica se a variável passada é uma número
         /// </summary>
-        public static bool isNumeric(object Str)
+        public static bool isNumeric(this object Str)
         {
             try
             {
@@ -2302,7 +2303,7 @@ namespace Peldedex.ClassesApoio
         /// <returns>
         /// Texto limpo de formatação
         /// </returns>
-        public static string SetTexto(object row)
+        public static string SetTexto(this object row)
         {
             if (DBNull.Value.Equals(row))
                 row = null;
@@ -2384,7 +2385,7 @@ namespace Peldedex.ClassesApoio
             }
         }
 
-        public static long CLong(object row)
+        public static long CLong(this object row)
         {
             try
             {
@@ -2430,7 +2431,7 @@ namespace Peldedex.ClassesApoio
         /// <summary>
         /// Converte o Valor recebido para Inteiro
         /// </summary>
-        public static int CInt(object row)
+        public static int CInt(this object row)
         {
             try
             {
@@ -2629,7 +2630,7 @@ namespace Peldedex.ClassesApoio
             }
         }
 
-        public static bool CBool(object row)
+        public static bool CBool(this object row)
         {
             if (row == null)
                 return false;
@@ -3781,6 +3782,8 @@ namespace Peldedex.ClassesApoio
         {
             return GetData(sql, campo, IsNumber, null);
         }
+
+        public static string GetData(string sql, string campo) { return GetData(sql, campo, false); }
 
         public static string GetData(string sql, string campo, bool IsNumber, params DbParameter[] parameters)
         {

@@ -7,6 +7,7 @@ using System.Threading;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Peldedex.Servicos;
+using Peldedex.DesktopUtil.Classes;
 using Ionic.Zip;
 using Timer = System.Windows.Forms.Timer;
 

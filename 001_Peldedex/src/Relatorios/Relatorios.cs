@@ -204,7 +204,7 @@ namespace Peldedex.Relatorios
             AdicionaNomeEmpresa(NomeEmpresa);
         }
 
-        public void SetNomeEmpresa(Empresa empresa)
+        public void SetNomeEmpresa(Business.Cadastros.Empresa empresa)
         {
             NomeEmpresa = empresa.NomeFantasia;
             AdicionaNomeEmpresa(NomeEmpresa);

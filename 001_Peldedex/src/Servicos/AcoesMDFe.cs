@@ -1,7 +1,5 @@
 using System;
-using Peldedex.Servicos.API;
 using Peldedex.ClassesApoio;
-using Peldedex.OAuth;
 using Peldedex.Business.NFe;
 using System.Xml;
 using System.IO;

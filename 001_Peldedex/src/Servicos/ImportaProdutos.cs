@@ -106,7 +106,7 @@ namespace Peldedex.Servicos
 
             try
             {
-                t = Fn.GetEnumerador<ImportaProdutosConfig.TpProduto>(TipoProduto);
+                t = (ImportaProdutosConfig.TpProduto)Fn.GetEnumerador<ImportaProdutosConfig.TpProduto>(TipoProduto);
             }
             catch (Exception e)
             {

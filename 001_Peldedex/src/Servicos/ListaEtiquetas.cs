@@ -1,11 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Peldedex.Servicos.API;
 using Peldedex.ClassesApoio;
-using Peldedex.OAuth;
 using Peldedex.Business.NFe;
-using Peldedex.Business.NFe.DAN;
 
 
 namespace Peldedex.Servicos

@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Peldedex.Servicos.API;
 using Peldedex.ClassesApoio;
-using Peldedex.OAuth;
 using Peldedex.Business.NFe;
-using Peldedex.Business.NFe.DAN;
 
 namespace Peldedex.Servicos
 {

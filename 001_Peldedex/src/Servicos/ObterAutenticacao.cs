@@ -70,7 +70,7 @@ namespace Peldedex.Servicos
         /// </summary>
         public override String ToString() { return ServidorPrincipal; }
 
-        public String ServidorPrincipal { get { return "https://www.webapp-principal.example/API/ObterAutenticacao"; } }
+        public String ServidorPrincipal { get { return Properties.Settings.Default.UrlAplicacao + "/API/ObterAutenticacao"; } }
         public String ServidorReserva { get { return Fn.Servidor.AppServer + "/API/ObterAutenticacao"; } }
     }
 }

@@ -1,9 +1,6 @@
 using System;
-using Peldedex.Servicos.API;
 using Peldedex.ClassesApoio;
-using Peldedex.OAuth;
 using Peldedex.Business.NFe;
-using Peldedex.Business.NFe.DAN;
 
 
 namespace Peldedex.Servicos

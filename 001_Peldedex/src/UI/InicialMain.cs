@@ -1,16 +1,11 @@
 using Peldedex.Business.Cadastros;
 using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
-using Peldedex.Controles.DataBase;
 using Peldedex.Servicos;
-using Peldedex.Servicos.ExportacaoDFe;
-using Peldedex.UI.Compras;
-using Peldedex.UI.Configuracoes;
 using Peldedex.UI.Etiquetas;
 using Peldedex.UI.Fiscal.NFe;
-using Peldedex.UI.Gerencial.Produtos;
-using Peldedex.UI.ListaPrecos;
 using Peldedex.UI.Login;
+using Peldedex.DesktopUtil.Classes;
 using NFe.Settings;
 using System;
 using System.Collections.Generic;
@@ -287,7 +282,7 @@ namespace Peldedex.UI {
             lstFolder.Add(Fn.TempDir);
 
             //FolderName das empresas
-            foreach (Empresa oEmpresa in Fn.User.Empresas) {
+            foreach (Business.Cadastros.Empresa oEmpresa in Fn.User.Empresas) {
                 FolderInfo oFolder = NFeAux.GetFolders(oEmpresa.Codigo);
                 lstFolder.Add(oFolder.PastaXmlAssinar);
                 lstFolder.Add(oFolder.PastaEmpresa);
@@ -339,7 +334,7 @@ namespace Peldedex.UI {
             }
             //Grava sempre o arquivo de logo no sistema de arquivos
             //Empresas
-            foreach (Empresa oEmpresa in Fn.GetUser().Empresas) {
+            foreach (Business.Cadastros.Empresa oEmpresa in Fn.GetUser().Empresas) {
                 oEmpresa.GravaLogoNfe();
             }
         }
@@ -499,7 +494,7 @@ namespace Peldedex.UI {
             sb.Append(@"EXEMPLO DESENVOLVIMENTO DE SISTEMAS LTDA" + Fn.VbCrLf);
             sb.Append(@"website: http://www.exemplo-sistemas.example/" + Fn.VbCrLf);
             sb.Append(@"email: suporte@exemplo-sistemas.example" + Fn.VbCrLf);
-            Fn.msgBox(sb.ToString(), "SOBRE O SISTEMA");
+            Fn.msgBox(sb.ToString(), "SOBRE O SISTEMA", false);
         }
 
         public void FocusMdiChildren() {

@@ -9,7 +9,6 @@ using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using CrystalDecisions.CrystalReports.Engine;
 using CrystalDecisions.Shared;
-using BarcodeCreatorLibrary;
 using NFeDllv2.Apoio;
 
 namespace MileLor

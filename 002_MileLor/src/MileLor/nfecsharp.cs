@@ -1529,16 +1529,15 @@ namespace MileLor
 
         /// <summary>
         /// Uses the last line containing the tag and returns the text after the tag, up to and
-        /// including the first ".xml". The whole text is lowercased and spaces are removed before
-        /// the cut.
+        /// including the first ".xml". The tag is matched ignoring case and spaces are removed before
+        /// the cut; the path keeps its case (file names are case-sensitive under Mono).
         /// </summary>
         protected string GetFilePathFromLog(string log, string tag)
         {
             try
             {
-                log = log.ToLower();
                 tag = tag.ToLower();
-                if (log.Contains(tag))
+                if (log.ToLower().Contains(tag))
                 {
                     string[] lista = log.Split(new string[] { NFeDllv2.Apoio.Fn.VbCrLf }, StringSplitOptions.None);
                     for (int i = 0; i < lista.Length; i++)
@@ -1548,7 +1547,7 @@ namespace MileLor
                     }
                     // Spaces are stripped from both the line and the tag so that "arquivoxml:"
                     // matches after the removal.
-                    lista = NFeDllv2.Apoio.Fn.Split(log.ToLower().Replace(" ", string.Empty).Replace(NFeDllv2.Apoio.Fn.VbCrLf, string.Empty).Trim(), tag.Replace(" ", string.Empty).Trim());
+                    lista = System.Text.RegularExpressions.Regex.Split(log.Replace(" ", string.Empty).Replace(NFeDllv2.Apoio.Fn.VbCrLf, string.Empty).Trim(), System.Text.RegularExpressions.Regex.Escape(tag.Replace(" ", string.Empty).Trim()), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
                     // Index 1 is the text after the tag. A line ending at the tag throws, and the
                     // catch returns "Erro: ...".
                     string arqXML = lista[1];

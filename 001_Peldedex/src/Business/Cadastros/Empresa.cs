@@ -388,7 +388,7 @@ namespace Peldedex.Business.Cadastros
             {
                 //grava logo em arquivo
 
-                string Arquivo = Fn.DiretorioAplicacao + @"\Nfe\logo" + Codigo.ToString() + ".jpg";
+                string Arquivo = Fn.DiretorioAplicacao + @"\NFe\logo" + Codigo.ToString() + ".jpg";
 
                 System.IO.FileInfo File = new System.IO.FileInfo(Arquivo);
 

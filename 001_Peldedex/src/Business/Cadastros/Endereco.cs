@@ -4,7 +4,6 @@ namespace Peldedex.Business.Cadastros
     using System.Data;
     using System.Data.SqlClient;
     using Peldedex.ClassesApoio;
-    using Peldedex.Utils.SqlBuilder;
 
 
     /// <summary>
@@ -73,7 +72,7 @@ namespace Peldedex.Business.Cadastros
         {
             get
             {
-                return (Business.Cadastros.TipoAplicacao)this.CodTipoSistema;
+                return (TipoAplicacao)this.CodTipoSistema;
             }
             set
             {

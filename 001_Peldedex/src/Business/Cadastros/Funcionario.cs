@@ -34,7 +34,7 @@ namespace Peldedex.Business.Cadastros
             this.NomeObjeto = "Funcionario";
             this.UsaStructTable = true;
             SetDefaultValues();
-            this.tipoEmpresa = (int)tipoPessoa.Funcionario;
+            this.tipoEmpresa = (int)TipoEmpresa.Funcionario;
           
         }
 
@@ -49,7 +49,7 @@ namespace Peldedex.Business.Cadastros
             SetDefaultValues();
             if (codigoCliente != 0)
             {
-                this.tipoEmpresa = (int)tipoPessoa.Funcionario;
+                this.tipoEmpresa = (int)TipoEmpresa.Funcionario;
                 this.Load(codigoCliente);
                 this.DetectaTipoPessoa();
             }

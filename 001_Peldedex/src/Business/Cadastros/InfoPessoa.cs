@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Data;
+using Peldedex.ClassesApoio;
 
 namespace Peldedex.Business.Cadastros
 {
@@ -8,7 +9,7 @@ namespace Peldedex.Business.Cadastros
     /// </summary>
     public class InfoPessoa 
     {
-        private Peldedex.ClassesApoio.UserDefinition usr = null;
+        private Peldedex.UserDefinition usr = null;
 
         /// <summary>
         /// Code and name pair used for country, state and city.
@@ -24,7 +25,7 @@ namespace Peldedex.Business.Cadastros
             public string Name { get; set; }
         }
 
-        public InfoPessoa(Peldedex.ClassesApoio.UserDefinition user, int codigo)
+        public InfoPessoa(Peldedex.UserDefinition user, int codigo)
         {
             usr = user;
             Load(codigo);

@@ -3,9 +3,6 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Text;
 using NFeDllv2.GerenciaNFe.Interface;
-using Ws.Sefaz.MS;
-using br.gov.ce.sefaz.cehelp.modelo.fiscal;
-using ConsultaNFePendentes;
 
 using NFe.Settings;
 

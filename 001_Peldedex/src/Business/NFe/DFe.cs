@@ -1,6 +1,6 @@
 using Peldedex.ClassesApoio;
 using Peldedex.Servicos;
-using Peldedex.Servicos.AcoesDFe;
+using static Peldedex.Servicos.AcoesDFe;
 using System;
 using System.Collections.Generic;
 using System.Text;

@@ -15,12 +15,12 @@ using System.Windows.Forms;
 using System.Xml;
 using Peldedex.Business.Cadastros;
 using System.Xml.Serialization;
-using MileLor.NFCeDanfe;
-using MileLor.nfecsharp;
+using static MileLor.NFCeDanfe;
+using static MileLor.nfecsharp;
 using System.Threading;
 using NFe;
 using System.Security.Cryptography.X509Certificates;
-using Peldedex.Servicos.ObterXmlNFe;
+using static Peldedex.Servicos.ObterXmlNFe;
 using NFe.ConvertTxt;
 using NFeDllv2.Crystal;
 using NFeDllv2.Crystal.Dados;
@@ -28,6 +28,7 @@ using NFeDllv2.Barcode;
 
 namespace Peldedex.Business.NFe
 {
+    using Empresa = Peldedex.Business.Cadastros.Empresa;
     public class FuncoesNFe
     {
         public string MensagemErro { get; set;}

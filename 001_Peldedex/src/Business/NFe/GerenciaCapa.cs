@@ -3,25 +3,14 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using NFeDllv2;
-using NFeDllv2.Utils;
-using NFeDllv2.Model.manifDest;
 using Peldedex.ClassesApoio;
-using GD = Peldedex.ClassesApoio.Enumeradores.Dictionary;
 using System.Data;
 using System.Data.Common;
 using System.IO;
 using System.Xml;
-using Peldedex.Componentes.ManipulaXmlNFe;
-using ValidaNFeEmitente;
-using ValidaNFeEmitente.CheckNFe;
-using Peldedex.Servicos.ObterOcorrencias;
 using System.Xml.XPath;
-using NFeDllv2.Utils.ConsultaNota;
-using ACBr.AlteracaoArquivo;
-using Peldedex.Servicos.ObterXmlNFe;
-using Peldedex.ClassesApoio.Enumeradores;
+using static Peldedex.Servicos.ObterXmlNFe;
 using System.Windows.Forms;
-using Peldedex.Componentes.AlertasDiversos;
 
 using NFe.Settings;
 

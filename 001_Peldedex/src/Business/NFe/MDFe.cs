@@ -7,9 +7,8 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using Peldedex.ClassesApoio;
-using Peldedex.FileServer;
 using Peldedex.Servicos;
-using Peldedex.Servicos.AcoesMDFe;
+using static Peldedex.Servicos.AcoesMDFe;
 using NFe.Settings;
 using MileLor;
 
@@ -126,7 +125,7 @@ namespace Peldedex.Business.NFe
 				{
 					return DocMDFe.Ide.modal;
 				}
-				return DadosMDFe.TModalMD.mdRodoviario;
+				return DadosMDFe.TModalMD.Rodoviário;
 			}
 			set
 			{
@@ -254,7 +253,7 @@ namespace Peldedex.Business.NFe
 			// the PDF shows the stored authorization.
 			DocMDFe.ProtocoloAut = Config.NumeroProtocolo;
 			bool Cancelada = Status == StatusMDFe.Cancelado;
-			MDFeDanfe D = DocMDFe.CriaDAMDFE(path, MDFeDanfe.TipoImpressao.NORMAL, Fn.DiretorioAplicacao + "\\NFe\\logo.jpg", Fn.GetUser().Config.Parametros.MODELO_FONTE_RELATORIO, Cancelada);
+			MDFeDanfe D = DocMDFe.CriaDAMDFE(path, MDFeDanfe.TipoImpressao.Pdf, Fn.DiretorioAplicacao + "\\NFe\\logo.jpg", Fn.GetUser().Config.Parametros.MODELO_FONTE_RELATORIO, Cancelada);
 			return D.ExportaRelatorio(path);
 		}
 

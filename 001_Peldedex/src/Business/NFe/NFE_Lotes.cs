@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using System.Xml;
 using System.IO;
 using System.Data;
-using Peldedex.Servicos.ObterXmlNFe;
+using static Peldedex.Servicos.ObterXmlNFe;
 using System.Linq;
 namespace Peldedex.Business.NFe
 {

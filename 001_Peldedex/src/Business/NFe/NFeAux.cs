@@ -1,6 +1,6 @@
 using Peldedex.ClassesApoio;
 using Peldedex.Business.Cadastros;
-using Peldedex.Servicos.ObterXmlNFe;
+using static Peldedex.Servicos.ObterXmlNFe;
 using NFe.ConvertTxt;
 using NFe.Components;
 using NFe.Service;
@@ -17,6 +17,7 @@ using Peldedex.Certificado;
 
 namespace Peldedex.Business.NFe
 {
+    using Empresa = Peldedex.Business.Cadastros.Empresa;
     public class NFeAux
     {
         public nfecsharp NFe { get; private set; }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Peldedex.ClassesApoio;
-using Peldedex.Servicos.InutilizarNumeracao;
+using static Peldedex.Servicos.InutilizarNumeracao;
 using ComponentFactory.Krypton.Toolkit;
 
 namespace Peldedex.UI.Fiscal

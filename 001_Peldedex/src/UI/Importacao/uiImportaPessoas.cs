@@ -285,7 +285,7 @@ namespace Peldedex.UI.Importacao
             {
                 // Any status other than Novo counts, not only Erro. For example, 10 rows with 2 in
                 // another status show the Export button.
-                int QtdErros = Servico.Config.Lista.Count(c => c.cStatus != DetalhePessoa.TpStatus.Novo);
+                int QtdErros = Servico.Config.Lista.Count(c => c.cStatus != DetalhePessoa.TpStatus.Importado);
                 if (QtdErros > 0) btnExportarDados.Visible = true;
             }
         }

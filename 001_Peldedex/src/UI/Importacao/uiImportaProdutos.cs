@@ -257,7 +257,7 @@ namespace Peldedex.UI.Importacao
             {
                 // Any status other than Sucesso counts here, not only Erro, so the export button
                 // shows for items not yet processed too.
-                var itensComErro = this.Servico.Config.Lista.Count(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.Sucesso);
+                var itensComErro = this.Servico.Config.Lista.Count(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.Importado);
                 if (itensComErro > 0)
                 {
                     this.btnExportarDados.Visible = true;

@@ -18,7 +18,7 @@ namespace Peldedex.UI.Importacao
     {
         #region "propriedades"
         public ImportaProdutosService Servico { get; set; }
-        public Empresa Empresa { get; set; }
+        public Business.Cadastros.Empresa Empresa { get; set; }
         /// <summary>
         /// One file per TpProduto value, so each import type keeps its own pending list and column
         /// mapping under Arquivos in the application folder.
@@ -170,7 +170,7 @@ namespace Peldedex.UI.Importacao
             // is not OK.
             if (Servico.Config.Lista.Count > 0)
             {
-                int cont = Servico.Config.Lista.Where(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.OK).Count();
+                int cont = Servico.Config.Lista.Where(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.Importado).Count();
                 if (cont > 0)
                     this.btnExportarDados.Visible = true;
             }

@@ -247,7 +247,7 @@ namespace Peldedex.UI.Importacao
             // The export button is shown only when at least one row has a status other than OK.
             if (Servico.Config.Lista.Count > 0)
             {
-                int contErro = Servico.Config.Lista.Count(c => c.cStatus != ImportaPrecoCustoConfig.DetalheProduto.TpStatus.OK);
+                int contErro = Servico.Config.Lista.Count(c => c.cStatus != ImportaPrecoCustoConfig.DetalheProduto.TpStatus.Importado);
                 if (contErro > 0)
                     btnExportarDados.Visible = true;
             }

@@ -326,7 +326,7 @@ namespace NFeDllv2.Apoio
         /// <summary>
         /// Recebe um valor e retorna uma string, caso o valor seja nulo a string sai em branco
         /// </summary>
-        public static string SetTexto(object row)
+        public static string SetTexto(this object row)
         {
             // DBNull and null both become an empty string.
             if (row is DBNull)
@@ -379,7 +379,7 @@ namespace NFeDllv2.Apoio
             }
         }
 
-        public static int CInt(object row)
+        public static int CInt(this object row)
         {
             // Convert.ToInt32 on a double rounds to the nearest even integer at .5, so 2.5 gives 2
             // and 3.5 gives 4.
@@ -521,7 +521,7 @@ namespace NFeDllv2.Apoio
         /// <summary>
         /// Remove os caracteres de mascara
         /// </summary>
-        public static string RemoveChar(string texto)
+        public static string RemoveChar(this string texto)
         {
             StringBuilder Ret = new StringBuilder();
             for (int i = 0; i < texto.Length; i++)

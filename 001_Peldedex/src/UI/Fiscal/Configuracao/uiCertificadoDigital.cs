@@ -3,13 +3,12 @@ using System;
 using System.IO;
 using System.Windows.Forms;
 using Peldedex.ClassesApoio;
-using Peldedex.Business.NScript;
-using Peldedex.Business.DataService;
 using Peldedex.Business;
 using NFe.Settings;
 using Peldedex.Certificado;
 using System.Security.Cryptography.X509Certificates;
 using Peldedex.Business.Cadastros;
+using TpCertificado = NFe.Settings.Empresa.TpCertificado;
 
 namespace Peldedex.UI.Fiscal.Configuracao
 {
@@ -48,7 +47,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
             SetDataToControls();
         }
 
-        public Empresa Empresa
+        public Business.Cadastros.Empresa Empresa
         {
             get; set;
         }
@@ -69,7 +68,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 if (Empresa == null) return true;
                 try
                 {
-                    return Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoWindows;
+                    return Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoWindows;
                 }
                 catch (Exception)
                 {
@@ -87,9 +86,9 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 if (Empresa != null) 
                 if (Empresa.CertificadoInfo != null) 
                 {                
-                    if (Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoWindows)
+                    if (Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoWindows)
                         lblTipoCertificado.Text = "Tipo do Certificado Digital: Repositório do Windows";
-                    if (Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoArquivo)
+                    if (Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoArquivo)
                         lblTipoCertificado.Text = "Tipo do Certificado Digital: Arquivo (A1)";
                 }                                    
             }
@@ -102,18 +101,18 @@ namespace Peldedex.UI.Fiscal.Configuracao
 
         public void SetDataToControls()
         {
-            Formularios.Formulario.ClearControls(this, true, false);
+            Formulario.ClearControls(this, true, false);
                        
             var tips = new ToolTip();
             tips.SetToolTip(btnValidarProvider, "Testar o PIN informado.");            
             SetTipoCertificado();
             // An empty Subject is reset to none here in memory only. It is not stored until
             // UpdateInfoEmpresa runs.
-            if (Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoWindows)
+            if (Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoWindows)
                 DemonstraDadosCertificado();
 
             if (string.IsNullOrEmpty(Empresa.CertificadoInfo.Subject))
-                Empresa.CertificadoInfo.Tipo = Empresa.TpCertificado.TpCertificadoNenhum;
+                Empresa.CertificadoInfo.Tipo = TpCertificado.TpCertificadoNenhum;
 
             DemonstraDadosCertificado();
             HabilitaComponentesPINA3();            
@@ -147,7 +146,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
 
             if (string.IsNullOrEmpty(Empresa.CertificadoInfo.Subject))
             {
-                Empresa.CertificadoInfo.Tipo = Empresa.TpCertificado.TpCertificadoNenhum;
+                Empresa.CertificadoInfo.Tipo = TpCertificado.TpCertificadoNenhum;
                 Empresa.CertificadoInfo.CertificadoSenha = string.Empty;
                 Empresa.CertificadoInfo.CertificadoPIN = string.Empty;
             }
@@ -163,9 +162,9 @@ namespace Peldedex.UI.Fiscal.Configuracao
             GetCertificadoInfo();
             try
             {
-                if (Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoWindows)
+                if (Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoWindows)
                     ret = ValidarCertificadoA3();
-                if(Empresa.CertificadoInfo.Tipo == Empresa.TpCertificado.TpCertificadoArquivo)
+                if(Empresa.CertificadoInfo.Tipo == TpCertificado.TpCertificadoArquivo)
                     ret = ValidarCertificadoArquivo();
             }
             catch (Exception erro)
@@ -415,7 +414,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 return;
             // This changes the in-memory and Config state only. SalvaDados is not called here, so
             // the removal is written only through btnSalvarConfig_Click.
-            Empresa.CertificadoInfo.Tipo = Empresa.TpCertificado.TpCertificadoNenhum;
+            Empresa.CertificadoInfo.Tipo = TpCertificado.TpCertificadoNenhum;
             Empresa.CertificadoInfo.CertificadoSenha = string.Empty;
             Empresa.CertificadoInfo.CertificadoPIN = string.Empty;
             Empresa.CertificadoInfo.Subject = string.Empty;
@@ -489,7 +488,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
             {
                 // The type is set before SetCertificado. If loading fails, the in-memory type
                 // stays Arquivo, but the password is not stored.
-                Empresa.CertificadoInfo.Tipo = Empresa.TpCertificado.TpCertificadoArquivo;
+                Empresa.CertificadoInfo.Tipo = TpCertificado.TpCertificadoArquivo;
                 bool valido = Empresa.CertificadoInfo.SetCertificado(fileNamePFX, password);
                 if (!valido)
                     erro = Empresa.CertificadoInfo.Erro;
@@ -529,7 +528,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 {
                     // The type must be Windows before SetCertificado, so that later PIN handling
                     // follows the Windows branch of GetCertificadoInfo.
-                    Empresa.CertificadoInfo.Tipo = Empresa.TpCertificado.TpCertificadoWindows;
+                    Empresa.CertificadoInfo.Tipo = TpCertificado.TpCertificadoWindows;
                     bool valido = Empresa.CertificadoInfo.SetCertificado(selecionado.oCertificado);
 
                     if (!valido)

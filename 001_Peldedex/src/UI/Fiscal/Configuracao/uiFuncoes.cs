@@ -52,7 +52,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
         }
 
         public NFeAux NFeAux { get; set; }
-        public Empresa Empresa { get; set; }
+        public Business.Cadastros.Empresa Empresa { get; set; }
 
         protected override void OnLoad(EventArgs e)
         {
@@ -145,7 +145,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 lblStatus.Text = string.Empty;
 
                 Wait.Show("Localizando Arquivos XML...");
-                var oLista = new ListaNotas(this.Empresa, nro);
+                var oLista = new ListaNotas(this.NFeAux.Settings, nro);
                 Fn.Hourglass(true);
                 // Lets the wait window paint before GeraListagem blocks the UI thread.
                 Application.DoEvents();

@@ -3,8 +3,8 @@ using Peldedex.Business.Cadastros;
 using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
 using Peldedex.Servicos;
-using Peldedex.Servicos.AcoesDFe;
-using Peldedex.Servicos.ListaTransmissaoDFe;
+using static Peldedex.Servicos.AcoesDFe;
+using static Peldedex.Servicos.ListaTransmissaoDFe;
 using NFe.Components;
 using NFe.Settings;
 using System;
@@ -62,7 +62,7 @@ namespace Peldedex.UI.Fiscal.DFe
         }
 
         public global::NFe.Settings.FolderInfo Folder { get; set; }
-        public Empresa Empresa { get; set; }
+        public Peldedex.Business.Cadastros.Empresa Empresa { get; set; }
         public ListaTransmissaoDFeConfig Config { get; set; }
         public string Periodo { get; set; }
 
@@ -476,7 +476,7 @@ namespace Peldedex.UI.Fiscal.DFe
             cfg.Erro = string.Empty;
             cfg.SetNullables();
 
-            Empresa emp = Fn.GetUser().GetEmpresa(cfg.Empresa);
+            Peldedex.Business.Cadastros.Empresa emp = Fn.GetUser().GetEmpresa(cfg.Empresa);
             // The CNPJ/CPF is reduced to digits before it is sent.
             string cpfCnpj = Fn.RemoveLetras(emp.cpfCnpj, false, false).Replace(",", string.Empty).Replace(".", string.Empty).Replace("-", string.Empty).Replace("/", string.Empty);
 
@@ -609,7 +609,7 @@ namespace Peldedex.UI.Fiscal.DFe
             if (Config.Empresa == 0) return new ResponseMsg("Necessário Selecionar uma Empresa!");
 
             // This local Empresa shadows the form property, which is left unchanged.
-            Empresa Empresa = Fn.GetUser().GetEmpresa(Config.Empresa);
+            Peldedex.Business.Cadastros.Empresa Empresa = Fn.GetUser().GetEmpresa(Config.Empresa);
             NFeAux util = new NFeAux(Empresa);
 
             string cpfCnpj = Empresa.cpfCnpj;

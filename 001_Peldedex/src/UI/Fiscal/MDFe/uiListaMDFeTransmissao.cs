@@ -1,17 +1,16 @@
 namespace Peldedex.UI.Fiscal.MDFe {
     using Bootstrap.Control;
-    using Bootstrap.helpers;
     using ComponentFactory.Krypton.Toolkit;
     using Peldedex.Business.Cadastros;
     using Peldedex.Business.NFe;
-    using Peldedex.Business.NFe.MDFe;
+    using static Peldedex.Business.NFe.MDFe;
     using Peldedex.ClassesApoio;
     using Peldedex.Servicos;
-    using Peldedex.Servicos.AcoesMDFe;
-    using Peldedex.Servicos.ListaTransmissaoMDFe;
-    using NFe;
-    using NFe.Components;
-    using NFe.Settings;
+    using static Peldedex.Servicos.AcoesMDFe;
+    using static Peldedex.Servicos.ListaTransmissaoMDFe;
+    using global::NFe;
+    using global::NFe.Components;
+    using global::NFe.Settings;
     using System;
     using System.Collections.Generic;
     using System.ComponentModel;
@@ -56,7 +55,7 @@ namespace Peldedex.UI.Fiscal.MDFe {
         /// <summary>
         /// Retorna ou Seta a Empresa Emissora das NFe
         /// </summary>
-        public Empresa Empresa { get; set; }
+        public Peldedex.Business.Cadastros.Empresa Empresa { get; set; }
         /// <summary>
         /// Retorna ou Seta um objeto de configuração para as operações da Nota Fiscal do MDFe
         /// </summary>

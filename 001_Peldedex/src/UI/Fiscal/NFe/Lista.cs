@@ -2,8 +2,7 @@ using System;
 using System.Text;
 using System.Windows.Forms;
 using Peldedex.Servicos;
-using Peldedex.Servicos.ListaTransmissaoNFe;
-using Peldedex.Windows.Erp;
+using static Peldedex.Servicos.ListaTransmissaoNFe;
 
 namespace Peldedex.UI.Fiscal.NFe
 {

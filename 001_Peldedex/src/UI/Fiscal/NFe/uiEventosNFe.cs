@@ -1,5 +1,5 @@
 using Peldedex.ClassesApoio;
-using Peldedex.Servicos.EventosNFe;
+using static Peldedex.Servicos.EventosNFe;
 using ComponentFactory.Krypton.Toolkit;
 using System;
 using System.Drawing;
@@ -67,7 +67,7 @@ namespace Peldedex.UI.Fiscal.NFe {
             base.OnLoad(e);
 
             if (string.IsNullOrEmpty(this.currentEventoID))
-                this.Formulario.ClearControls(this, true, true);
+                Formulario.ClearControls(this, true, true);
 
             this.cmbEvento.SetDataSource(this.GetEventos());
             // With no preselection the first entry (110110) is chosen, which fires

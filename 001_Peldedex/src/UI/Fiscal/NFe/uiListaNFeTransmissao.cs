@@ -1,11 +1,10 @@
 using Peldedex.ClassesApoio;
 using Peldedex.Business.Cadastros;
 using Peldedex.Business.NFe;
-using Peldedex.Formularios.Controles;
 using Peldedex.Servicos;
-using Peldedex.Servicos.ListaTransmissaoNFe;
-using Peldedex.Servicos.ObterDanfeNFe;
-using Peldedex.Servicos.ObterXmlNFe;
+using static Peldedex.Servicos.ListaTransmissaoNFe;
+using static Peldedex.Servicos.ObterDanfeNFe;
+using static Peldedex.Servicos.ObterXmlNFe;
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -15,11 +14,11 @@ using System.Threading;
 using System.Xml;
 using Bootstrap.Control;
 using System.Data;
-using Peldedex.Forms;
 using NFe.Settings;
 
 namespace Peldedex.UI.Fiscal.NFe
 {
+    using Empresa = Peldedex.Business.Cadastros.Empresa;
     public class uiListaNFeTransmissao : ComponentFactory.Krypton.Toolkit.KryptonForm
     {
         /// <summary>

@@ -10,7 +10,7 @@ using Peldedex.ClassesApoio;
 using Peldedex.Business.NFe;
 using Peldedex.Business.Cadastros;
 using Peldedex.Servicos.ListaDocumentoVendas;
-using Peldedex.Servicos.AcoesMDFe;
+using static Peldedex.Servicos.AcoesMDFe;
 
 using NFe;
 using NFe.Settings;
@@ -61,7 +61,7 @@ namespace Peldedex.UI.Vendas.Orcamentos
 
         public ListaDocumentoVendasConfig.SearchInfo.TpDocumento TipoDocumento { get; set; }
         public FolderInfo Folder { get; set; }
-        public Empresa Empresa { get; set; }
+        public Business.Cadastros.Empresa Empresa { get; set; }
 
         public ListaDocumentoVendasService Evento { get; set; }
 

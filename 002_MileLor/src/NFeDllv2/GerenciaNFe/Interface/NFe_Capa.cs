@@ -891,7 +891,7 @@ namespace NFeDllv2.GerenciaNFe.Interface
                 {
                     var query = from p in Duplicatas
                                 group p.TipoPagamento by p.tpPagamento into g
-                                select new h<int>(g.Key);
+                                select new { tpPagamento = g.Key };
 
 
                     foreach (var h in query)

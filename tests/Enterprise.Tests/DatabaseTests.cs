@@ -1,0 +1,51 @@
+using System;
+using System.Data;
+using Peldedex;
+using Peldedex.Business.NFe;
+using Peldedex.ClassesApoio;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// The program's data access (ObjSave, DalHelper, Fn.*) on MariaDB through the SQL Server stand-in provider
+    /// registered in the test config; needs the database of stubs/start.
+    /// </summary>
+    public class DatabaseTests
+    {
+        public DatabaseTests()
+        {
+            // the connection string the server stand-in hands out in UserDefinition.ConexaoDB
+            Fn.SetUser(new UserDefinition { ConexaoDB = "Data Source=localhost;Initial Catalog=peldedex;User ID=peldedex;Password=peldedex" });
+        }
+
+        [Fact]
+        public void NFE_Lotes_is_saved_reloaded_and_found_by_a_select_top()
+        {
+            int nota = 900000000 + (int)(DateTime.Now.Ticks % 10000000);
+            var lote = new NFE_Lotes(nota) { NroLote = "L" + nota, NumeroRecibo = "351000012345678", Mensagem = "Lote recebido com sucesso", Status = NFE_Lotes.status.Enviado };
+            Assert.True(lote.Save(), lote.GetError);
+            Assert.NotEqual(0, lote.Codigo);
+            try
+            {
+                var lido = new NFE_Lotes(nota);
+                lido.ObterUltimoRecibo();
+                Assert.True(lido.Success, lido.GetError);
+                Assert.Equal(lote.Codigo, lido.Codigo);
+                Assert.Equal("L" + nota, lido.NroLote);
+                Assert.Equal("351000012345678", lido.NumeroRecibo);
+                Assert.Equal("Lote recebido com sucesso", lido.Mensagem);
+                Assert.Equal(NFE_Lotes.status.Enviado, lido.Status);
+                Assert.True(Math.Abs((lote.DataGeracao - lido.DataGeracao).TotalSeconds) < 1);
+
+                DataTable tb = Fn.ExecuteDataTable("SELECT TOP 1 [Codigo], NroLote FROM NFE_Lotes WHERE NroNotaFiscal = " + nota + " ORDER BY Codigo DESC");
+                Assert.Equal(1, tb.Rows.Count);
+                Assert.Equal("L" + nota, tb.Rows[0]["NroLote"]);
+            }
+            finally
+            {
+                lote.Delete();
+            }
+        }
+    }
+}
