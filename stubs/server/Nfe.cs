@@ -56,11 +56,11 @@ namespace Peldedex.ServerStandIn
                 await cn.OpenAsync();
                 return await Db.Comando(cn, sql, p).ExecuteNonQueryAsync();
             }
-            /// <summary>The next code of a table as the program's Indexador hands it out.</summary>
+            /// <summary>The next code of a table as the program's Indexador hands it out (past any code written without it).</summary>
             public async Task<int> ProxCodigo(string tabela)
             {
-                var l = await Consulta("INSERT INTO Indexador (Indice, Tabela) SELECT m, @t FROM (SELECT COALESCE(MAX(Codigo), 0) m FROM " + tabela + ") x" +
-                    " WHERE NOT EXISTS (SELECT 1 FROM Indexador WHERE Tabela = @t); UPDATE Indexador SET Indice = Indice + 1 WHERE Tabela = @t; " +
+                var l = await Consulta("INSERT INTO Indexador (Indice, Tabela) SELECT 0, @t FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM Indexador WHERE Tabela = @t); " +
+                    "UPDATE Indexador SET Indice = GREATEST(Indice, (SELECT COALESCE(MAX(Codigo), 0) FROM " + tabela + ")) + 1 WHERE Tabela = @t; " +
                     "SELECT Indice FROM Indexador WHERE Tabela = @t", "@t", tabela);
                 return l[0].Int("Indice");
             }
@@ -296,7 +296,8 @@ namespace Peldedex.ServerStandIn
             if (cancela != (acao == 2)) return "Ação Não Corresponde ao Evento " + tp;
             var n = (await p.Consulta("SELECT Codigo, NroNfe FROM NFE_Capa WHERE Chave = @k", "@k", chave)).FirstOrDefault();
             int seq = int.TryParse(V("nSeqEvento"), out int sq) ? sq : I(c, "Sequencia");
-            string nome = T(c, "Arquivo").Split('\\', '/').Last();
+            // the file name NFE_Eventos gives the event's distribution XML
+            string nome = (tp == "110110" ? "cce-" + chave : tp + chave) + "-procEventoNFe_" + seq + ".xml";
             await p.Executa("INSERT INTO NFE_Eventos (Codigo, Data, CodNotaFiscal, NroNfe, stChave, DescTipoEvento, CodTipoEvento, Numero, Sequ, stXml, NroProtocolo, " +
                 "ArquivoXml, Usuario, UsuarioNome) VALUES (@c, @d, @n, @nr, @k, @de, @tp, @s, @s, @x, @p, @a, @u, @un)", "@c", await p.ProxCodigo("NFE_Eventos"),
                 "@d", D(c, "Data"), "@n", n.Int("Codigo"), "@nr", n.Int("NroNfe"), "@k", chave, "@de", T(c, "DescricaoEvento").Length > 0 ? T(c, "DescricaoEvento") : V("xEvento"),

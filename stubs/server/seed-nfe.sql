@@ -1,5 +1,5 @@
 -- Stand-in for the program's web server (PeldedexWEB): the NF-e side of its seed, loaded by stubs/start after seed.sql.
--- Four finalized, not yet transmitted NF-e (model 55, series 1, numbers 1-4) of the seeded company, issued now, to two
+-- Six finalized, not yet transmitted NF-e (model 55, series 1, numbers 1-6) of the seeded company, issued now, to two
 -- customers; GetXMLNFe (Nfe.cs) builds each note's XML from these rows. Re-running keeps existing rows.
 
 -- the items' quantity and unit price, named as the program's NFE_Produtos class names them (002 NFeDllv2)
@@ -27,10 +27,13 @@ INSERT IGNORE INTO NFE_Capa (Codigo, NroNfe, dtEmissao, ValorTotal, stStatus, fl
   (1, 1, NOW(), 1139.70, 0, 1, 1, 2, 55, 'Saída', 1),
   (2, 2, NOW(), 899.90, 0, 1, 1, 2, 55, 'Saída', 2),
   (3, 3, NOW(), 115.60, 0, 1, 1, 3, 55, 'Saída', 3),
-  (4, 4, NOW(), 599.80, 0, 1, 1, 3, 55, 'Saída', 4);
+  (4, 4, NOW(), 599.80, 0, 1, 1, 3, 55, 'Saída', 4),
+  (5, 5, NOW(), 1799.70, 0, 1, 1, 2, 55, 'Saída', 5),
+  (6, 6, NOW(), 57.80, 0, 1, 1, 3, 55, 'Saída', 6);
 INSERT INTO NFE_Produtos (nrNotaFiscal, nrCodigoProduto, nrCfop, nrQuantidade, vrUnitario)
   SELECT * FROM (SELECT 1 n, 1 p, 5102 c, 2 q, 299.95 v UNION ALL SELECT 1, 3, 5102, 20, 26.99 UNION ALL SELECT 2, 2, 5102, 1, 899.90
-    UNION ALL SELECT 3, 3, 5102, 4, 28.90 UNION ALL SELECT 4, 1, 5102, 2, 299.90) i
-  WHERE NOT EXISTS (SELECT 1 FROM NFE_Produtos WHERE nrNotaFiscal BETWEEN 1 AND 4);
+    UNION ALL SELECT 3, 3, 5102, 4, 28.90 UNION ALL SELECT 4, 1, 5102, 2, 299.90
+    UNION ALL SELECT 5, 2, 5102, 2, 899.85 UNION ALL SELECT 6, 3, 5102, 2, 28.90) i
+  WHERE NOT EXISTS (SELECT 1 FROM NFE_Produtos WHERE nrNotaFiscal BETWEEN 1 AND 6);
 -- the orders the notes came from (FuncoesNFe.AtualizarUltimaNFe writes the last authorized number back)
-INSERT IGNORE INTO Documentos (Codigo, NroNotaFiscal, TitularCodigo, ClienteCodigo) VALUES (1, 0, 1, 2), (2, 0, 1, 2), (3, 0, 1, 3), (4, 0, 1, 3);
+INSERT IGNORE INTO Documentos (Codigo, NroNotaFiscal, TitularCodigo, ClienteCodigo) VALUES (1, 0, 1, 2), (2, 0, 1, 2), (3, 0, 1, 3), (4, 0, 1, 3), (5, 0, 1, 2), (6, 0, 1, 3);

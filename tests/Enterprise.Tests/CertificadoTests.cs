@@ -21,10 +21,14 @@ namespace Enterprise.Tests
         [Fact]
         public void Pfx_certificate_reaches_the_transmission_settings()
         {
-            // a logged-in user, as NFeAux reads the user's parameters (see LoginTests)
-            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
+            // a user logged in as uiLogin does, since NFeAux reads the user's parameters and companies
+            if (Fn.Servidor == null || Fn.Servidor.Status != Peldedex.ClassesApoio.ServerInfo.TpStatusConexao.Conectado)
+                Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
+            Assert.Equal(Peldedex.ClassesApoio.ServerInfo.TpStatusConexao.Conectado, Fn.Servidor.Status);
             int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
-            Fn.SetUser(UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID)));
+            UserDefinition user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
+            foreach (var e in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(e);
+            Fn.SetUser(user);
             var empresa = Fn.User.Empresas[0];
 
             var info = new CertificadoInfo(empresa) { Tipo = TpCertificado.TpCertificadoArquivo };

@@ -172,11 +172,7 @@ namespace Peldedex.ClassesApoio
             }
         }
 
-        /// <summary>
-        /// Declared virtual rather than override, so it hides the base handler; LoadControls
-        /// subscribes through a DragDropControl reference and so still calls the base version.
-        /// </summary>
-        public virtual void tvDireita_MouseUp(object sender, MouseEventArgs e)
+        public override void tvDireita_MouseUp(object sender, MouseEventArgs e)
         {
             switch (e.Button)
             {

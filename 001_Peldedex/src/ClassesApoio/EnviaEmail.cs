@@ -196,6 +196,8 @@ namespace Peldedex.ClassesApoio
                 {
                     this.Email.To.Add(new MailAddress(this.EmailPara));
                 }
+                foreach (string oculta in FormatMailAddress(this.CopiaOculta).Split(new string[] { ";" }, StringSplitOptions.RemoveEmptyEntries))
+                    this.Email.Bcc.Add(new MailAddress(oculta));
                 this.Email.From = new MailAddress(this.EmailDe);
                 // The body is encoded as ISO-8859-1, so characters outside Latin-1 cannot be
                 // represented.

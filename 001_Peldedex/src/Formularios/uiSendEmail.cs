@@ -160,6 +160,7 @@ namespace Peldedex.Formularios
             EmailConfig = new EnviaEmail();
             EmailConfig.EmailDe = txtDE.Text;
             EmailConfig.EmailPara = txtPARA.Text;
+            EmailConfig.CopiaOculta = CopiaOculta;
             EmailConfig.MensagemTitulo = txtTituloMensagem.Text;
             // Only CRLF pairs become <br>; a lone LF stays as it is.
             EmailConfig.SetMensagem(txtCorpoMensagem.Text.Replace(Fn.VbCrLf, "<br>"));

@@ -181,13 +181,10 @@ namespace MileLor
                         valePed.Add(ped);
                     }
                 }
-                // Each child of the given node is read as an InfCIOT, which reads CPF, CNPJ and
-                // CIOT beneath that child. This is one level deeper than the flat infCIOT elements
-                // that GeraXml writes, so CIOT data written by this class is not read back in the
-                // same shape.
+                // Each infCIOT element is read as one InfCIOT, the flat shape GeraXml writes.
                 if (nodeFilho.Name == "infCIOT")
                 {
-                    foreach (System.Xml.XmlNode nodeF in nodeFilho.ChildNodes)
+                    foreach (System.Xml.XmlNode nodeF in new System.Xml.XmlNode[] { nodeFilho })
                     {
                         InfCIOT ped = new InfCIOT();
                         ped.ReadXmlNode(nodeF);

@@ -276,7 +276,7 @@ namespace Peldedex.Business.NFe
                 return oNfeLotes;
             }
 
-            if (!oNfeLotes.LerArquivoRetorno(new FileInfo(sValidarArquivoXML) ))
+            if (!oNfeLotes.LerArquivoRetorno(sValidarArquivoXML))
             {
                 oNfeLotes.Mensagem = "Não Foi Possível Ler o Arquivo de Retorno!";
                 oNfeLotes.CaminhoArquivo = sValidarArquivoXML;                

@@ -48,7 +48,8 @@ namespace Peldedex.Servicos.OrcamentoMarmoraria
 
 
         /// <summary>
-        /// Builds "street, number, complement", leaving out any part that is empty.
+        /// Builds "street, number, complement"; an empty street becomes " não informado ", and an
+        /// empty number or complement is left out.
         /// </summary>
         public string EnderecoCompleto
         {
@@ -57,7 +58,7 @@ namespace Peldedex.Servicos.OrcamentoMarmoraria
                 string endereco = Rua;
 
                 if (Rua == string.Empty)
-                    Rua = " não informado ";
+                    endereco = " não informado ";
 
                 if (!string.IsNullOrEmpty(Numero))
                     endereco = endereco + ", " + Numero;
@@ -77,8 +78,6 @@ namespace Peldedex.Servicos.OrcamentoMarmoraria
             if (string.IsNullOrEmpty(Nome))
                 Nome = end.Nome;
 
-            if (string.IsNullOrEmpty(Rua))
-                Rua = end.Rua;
             if (string.IsNullOrEmpty(Rua))
             {
                 Rua = end.Rua;

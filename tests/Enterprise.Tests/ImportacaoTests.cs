@@ -1,0 +1,131 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Web.Script.Serialization;
+using Peldedex;
+using Peldedex.ClassesApoio;
+using Peldedex.Servicos;
+using Xunit;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// Arquivos › Importação through the program's *Service classes against the server stand-in: each sends two good rows
+    /// and one with an empty required field; the good rows land in the company database, the bad one comes back with its error.
+    /// </summary>
+    public class ImportacaoTests : IDisposable
+    {
+        readonly UserDefinition user;
+        readonly DalHelper dal;
+        readonly string marca = Guid.NewGuid().ToString("N").Substring(0, 8).ToUpper();
+
+        public ImportacaoTests()
+        {
+            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
+            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
+            user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
+            Fn.SetUser(user);
+            dal = new DalHelper(user.ConexaoDB);
+        }
+
+        /// <summary>The rows this test wrote.</summary>
+        public void Dispose()
+        {
+            dal.ExecuteNonQuery("DELETE FROM Empresa WHERE Nome LIKE '%" + marca + "'");
+            dal.ExecuteNonQuery("DELETE FROM Produto WHERE Descricao LIKE '%" + marca + "'");
+        }
+
+        /// <summary>The draft file as the import screens write it (JavaScriptSerializer), which ConsumirServico(FileInfo) uploads.</summary>
+        static FileInfo Rascunho(object config)
+        {
+            var fi = new FileInfo(Path.Combine(Path.GetTempPath(), "Importacao_" + Guid.NewGuid().ToString("N") + ".json"));
+            File.WriteAllText(fi.FullName, new JavaScriptSerializer().Serialize(config));
+            return fi;
+        }
+
+        static void Status<T>(IEnumerable<T> lista, Func<T, int> status, Func<T, string> erro, string esperado)
+        {
+            Assert.Equal(new[] { 1, 1, 2 }, lista.Select(status));
+            Assert.Equal(esperado, erro(lista.Last()));
+        }
+
+        [Fact]
+        public void People_are_written_into_Empresa_with_their_kind()
+        {
+            var cfg = new ImportaPessoasConfig { userHash = user.ID, TipoPessoa = ImportaPessoasConfig.TpPessoa.Fornecedor.ToString() };
+            cfg.SetNullables();
+            cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Nome = "FORNECEDOR A " + marca, CpfCnpj = "1" + marca, UF = new ObterListaService.DetalheData { Descricao = "SP" }, Cidade = new ObterListaService.DetalheData { Descricao = "SAO PAULO" } });
+            cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Nome = "FORNECEDOR B " + marca, Email = "b@fornecedor.example" });
+            cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Cod = 999999, Nome = "" });
+            var ret = new ImportaPessoasService(cfg).ConsumirServico();
+
+            Assert.Equal("", ret.Erro);
+            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Nome não informado.");
+            DataTable tb = dal.ExecuteDataTable("SELECT Codigo, tipoEmpresa, codCidade FROM Empresa WHERE Nome LIKE '%" + marca + "' ORDER BY Nome");
+            Assert.Equal(ret.Lista.Take(2).Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
+            Assert.All(tb.Rows.Cast<DataRow>(), r => Assert.Equal(2, Fn.GetInt(r, "tipoEmpresa")));
+            Assert.Equal(3550308, Fn.GetInt(tb.Rows[0], "codCidade"));
+        }
+
+        [Fact]
+        public void Products_take_the_template_and_are_written_into_Produto()
+        {
+            // the template (Produto Modelo) the screen asks for first
+            var modelo = new ImportaProdutosService(user);
+            modelo.Config.ProdutoPadrao.Cod = 101;
+            var padrao = modelo.ConsumirServico().ProdutoPadrao;
+            Assert.Equal(ImportaProdutosConfig.TpProduto.Pedra, padrao.Tipo);
+            Assert.Equal("M2", padrao.xUnid);
+            Assert.Equal("GRANITOS", padrao.xCat.Descricao);
+
+            var cfg = new ImportaProdutosConfig { userHash = user.ID, TipoProduto = ImportaProdutosConfig.TpProduto.Pedra.ToString(), ProdutoPadrao = padrao };
+            cfg.SetNullables();
+            foreach (var d in new[] { "GRANITO A " + marca, "GRANITO B " + marca, "" })
+                cfg.Lista.Add(new ImportaProdutosConfig.DetalheProduto { Tipo = padrao.Tipo, xDesc = d, xUnid = "M2", xCat = padrao.xCat, PrecoUn = 300m, xNCM = padrao.xNCM });
+            var arquivo = Rascunho(cfg);
+            var ret = new ImportaProdutosService(user).ConsumirServico(arquivo);
+            arquivo.Delete();
+
+            Assert.Equal("", ret.Erro);
+            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Descrição não informada.");
+            DataTable tb = dal.ExecuteDataTable("SELECT Codigo, Tipo, Grupo, MetricaTxt, Preco FROM Produto WHERE Descricao LIKE '%" + marca + "' ORDER BY Descricao");
+            Assert.Equal(ret.Lista.Take(2).Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
+            Assert.All(tb.Rows.Cast<DataRow>(), r => Assert.True(Fn.GetInt(r, "Tipo") == 1 && Fn.GetInt(r, "Grupo") == 101 && Fn.GetString(r, "MetricaTxt") == "M2" && Fn.CDec(r["Preco"]) == 300m));
+        }
+
+        [Fact]
+        public void Prices_go_into_the_chosen_table_and_costs_into_Produto()
+        {
+            var tabela = new ObterListaService(ObterListaService.ListaConfig.TpLista.TabelaPrecos, user.ID).ConsumirServico().Dados.First(t => t.Descricao == "TABELA ATACADO");
+            var cfg = new ImportaPrecoCustoService(user).Config;
+            cfg.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarPreco;
+            cfg.TabelaPreco = tabela;
+            cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 102, PrecoUn = 140.5m });
+            cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 103, PrecoUn = 38m });
+            cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 105 });
+            var srv = new ImportaPrecoCustoService(cfg);
+            var arquivo = Rascunho(cfg);
+            var ret = srv.ConsumirServicoAsync(arquivo).Result;
+            arquivo.Delete();
+
+            Assert.Equal("", ret.Erro);
+            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Preço não informado.");
+            Assert.Equal("CUBA INOX 40X34", ret.Lista[0].xDesc);
+            Assert.Equal("140.5000", dal.GetData("SELECT Preco FROM TabelaPrecos_Produto WHERE CodTabela = " + tabela.Codigo + " AND CodProduto = 102", "Preco").Replace(',', '.'));
+
+            // costs: the JSON post (no draft), on Produto; an unknown product is refused
+            decimal custo = dal.ExecuteScalar("SELECT Custo FROM Produto WHERE Codigo = 103") is decimal c ? c : 0m;
+            var custos = new ImportaPrecoCustoService(user);
+            custos.Config.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarCusto;
+            custos.Config.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 103, CustoUn = custo + 1 });
+            custos.Config.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 987654, CustoUn = 1 });
+            var r2 = custos.ConsumirServico();
+            Assert.Equal(new[] { 1, 2 }, r2.Lista.Select(p => (int)p.cStatus));
+            Assert.Equal("Produto 987654 não encontrado.", r2.Lista[1].Erro);
+            Assert.Equal(custo + 1, Fn.CDec(dal.ExecuteScalar("SELECT Custo FROM Produto WHERE Codigo = 103")));
+            dal.ExecuteNonQuery("DELETE FROM TabelaPrecos_Produto WHERE CodTabela = " + tabela.Codigo + " AND CodProduto IN (102, 103)");
+        }
+    }
+}
