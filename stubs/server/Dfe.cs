@@ -66,17 +66,16 @@ namespace Peldedex.ServerStandIn
             if (cn == null) return Program.Json(c);
             c["Erro"] = "";
             if (Fiscal.I(c, "Acao") == 5) return await SalvarTabelas(c, cn);
-            int cod = Fiscal.I(c, "Codigo");
+            int cod = Fiscal.I(c, "Codigo"), acao = Fiscal.I(c, "Acao");
             var d = (await Db.ConsultaEm(cn, "SELECT * FROM web_dfe WHERE Codigo = @c", "@c", cod)).FirstOrDefault();
             if (d == null) return Fiscal.Erro(c, "Documento Não Localizado: " + cod);
-            switch (Fiscal.I(c, "Acao"))
+            switch (acao)
             {
                 case 2:
                     int tp = Fiscal.I(c, "tpEvento") != 0 ? Fiscal.I(c, "tpEvento") : Fiscal.I(c, "Situacao");
                     if (Sit(tp) == "SemManifestacao" || Fiscal.S(c, "NumeroProtocolo").Length == 0) return Fiscal.Erro(c, "Evento ou protocolo da manifestação não informado!");
                     await Fiscal.ExecutaEm(cn, "UPDATE web_dfe SET cSitConf = @s, NrProt = @p, xJust = @j, XmlEvento = @x WHERE Codigo = @c",
                         "@s", tp, "@p", Fiscal.S(c, "NumeroProtocolo"), "@j", Fiscal.S(c, "xJust"), "@x", Fiscal.S(c, "XML"), "@c", cod);
-                    d["cSitConf"] = tp;
                     break;
                 case 3:
                     c["Arquivo"] = req.Scheme + "://" + req.Host + "/API/DANFE?Codigo=" + cod + "&userHash=" + Uri.EscapeDataString(Fiscal.S(c, "userHash"));
@@ -85,13 +84,14 @@ namespace Peldedex.ServerStandIn
                     c["XML"] = d.Texto("Xml");
                     break;
                 default:
-                    return Fiscal.Erro(c, "Ação Não Disponível no Servidor: " + Fiscal.I(c, "Acao"));
+                    return Fiscal.Erro(c, "Ação Não Disponível no Servidor: " + acao);
             }
-            Fiscal.Preenche(c, "Chave", d.Texto("chNFe"));
-            Fiscal.Preenche(c, "Emissao", d["dhEmi"]);
-            Fiscal.Preenche(c, "Situacao", d.Int("cSitConf"));
-            Fiscal.Preenche(c, "Empresa", d.Int("Empresa"));
-            Fiscal.Preenche(c, "NumeroProtocolo", d.Texto("NrProt"));
+            // a download answers with the note as the server has it; ArmazenarRetorno (2) keeps what the program sent
+            Fiscal.Preenche(c, "Chave", d.Texto("chNFe"), acao != 2);
+            Fiscal.Preenche(c, "Emissao", d["dhEmi"], acao != 2);
+            Fiscal.Preenche(c, "Situacao", d.Int("cSitConf"), acao != 2);
+            Fiscal.Preenche(c, "Empresa", d.Int("Empresa"), acao != 2);
+            Fiscal.Preenche(c, "NumeroProtocolo", d.Texto("NrProt"), acao != 2);
             return Program.Json(c);
         }
 

@@ -62,11 +62,11 @@ namespace Peldedex.ServerStandIn
         {
             var (c, cn) = await Fiscal.Pedido(req);
             if (cn == null) return Program.Json(c);
-            int cod = Fiscal.I(c, "Codigo");
+            int cod = Fiscal.I(c, "Codigo"), acao = Fiscal.I(c, "Acao");
             var m = (await Db.ConsultaEm(cn, Sql + "WHERE m.Codigo = @c", "@c", cod)).FirstOrDefault();
             if (m == null) return Fiscal.Erro(c, "MDFe Não Localizado: " + cod);
             c["Erro"] = "";
-            switch (Fiscal.I(c, "Acao"))
+            switch (acao)
             {
                 case 1:
                     if (m.Int("cSitMDFe") > 1) return Fiscal.Erro(c, "O MDFe já foi transmitido (" + Status[m.Int("cSitMDFe")] + ")!");
@@ -95,18 +95,19 @@ namespace Peldedex.ServerStandIn
                     await Fiscal.ExecutaEm(cn, "UPDATE web_mdfe SET XmlDistribuicao = @x WHERE Codigo = @c", "@x", Fiscal.S(c, "XML"), "@c", cod);
                     break;
                 default:
-                    return Fiscal.Erro(c, "Ação Não Disponível no Servidor: " + Fiscal.I(c, "Acao"));
+                    return Fiscal.Erro(c, "Ação Não Disponível no Servidor: " + acao);
             }
-            Fiscal.Preenche(c, "Chave", m.Texto("Chave"));
-            Fiscal.Preenche(c, "NroMDFe", m.Int("nMDF"));
-            Fiscal.Preenche(c, "Emissao", m["dhEmi"]);
-            Fiscal.Preenche(c, "Situacao", m.Int("cSitMDFe"));
-            Fiscal.Preenche(c, "Empresa", m.Int("Empresa"));
-            Fiscal.Preenche(c, "NumeroProtocolo", m.Texto("NumeroProtocolo").Length > 0 ? m.Texto("NumeroProtocolo") : Fiscal.Tag(m.Texto("XmlDanfe"), "protMDFe", "nProt"));
-            Fiscal.Preenche(c, "NroProtocoloLote", m.Texto("NroProtocoloLote"));
-            Fiscal.Preenche(c, "NroLote", m.Int("NroLote"));
-            Fiscal.Preenche(c, "UrlConsulta", m.Texto("UrlConsulta"));
-            Fiscal.Preenche(c, "dhRecbto", m["dhRecbto"]);
+            // a query answers with the manifest as the server has it; a store (9) keeps what the program sent
+            Fiscal.Preenche(c, "Chave", m.Texto("Chave"), acao != 9);
+            Fiscal.Preenche(c, "NroMDFe", m.Int("nMDF"), acao != 9);
+            Fiscal.Preenche(c, "Emissao", m["dhEmi"], acao != 9);
+            Fiscal.Preenche(c, "Situacao", m.Int("cSitMDFe"), acao != 9);
+            Fiscal.Preenche(c, "Empresa", m.Int("Empresa"), acao != 9);
+            Fiscal.Preenche(c, "NumeroProtocolo", m.Texto("NumeroProtocolo").Length > 0 ? m.Texto("NumeroProtocolo") : Fiscal.Tag(m.Texto("XmlDanfe"), "protMDFe", "nProt"), acao != 9);
+            Fiscal.Preenche(c, "NroProtocoloLote", m.Texto("NroProtocoloLote"), acao != 9);
+            Fiscal.Preenche(c, "NroLote", m.Int("NroLote"), acao != 9);
+            Fiscal.Preenche(c, "UrlConsulta", m.Texto("UrlConsulta"), acao != 9);
+            Fiscal.Preenche(c, "dhRecbto", m["dhRecbto"], acao != 9);
             return Program.Json(c);
         }
 
@@ -216,11 +217,12 @@ namespace Peldedex.ServerStandIn
         public static string S(JsonObject c, string n) => c[n] is JsonValue v && v.TryGetValue(out string s) ? s : "";
         public static DateTime D(JsonObject c, string n) => DateTime.TryParse(S(c, n), CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) ? d : DateTime.MinValue;
 
-        /// <summary>Sets a field the request left empty (null, "" or 0).</summary>
-        public static void Preenche(JsonObject c, string n, object v)
+        /// <summary>Sets a field from the server's data: always, or (sempre false: the request carries the program's own state)
+        /// only when the request left it empty (null, "" or 0).</summary>
+        public static void Preenche(JsonObject c, string n, object v, bool sempre)
         {
             var a = c[n] as JsonValue;
-            if (a == null || (a.TryGetValue(out string s) && s.Length == 0) || (a.TryGetValue(out double d) && d == 0)) c[n] = JsonSerializer.SerializeToNode(v, Db.Json);
+            if (sempre || a == null || (a.TryGetValue(out string s) && s.Length == 0) || (a.TryGetValue(out double d) && d == 0)) c[n] = JsonSerializer.SerializeToNode(v, Db.Json);
         }
 
         public static async Task<int> ExecutaEm(string conexao, string sql, params object[] p)

@@ -9,6 +9,9 @@ using Peldedex.UI.Etiquetas;
 using Xunit;
 using ZebraPrinter = Peldedex.Business.Etiquetas.ZebraPrinter;
 
+// The program keeps its logged-in user in the static Fn.User, which the test classes set: they run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Enterprise.Tests
 {
     /// <summary>
@@ -55,7 +58,9 @@ namespace Enterprise.Tests
         {
             // sheet (Pimaco 6080): the server asks for a start position; 3 gives two blank positions before the three labels
             var folha = Grupo("Pimaco6080", 2);
-            Assert.True(folha.ObjEtiqueta is EtiquetaDefault && !folha.ObjEtiqueta.IsTermica && folha.ObjEtiqueta.AjustaPosicaoEtiqueta);
+            Assert.IsType<EtiquetaDefault>(folha.ObjEtiqueta);
+            Assert.False(folha.ObjEtiqueta.IsTermica);
+            Assert.True(folha.ObjEtiqueta.AjustaPosicaoEtiqueta);
             Assert.IsType<ZebraPrinter.Pimaco6080>(folha.ObjEtiqueta.Report);
             var linhas = ((ZebraPrinter.Dados.EtiquetaDataTable)folha.ObjEtiqueta.CriaDataSetEtiquetaSistema(3).Tables[0]).Rows.Cast<ZebraPrinter.Dados.EtiquetaRow>().ToList();
             Assert.Equal(new[] { "1", "1", null, null, null }, linhas.Select(r => r.isSimulacao));
@@ -64,7 +69,8 @@ namespace Enterprise.Tests
 
             // thermal model CM: one job per slab label, each with its code, texts and barcode
             var termica = Grupo("CM", 1);
-            Assert.True(termica.ObjEtiqueta is EtiquetaCM && termica.ObjEtiqueta.IsTermica && termica.ObjEtiqueta.ImprimeUmaPorVez);
+            Assert.IsType<EtiquetaCM>(termica.ObjEtiqueta);
+            Assert.True(termica.ObjEtiqueta.IsTermica && termica.ObjEtiqueta.ImprimeUmaPorVez);
             foreach (var etq in termica.ObjEtiqueta.Etiquetas)
             {
                 Assert.IsType<ZebraPrinter.EtiquetaChapa>(termica.ObjEtiqueta.GetReportEtiqueta(etq.Tipo));

@@ -72,9 +72,9 @@ namespace Enterprise.Tests
         [Fact]
         public void Products_take_the_template_and_are_written_into_Produto()
         {
-            // the template (Produto Modelo) the screen asks for first
+            // the template (Produto Modelo) the screen asks for first, as uiImportaProdutos.ObterProdutoPadrao(codigo) does
             var modelo = new ImportaProdutosService(user);
-            modelo.Config.ProdutoPadrao.Cod = 101;
+            modelo.Config.ProdutoPadrao = new ImportaProdutosConfig.DetalheProduto { Cod = 101 };
             var padrao = modelo.ConsumirServico().ProdutoPadrao;
             Assert.Equal(ImportaProdutosConfig.TpProduto.Pedra, padrao.Tipo);
             Assert.Equal("M2", padrao.xUnid);

@@ -31,8 +31,11 @@ namespace Enterprise.Tests
             int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
             Credencial cred = Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID);
             Assert.Equal("", cred.Erro);
-            Fn.SetUser(UserDefinition.GetUserDefinition(cred));
-            Assert.Equal("", Fn.User.Erro);
+            UserDefinition user = UserDefinition.GetUserDefinition(cred);
+            Assert.Equal("", user.Erro);
+            // as uiLogin does: the user's companies come from the company database
+            foreach (var e in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(e);
+            Fn.SetUser(user);
             var emp = Fn.User.Empresas[0];
             emp.CertificadoInfo = new Peldedex.Certificado.CertificadoInfo(emp) { Tipo = NFe.Settings.Empresa.TpCertificado.TpCertificadoArquivo };
             Assert.True(emp.CertificadoInfo.SetCertificado(Pfx(), "peldedex"), emp.CertificadoInfo.Erro);

@@ -112,8 +112,10 @@ namespace Enterprise.Tests
             byte[] dados = new byte[20000];
             new Random(1).NextBytes(dados);
             File.WriteAllBytes(Path.Combine(origem, "modulo.dll"), dados);
-            object antes = Peldedex.Properties.Settings.Default["AtualizaModulos"];
-            Peldedex.Properties.Settings.Default["AtualizaModulos"] = true;
+            // the dialog downloads only where the AtualizaModulos setting (internal Properties.Settings) is on
+            var settings = (System.Configuration.SettingsBase)typeof(Fn).Assembly.GetType("Peldedex.Properties.Settings").GetProperty("Default", BindingFlags.Static | BindingFlags.Public).GetValue(null);
+            object antes = settings["AtualizaModulos"];
+            settings["AtualizaModulos"] = true;
             try
             {
                 var f = new uiDownloadArquivo(new Uri(Path.Combine(origem, "modulo.dll")).AbsoluteUri);
@@ -125,7 +127,7 @@ namespace Enterprise.Tests
             }
             finally
             {
-                Peldedex.Properties.Settings.Default["AtualizaModulos"] = antes;
+                settings["AtualizaModulos"] = antes;
                 Directory.Delete(origem, true);
                 Directory.Delete(destino, true);
             }
@@ -170,6 +172,39 @@ namespace Enterprise.Tests
             Assert.Equal("10", obra.Numero);
             Assert.Equal("SALA 2", obra.EndCompl);
             Assert.Equal("CENTRO", obra.Bairro);
+        }
+
+        // ---- Records (ObjSave and Business/Cadastros) ----
+
+        [Fact]
+        public void Record_copied_from_another_takes_its_fields_too()
+        {
+            var origem = new Peldedex.Business.Cadastros.Cliente { Numero = "10", NomeFantasia = "LOJA A", Observacao = "CLIENTE ANTIGO" };
+            var copia = new Peldedex.Business.Cadastros.Cliente();
+            Assert.True(copia.SetData((object)origem));
+            Assert.Equal("10", copia.Numero);
+            Assert.Equal("LOJA A", copia.NomeFantasia);
+            Assert.Equal("CLIENTE ANTIGO", copia.Observacao);
+        }
+
+        // ---- NF-e XML data (Business/NFe/CriaXmlNFe) ----
+
+        [Fact]
+        public void Note_data_takes_the_environment_of_the_parameters()
+        {
+            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
+            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example")[0].getId);
+            var user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
+            // as uiLogin completes the user
+            if (user.Empresas == null || user.Empresas.Count == 0)
+                foreach (var emp in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(emp);
+            Fn.SetUser(user);
+            Fn.User.Config.Parametros.AMBIENTE = 2;
+            // seeded note 1 (stubs/server/seed-nfe.sql); homologação must reach the ide/tpAmb the XML is built from
+            var nfe = new Peldedex.Business.NFe.CriaXmlNFe(1);
+            Assert.Equal("", nfe.Mensagem);
+            Assert.Equal(global::NFe.Components.TipoAmbiente.taHomologacao, nfe.tpAmb);
+            Assert.Equal(2, nfe.DadosVenda.nrAmbiente);
         }
 
         // ---- MDF-e road modal (MileLor.ModalRodoviario) ----

@@ -210,7 +210,7 @@ namespace Peldedex.ClassesApoio
                     this.SmtpServer = new SmtpClient(this.User.EmailConfig.ServidorSmtp, Fn.CInt(this.User.EmailConfig.ServidorPorta));
                     this.SmtpServer.Host = this.User.EmailConfig.ServidorSmtp;
                     this.SmtpServer.EnableSsl = false;
-                    this.SmtpServer.UseDefaultCredentials = true;
+                    this.SmtpServer.UseDefaultCredentials = false;
                     this.SmtpServer.Credentials = new NetworkCredential(this.User.EmailConfig.UsuarioLogin, this.User.EmailConfig.UsuarioSenha);
                 
                 }
@@ -264,9 +264,9 @@ namespace Peldedex.ClassesApoio
             this.SmtpServer.Host = this.User.EmailConfig.ServidorSmtp;
             // SSL is enabled only when the ServidorSSL setting converts to 1.
             this.SmtpServer.EnableSsl = Fn.CInt(this.User.EmailConfig.ServidorSSL) == 1;
-            // Assigning Credentials afterwards replaces the default credentials, so the login and
-            // password are what gets sent.
-            this.SmtpServer.UseDefaultCredentials = true;
+            // The login and password are what gets sent (Mono's SmtpClient throws on
+            // UseDefaultCredentials = true, which Credentials below would replace anyway).
+            this.SmtpServer.UseDefaultCredentials = false;
             this.SmtpServer.Credentials = new NetworkCredential(this.User.EmailConfig.UsuarioLogin, this.User.EmailConfig.UsuarioSenha);
             this.SmtpServer.DeliveryMethod = SmtpDeliveryMethod.Network;
             this.SmtpServer.Timeout = 7000;

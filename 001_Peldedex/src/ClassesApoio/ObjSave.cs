@@ -665,7 +665,7 @@ namespace Peldedex.ClassesApoio
             List<System.Reflection.PropertyInfo> lstPropriedades = new List<PropertyInfo>();
             List<System.Reflection.FieldInfo> lstVariaveis = new List<FieldInfo>();
             // Keys are matched in lower case here, so the dictionary must use lower-case keys.
-            // SetData(Object) builds them that way for properties.
+            // SetData(Object) builds them that way.
             foreach (PropertyInfo p in this.GetType().GetProperties())
                 if(p.CanRead && p.CanWrite)
                   if (dictionary.ContainsKey(p.Name.ToLower()))
@@ -769,10 +769,8 @@ namespace Peldedex.ClassesApoio
                 {
                     try
                     {
-                        // Field names keep their original case, so with the lower-case key lookup
-                        // in SetData(Dictionary) a mixed-case field is not matched.
-                        if(!lst.ContainsKey(p.Name))
-                          lst.Add(p.Name, p.GetValue(obj));
+                        if(!lst.ContainsKey(p.Name.ToLower()))
+                          lst.Add(p.Name.ToLower(), p.GetValue(obj));
                     }
                     catch (Exception ex) { }
                 }

@@ -192,11 +192,6 @@ namespace Peldedex.Business.NFe {
                 DadosVenda.stChave = ClassesApoio.Fn.GetString(r, "stChave");
                 DadosVenda.stCodigoNf = ClassesApoio.Fn.GetString(r, "stCodigoNf");
                 DadosVenda.GMT = GMT;
-                // tpEmis and tpAmb are copied here, before the emission-type region below
-                // reassigns them. The values picked there reach DadosVenda only on a later LoadNFe
-                // call.
-                DadosVenda.tpEmis = (int)tpEmis;
-                DadosVenda.nrAmbiente = (int)tpAmb;
                 // Only model 65 is treated as NFC-e; every other value becomes NF-e.
                 if (GetModeloNfe(r) == 65) DadosVenda.Modelo = NFE_Capa.TiposModelo.NFCe;
                 else DadosVenda.Modelo = NFE_Capa.TiposModelo.NFe;
@@ -245,6 +240,8 @@ namespace Peldedex.Business.NFe {
                 else tpAmb = global::NFe.Components.TipoAmbiente.taHomologacao;
 
                 #endregion "Tipo de Emissao"
+                DadosVenda.tpEmis = (int)tpEmis;
+                DadosVenda.nrAmbiente = (int)tpAmb;
                 DoctstInfo = DadosVenda.stInfo;
                 return true;
             } catch (Exception ex) {

@@ -182,15 +182,15 @@ namespace Peldedex.Business.NFe
             if (String.IsNullOrEmpty(recibo))
                 return false;
             // The text may be a status message holding a line "Arquivo Xml: <path>". Only the
-            // first such line is used, and the path is lower-cased by the split.
+            // first such line is used; the path keeps its case.
             if (recibo.ToLower().Contains("Arquivo Xml:".ToLower()))
             {
-                var tx = Fn.Split(recibo, Environment.NewLine.ToString());
+                var tx = Fn.Split(recibo, Environment.NewLine.ToString(), false);
                 for (int t = 0; t < tx.Length; t++)
                 {
                     if (tx[t].ToLower().Contains("Arquivo Xml: ".ToLower()))
                     {
-                        string[] sub = tx[t].ToLower().Replace("Arquivo Xml:".ToLower(), "@").Split('@');
+                        string[] sub = System.Text.RegularExpressions.Regex.Replace(tx[t], "Arquivo Xml:", "@", System.Text.RegularExpressions.RegexOptions.IgnoreCase).Split('@');
                         return LerArquivoRetorno(new FileInfo(sub[1].Trim()));
                     }
                 }
