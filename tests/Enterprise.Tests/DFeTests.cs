@@ -16,6 +16,7 @@ namespace Enterprise.Tests
     /// for the company's documents, DFe reads the reply and SalvarTabelas hands it to the server stand-in; a recipient's
     /// manifestation goes to SEFAZ (ManifestaoDestinatario) and its reply to the server (AcoesDFe ArmazenarRetorno).
     /// </summary>
+    [Collection("Fiscal")]
     public class DFeTests
     {
         public DFeTests() { MDFeTests.Login(); }

@@ -14,6 +14,7 @@ namespace Enterprise.Tests
     /// Fiscal › MDFe as uiListaMDFeTransmissao joins it: the server stand-in's AcoesMDFe gives the XML, MDFe.TransmitirMDFe /
     /// EncerrarMDFe sign and send it to the SEFAZ stand-in (services of stubs/start; the company's certificate .run/cert).
     /// </summary>
+    [Collection("Fiscal")]
     public class MDFeTests
     {
         public static string Pfx([System.Runtime.CompilerServices.CallerFilePath] string fonte = "")
@@ -36,6 +37,14 @@ namespace Enterprise.Tests
             // as uiLogin does: the user's companies come from the company database
             foreach (var e in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(e);
             Fn.SetUser(user);
+            // the program keeps its fiscal folders beside its executable (here the test host's): give them the schemas, as the installer does
+            string origem = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NFe", "Schemas");
+            foreach (string xsd in Directory.GetFiles(origem, "*.xsd", SearchOption.AllDirectories))
+            {
+                string destino = Path.Combine(Fn.DiretorioAplicacao, "NFe", "Schemas") + xsd.Substring(origem.Length);
+                Directory.CreateDirectory(Path.GetDirectoryName(destino));
+                if (!File.Exists(destino)) File.Copy(xsd, destino);
+            }
             var emp = Fn.User.Empresas[0];
             emp.CertificadoInfo = new Peldedex.Certificado.CertificadoInfo(emp) { Tipo = NFe.Settings.Empresa.TpCertificado.TpCertificadoArquivo };
             Assert.True(emp.CertificadoInfo.SetCertificado(Pfx(), "peldedex"), emp.CertificadoInfo.Erro);
