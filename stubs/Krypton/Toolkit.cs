@@ -43,7 +43,8 @@ namespace ComponentFactory.Krypton.Toolkit
         public ContentValues Values { get; }
     }
 
-    public class KryptonTextBox : TextBox { }
+    // Krypton draws its text boxes from the palette: a BackColor set on one is kept but not shown.
+    public class KryptonTextBox : TextBox { public new Color BackColor { get; set; } }
 
     public class KryptonComboBox : ComboBox, ISupportInitialize
     {

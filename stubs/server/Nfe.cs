@@ -97,13 +97,13 @@ namespace Peldedex.ServerStandIn
         static async Task<string> Lista(JsonObject c, Pedido p)
         {
             var dados = await p.Consulta("SELECT c.Codigo NFeCod, c.dtEmissao NFeDtEm, c.nrModeloNF NFeMod, c.idEmitente NFeEmit, c.TipoNota NFeTp, " +
-                "CAST(c.NroNfe AS CHAR) NFeNr, n.stNaturezaOperacao NFeNatOp, CAST(i.nrCfop AS CHAR) NFeCfop, c.Chave NFeChave, " +
+                "CAST(c.NroNfe AS CHAR) NFeNr, n.stNaturezaOperacao NFeNatOp, CAST(i.cfop AS CHAR) NFeCfop, c.Chave NFeChave, " +
                 "COALESCE(NULLIF(d.RazaoSocial, ''), d.Nome) NFeDest, c.flFinalizado NFeIsFin, c.stStatus NFeCodStat, c.ValorTotal NFeTot " +
                 "FROM NFE_Capa c LEFT JOIN Empresa d ON d.Codigo = IF(c.idFornecedor <> 0, c.idFornecedor, c.idCliente) " +
-                "LEFT JOIN NFE_Produtos i ON i.nrNotaFiscal = c.Codigo AND i.nrCfop = (SELECT MIN(nrCfop) FROM NFE_Produtos WHERE nrNotaFiscal = c.Codigo) " +
-                "LEFT JOIN cad_NaturezasOperacoes n ON n.idCfop = i.nrCfop " +
+                "LEFT JOIN (SELECT nrNotaFiscal, MIN(nrCfop) cfop FROM NFE_Produtos GROUP BY nrNotaFiscal) i ON i.nrNotaFiscal = c.Codigo " +
+                "LEFT JOIN cad_NaturezasOperacoes n ON n.idCfop = i.cfop " +
                 "WHERE (@e = 0 OR c.idEmitente = @e) AND c.dtEmissao BETWEEN @i AND @f AND (@m = 0 OR c.nrModeloNF = @m) AND (@s = 999 OR c.stStatus = @s) " +
-                "GROUP BY c.Codigo ORDER BY c.nrModeloNF, c.NroNfe",
+                "ORDER BY c.nrModeloNF, c.NroNfe",
                 "@e", I(c, "Empresa"), "@i", D(c, "DataInicio"), "@f", D(c, "DataFim"), "@m", I(c, "Modelo"), "@s", I(c, "Situacao"));
             var lista = new JsonArray();
             foreach (var l in dados)

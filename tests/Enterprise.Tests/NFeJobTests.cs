@@ -1,0 +1,144 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using Peldedex.Business.NFe;
+using Peldedex.ClassesApoio;
+using Peldedex.Servicos;
+using Peldedex.UI;
+using Xunit;
+using static Peldedex.Servicos.ObterXmlNFe;
+
+namespace Enterprise.Tests
+{
+    /// <summary>
+    /// Fiscal › NFe and Funções SEFAZ as the program joins them: the server stand-in's NF-e endpoints (GetXMLNFe, EnviarEventosNFe,
+    /// UploadArquivosFiscais, InutilizarNumeracao) with the engine and the SEFAZ stand-in (services of stubs/start).
+    /// </summary>
+    public class NFeJobTests
+    {
+        static readonly Random Sorteio = new Random();
+
+        public NFeJobTests() { MDFeTests.Login(); }
+
+        static string Nota(int codigo) { return "SELECT Codigo, stStatus, ProtocoloNFE FROM NFE_Capa WHERE Codigo = " + codigo; }
+
+        /// <summary>A new finalized note of the company, made as seed-nfe.sql makes them, with a number of its own.</summary>
+        static int NovaNota()
+        {
+            var db = new DalHelper(Fn.User.ConexaoDB);
+            int cod = Fn.CInt(db.GetData("SELECT MAX(Codigo) AS M FROM NFE_Capa", "M", true)) + 1;
+            db.ExecuteNonQuery("INSERT INTO NFE_Capa (Codigo, NroNfe, dtEmissao, ValorTotal, stStatus, flFinalizado, idEmitente, idCliente, nrModeloNF) " +
+                "VALUES (@c, @n, @d, 57.80, 0, 1, 1, 2, 55)", CommandType.Text, db.CriarParametro("@c", DbType.Int32, cod),
+                db.CriarParametro("@n", DbType.Int32, Sorteio.Next(100000, 999999999)), db.CriarParametro("@d", DbType.DateTime, DateTime.Now));
+            db.ExecuteNonQuery("INSERT INTO NFE_Produtos (nrNotaFiscal, nrCodigoProduto, nrCfop, nrQuantidade, vrUnitario) VALUES (@c, 3, 5102, 2, 28.90)",
+                CommandType.Text, db.CriarParametro("@c", DbType.Int32, cod));
+            return cod;
+        }
+
+        /// <summary>As the list's DownloadXML: the server's XML of the note, saved under the download folder.</summary>
+        static GetXMLNFeConfig XmlDoServidor(int codigo)
+        {
+            var cfg = new GetXMLNFeConfig { Codigo = codigo, userHash = Fn.User.ID };
+            var sr = new ServerRequest(cfg);
+            Assert.True(cfg.LoadFromJson(sr.GetJsonResponse(cfg)), sr.Erro);
+            Assert.Equal("", cfg.Erro);
+            cfg.Arquivo = NFeAux.GetFolders(cfg.Empresa).PastaDownloadNFeDest + "\\" + cfg.Chave + ".xml";
+            Directory.CreateDirectory(Path.GetDirectoryName(cfg.Arquivo.Replace('\\', '/')));
+            Assert.True(cfg.GerarXML(), cfg.Erro);
+            return cfg;
+        }
+
+        /// <summary>As the list's Transmitir: FuncoesNFe.TransmitirNFeSefaz, then the queued files go to the server.</summary>
+        static GetXMLNFeConfig Transmite(int codigo)
+        {
+            var funcoes = new FuncoesNFe();
+            var cfg = funcoes.TransmitirNFeSefaz(XmlDoServidor(codigo));
+            Assert.Equal("", funcoes.MensagemErro);
+            Assert.Empty(uiVisualizaArquivos.TransmiteArquivos());
+            return cfg;
+        }
+
+        [Fact]
+        public void Transmitir_autoriza_a_nota_e_grava_o_protocolo()
+        {
+            var cfg = Transmite(NovaNota());
+            Assert.Equal(GerenciaCapaNFe.status.Autorizada, cfg.Situacao);
+            Assert.Matches(@"^\d{15}$", cfg.ProtocoloNFE);
+            DataRow r = Fn.ExecuteDataTable(Nota(cfg.Codigo)).Rows[0];
+            Assert.Equal(3, Fn.GetInt(r, "stStatus"));
+            Assert.Equal(cfg.ProtocoloNFE, Fn.GetString(r, "ProtocoloNFE"));
+        }
+
+        [Fact]
+        public void Cancelar_registra_o_evento_na_SEFAZ_e_no_servidor()
+        {
+            var nota = Transmite(NovaNota());
+            var ev = new EventosNFe(Fn.User);
+            ev.Config.Evento = "110111";
+            ev.Config.Chave = nota.Chave;
+            ev.Config.NrProtocolo = nota.ProtocoloNFE;
+            ev.Config.Motivo = "desistencia";
+            Assert.Equal("A justificativa deve ter no minimo 15 caracteres.", ev.Config.Valida());
+            ev.Config.Motivo = "desistencia do cliente apos a emissao";
+            Assert.Equal("", ev.Config.Valida());
+
+            // as uiListaNFeTransmissao.ProcessarEventos
+            ev.Config.ProcessaRetornoSefaz(new NFeAux(Fn.User.GetEmpresa(nota.Empresa)).NFe.EnviarEventoCancelamento(nota.Chave, nota.ProtocoloNFE, ev.Config.Motivo));
+            Assert.Equal("", ev.Config.Erro);
+            ev.Config.Empresa = nota.Empresa;
+            ev.Config.Acao = EventosNFe.NFeEventosConfig.TpAcao.ArmazenarXMLCancelamento;
+            var retorno = new EventosNFe.NFeEventosConfig();
+            Assert.True(retorno.LoadFromJson(new ServerRequest(ev).GetJsonResponse(ev.Config)));
+            Assert.Equal("", retorno.Erro);
+            Assert.Equal(4, Fn.GetInt(Fn.ExecuteDataTable(Nota(nota.Codigo)).Rows[0], "stStatus"));
+        }
+
+        [Fact]
+        public void Envio_sem_servidor_fica_pendente_e_sai_pelas_Pendencias()
+        {
+            string arquivo = Path.Combine(Path.GetTempPath(), "nfejob-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.WriteAllText(arquivo, "<procNFe versao=\"4.00\"/>");
+            var cfg = new UploadArquivosFiscais.UploadArquivosFiscaisConfig { userHash = Fn.User.ID };
+            Assert.True(cfg.AdicionaArquivo(arquivo));
+            Assert.True(cfg.TransmitirDepois());
+
+            Assert.Contains(uiVisualizaArquivos.PendenciaTransmissao(), p => p.TipoServico == NFeServiceConfig.TpServico.UploadArquivosFiscais);
+            Assert.Empty(uiVisualizaArquivos.TransmiteArquivos());
+            Assert.Empty(uiVisualizaArquivos.PendenciaTransmissao());
+            string nome = Path.GetFileName(arquivo);
+            Assert.Equal(nome, Fn.GetData("SELECT Nome FROM web_arquivo_fiscal WHERE Nome = '" + nome + "'", "Nome", false));
+        }
+
+        [Fact]
+        public void Inutilizar_homologa_na_SEFAZ_e_gera_as_notas_no_servidor()
+        {
+            int nr = Sorteio.Next(100000, 999999990);
+            var inut = new InutilizarNumeracao(Fn.User);
+            inut.Config.NroInicial = nr;
+            inut.Config.NroFinal = nr + 1;
+            inut.Config.Motivo = "numeracao pulada por falha no sistema";
+            Assert.Equal("", inut.Config.Valida());
+
+            // as uiFuncoes.btnInutilizar_Click
+            var aux = new NFeAux(Fn.User.Empresas[0]);
+            string ret = aux.NFe.NfeInutilizacao(inut.Config.AnoRed, nr.ToString(), (nr + 1).ToString(), inut.Config.Motivo, 55, 1, aux.Settings.VersaoNFe);
+            Assert.Contains("homologado", ret.ToLower());
+            inut.Config.Empresa = Fn.User.Empresas[0].Codigo;
+            inut.Config.ProcessaRetornoSefaz(ret);
+            Assert.Equal("", inut.Config.Erro);
+            var resposta = new InutilizarNumeracao.NFeInutilizarConfig();
+            Assert.True(resposta.LoadFromJson(new ServerRequest(inut).GetJsonResponse(inut.Config)));
+            Assert.Equal("", resposta.Erro);
+            Assert.Equal("2", Fn.GetData("SELECT COUNT(*) AS N FROM NFE_Capa WHERE stStatus = 13 AND NroNfe IN (" + nr + ", " + (nr + 1) + ")", "N", true));
+        }
+
+        [Fact]
+        public void Validacao_local_recusa_XML_fora_do_schema()
+        {
+            var cfg = XmlDoServidor(NovaNota());
+            File.WriteAllText(cfg.Arquivo, File.ReadAllText(cfg.Arquivo).Replace("<mod>55</mod>", "<mod>57</mod>"));
+            Assert.Contains("'57'", new NFeAux(Fn.User.Empresas[0]).NFe.ValidarArquivoXML(cfg.Arquivo));
+        }
+    }
+}
