@@ -205,14 +205,14 @@ namespace Peldedex.ServerStandIn
             int acao = I(c, "Acao") > 0 ? I(c, "Acao") : E(req.Query["Acao"].ToString(), TpAcao), tabela = I(c["TabelaPreco"], "Codigo");
             if (acao == 0) return "Ação não informada.";
             if (tabela > 0 && acao != 1 && await Linha(cx, "SELECT Codigo FROM TabelaPrecos WHERE Codigo = @c", "@c", tabela) == null) return "Tabela de preços " + tabela + " não encontrada.";
-            string campo = acao == 1 ? "Custo" : acao == 2 ? "Margem" : "Preco", nome = acao == 1 ? "Custo" : acao == 2 ? "Margem" : "Preço";
+            string campo = acao == 1 ? "Custo" : acao == 2 ? "Margem" : "Preco", falta = acao == 1 ? "Custo não informado." : acao == 2 ? "Margem não informada." : "Preço não informado.";
             await Processa(c, async r =>
             {
                 var p = await Linha(cx, "SELECT Descricao FROM Produto WHERE Codigo = @c", "@c", I(r, "Cod"));
                 if (p == null) return "Produto " + I(r, "Cod") + " não encontrado.";
                 if (T(r, "xDesc").Length == 0) r["xDesc"] = p.Texto("Descricao");
                 decimal v = D(r, acao == 1 ? "CustoUn" : acao == 2 ? "Margem" : "PrecoUn");
-                if (v <= 0) return nome + " não informado.";
+                if (v <= 0) return falta;
                 if (acao == 1 || tabela == 0) await Executa(cx, "UPDATE Produto SET " + campo + " = @v WHERE Codigo = @c", "@v", v, "@c", I(r, "Cod"));
                 else await Executa(cx, "INSERT INTO TabelaPrecos_Produto (CodTabela, CodProduto, " + campo + ") VALUES (@t, @c, @v) ON DUPLICATE KEY UPDATE " + campo + " = @v",
                                    "@t", tabela, "@c", I(r, "Cod"), "@v", v);

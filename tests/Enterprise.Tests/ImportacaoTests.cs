@@ -125,6 +125,7 @@ namespace Enterprise.Tests
             Assert.Equal(new[] { 1, 2 }, r2.Lista.Select(p => (int)p.cStatus));
             Assert.Equal("Produto 987654 não encontrado.", r2.Lista[1].Erro);
             Assert.Equal(custo + 1, Fn.CDec(dal.ExecuteScalar("SELECT Custo FROM Produto WHERE Codigo = 103")));
+            dal.ExecuteNonQuery("UPDATE Produto SET Custo = " + custo.ToString(System.Globalization.CultureInfo.InvariantCulture) + " WHERE Codigo = 103");
             dal.ExecuteNonQuery("DELETE FROM TabelaPrecos_Produto WHERE CodTabela = " + tabela.Codigo + " AND CodProduto IN (102, 103)");
         }
     }

@@ -3342,6 +3342,17 @@ namespace Peldedex.ClassesApoio
             }
         }
 
+        /// <summary>
+        /// Abre o arquivo com o programa associado a ele. No Mono (Linux) Process.Start não abre um
+        /// documento (recusa com "Access denied"): lá quem o abre é o xdg-open da área de trabalho.
+        /// </summary>
+        public static void AbrirArquivo(string arquivo)
+        {
+            if (Environment.OSVersion.Platform == PlatformID.Unix)
+                System.Diagnostics.Process.Start("xdg-open", "\"" + arquivo + "\"");
+            else System.Diagnostics.Process.Start(arquivo);
+        }
+
         public static string ExportDataTable(DataTable Dt, bool Open, bool isHtml)
         {
 

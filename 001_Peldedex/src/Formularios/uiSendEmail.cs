@@ -107,7 +107,7 @@ namespace Peldedex.Formularios
                 int Indice = Convert.ToInt32(GridAnexos.Rows[e.RowIndex].Cells["Indice"].Value);
                 if (GridAnexos.Columns[e.ColumnIndex].Name == "btnAbrirArquivo")
                 {
-                    Process.Start(Anexos[Indice].CaminhoArquivo);
+                    Fn.AbrirArquivo(Anexos[Indice].CaminhoArquivo);
                 }
 
                 if (GridAnexos.Columns[e.ColumnIndex].Name == "btnExcluir")

@@ -73,7 +73,7 @@ namespace Peldedex.UI
 
                 if (GridAnexos.Columns[e.ColumnIndex].Name == btnAbrirArquivo.Name)
                 {
-                    System.Diagnostics.Process.Start(Arquivos[index].Arquivo);
+                    Fn.AbrirArquivo(Arquivos[index].Arquivo);
                 }
                 if (GridAnexos.Columns[e.ColumnIndex].Name == btnExcluir.Name)
                 {

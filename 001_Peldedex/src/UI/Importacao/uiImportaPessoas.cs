@@ -427,7 +427,7 @@ namespace Peldedex.UI.Importacao
             if (string.IsNullOrEmpty(driveName)) return;
 
             //Abrindo o excel modelo para o usuario
-            System.Diagnostics.Process.Start(driveName);
+            Fn.AbrirArquivo(driveName);
         }
 
         private void btnTransmitirServidor_Click(object sender, EventArgs e)

@@ -986,7 +986,7 @@ namespace Peldedex.UI.Importacao
             dt.AcceptChanges();
             file = Fn.ExportDataTable(dt);
             if (String.IsNullOrEmpty(file)) return;
-            System.Diagnostics.Process.Start(file);
+            Fn.AbrirArquivo(file);
         }
 
         private void btnTransmitirServidor_Click(object sender, EventArgs e)

@@ -321,7 +321,7 @@ namespace Peldedex.UI.Importacao
             dtc.AcceptChanges();
             string fileLoc = Fn.ExportDataTable(dtc);
             if (string.IsNullOrEmpty(fileLoc)) return;
-            System.Diagnostics.Process.Start(fileLoc);
+            Fn.AbrirArquivo(fileLoc);
         }
         /// <summary>
         /// The local file, when present, is what gets sent. Only on success is the grid replaced by

@@ -404,7 +404,7 @@ namespace Peldedex.UI.Importacao
             // An empty path means the export produced no file, so nothing is opened. Otherwise the
             // file opens with the shell's default program.
             if (string.IsNullOrEmpty(si)) return;            
-            Process.Start(si);
+            Fn.AbrirArquivo(si);
         }
 
         private async void btnTransmitirServidor_Click(object sender, EventArgs e)

@@ -482,7 +482,7 @@ namespace Peldedex.UI.Fiscal.NFe
                         // A successful download leaves the local path in cfg.Arquivo, which is
                         // opened with its associated program.
                         if (cfg.Erro.Length > 0) Fn.msgBox(cfg.Erro);
-                        else System.Diagnostics.Process.Start(cfg.Arquivo);
+                        else Fn.AbrirArquivo(cfg.Arquivo);
 
                     }
                 }
