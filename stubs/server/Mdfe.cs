@@ -249,28 +249,32 @@ namespace Peldedex.ServerStandIn
             return s % 11 < 2 ? 0 : 11 - s % 11;
         }
 
-        /// <summary>A one-page A4 PDF, written by hand: a bold title, a rule, then the lines (Helvetica, WinAnsi).</summary>
+        /// <summary>A plain A4 PDF, written by hand: a bold title, a rule, then the lines (Courier, WinAnsi), 60 to a page.</summary>
         public static byte[] Pdf(string titulo, IEnumerable<string> linhas)
         {
             static string Esc(string t) => t.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
-            var conteudo = new StringBuilder("BT /F2 12 Tf 40 800 Td (" + Esc(titulo) + ") Tj ET 0.5 w 40 790 m 555 790 l S BT /F1 9 Tf 12 TL 40 772 Td");
-            foreach (var l in linhas.Take(60)) conteudo.Append(" (" + Esc(l) + ") Tj T*");
-            conteudo.Append(" ET");
-            var obj = new[]
+            var objs = new List<string> { "<</Type/Catalog/Pages 2 0 R>>", "", "<</Type/Font/Subtype/Type1/BaseFont/Courier/Encoding/WinAnsiEncoding>>",
+                "<</Type/Font/Subtype/Type1/BaseFont/Helvetica-Bold/Encoding/WinAnsiEncoding>>" };
+            var kids = new List<string>();
+            foreach (var pag in linhas.DefaultIfEmpty("").Chunk(60))
             {
-                "<</Type/Catalog/Pages 2 0 R>>", "<</Type/Pages/Kids[3 0 R]/Count 1>>",
-                "<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]/Resources<</Font<</F1 4 0 R/F2 5 0 R>>>>/Contents 6 0 R>>",
-                "<</Type/Font/Subtype/Type1/BaseFont/Helvetica/Encoding/WinAnsiEncoding>>", "<</Type/Font/Subtype/Type1/BaseFont/Helvetica-Bold/Encoding/WinAnsiEncoding>>",
-                "<</Length " + conteudo.Length + ">>\nstream\n" + conteudo + "\nendstream"
-            };
+                var s = new StringBuilder(kids.Count == 0 ? "BT /F2 12 Tf 40 800 Td (" + Esc(titulo) + ") Tj ET 0.5 w 40 790 m 555 790 l S " : "");
+                s.Append("BT /F1 8.5 Tf 12 TL 40 772 Td");
+                foreach (var l in pag) s.Append(" (" + Esc(l) + ") Tj T*");
+                s.Append(" ET");
+                objs.Add("<</Length " + s.Length + ">>\nstream\n" + s + "\nendstream");
+                objs.Add("<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]/Resources<</Font<</F1 3 0 R/F2 4 0 R>>>>/Contents " + objs.Count + " 0 R>>");
+                kids.Add(objs.Count + " 0 R");
+            }
+            objs[1] = "<</Type/Pages/Kids[" + string.Join(" ", kids) + "]/Count " + kids.Count + ">>";
             var pdf = new StringBuilder("%PDF-1.4\n");
-            var xref = new StringBuilder("xref\n0 " + (obj.Length + 1) + "\n0000000000 65535 f \n");
-            for (int i = 0; i < obj.Length; i++)
+            var xref = new StringBuilder("xref\n0 " + (objs.Count + 1) + "\n0000000000 65535 f \n");
+            for (int i = 0; i < objs.Count; i++)
             {
                 xref.Append(pdf.Length.ToString("D10") + " 00000 n \n");
-                pdf.Append(i + 1 + " 0 obj\n" + obj[i] + "\nendobj\n");
+                pdf.Append(i + 1 + " 0 obj\n" + objs[i] + "\nendobj\n");
             }
-            pdf.Append(xref + "trailer\n<</Size " + (obj.Length + 1) + "/Root 1 0 R>>\nstartxref\n" + pdf.Length + "\n%%EOF\n");
+            pdf.Append(xref + "trailer\n<</Size " + (objs.Count + 1) + "/Root 1 0 R>>\nstartxref\n" + pdf.Length + "\n%%EOF\n");
             return Encoding.Latin1.GetBytes(pdf.ToString());
         }
     }

@@ -138,7 +138,8 @@ namespace Peldedex.ServerStandIn
             if (!danfe) return "";
             if (xml.Length == 0) return "Não Foi Possível Obter o XML da Nota Fiscal!";
             string id = Db.NovoToken() + ".pdf";
-            Danfes[id] = Pdf(Danfe(XDocument.Parse(xml), n.Int("stStatus")));
+            var linhas = Danfe(XDocument.Parse(xml), n.Int("stStatus"));
+            Danfes[id] = Fiscal.Pdf(linhas[0], linhas.Skip(2));
             c["Arquivo"] = p.Req.Scheme + "://" + p.Req.Host + "/API/Danfe/" + id;
             return "";
         }
@@ -252,31 +253,6 @@ namespace Peldedex.ServerStandIn
                 ("Desconto", "vDesc"), ("Valor total da nota", "vNF") })
                 l.Add(string.Format(Inv, "  {0,-30} {1,14:N2}", rotulo, decimal.Parse(V(tot, campo) is { Length: > 0 } t ? t : "0", Inv)));
             return l.Where((s, i) => s.Length > 0 || i == 0 || l[i - 1].Length > 0).ToList();
-        }
-
-        /// <summary>A plain PDF (Courier, WinAnsi) with the lines, 70 to an A4 page.</summary>
-        static byte[] Pdf(List<string> linhas)
-        {
-            var objs = new List<string> { "<</Type/Catalog/Pages 2 0 R>>", "", "<</Type/Font/Subtype/Type1/BaseFont/Courier/Encoding/WinAnsiEncoding>>" };
-            var kids = new List<string>();
-            foreach (var pag in linhas.Chunk(70))
-            {
-                var s = new StringBuilder("BT /F1 8.5 Tf 11 TL 30 810 Td\n");
-                foreach (var l in pag) s.Append('(').Append(l.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T*\n");
-                s.Append("ET");
-                objs.Add("<</Length " + s.Length + ">>\nstream\n" + s + "\nendstream");
-                objs.Add("<</Type/Page/Parent 2 0 R/MediaBox[0 0 595 842]/Resources<</Font<</F1 3 0 R>>>>/Contents " + objs.Count + " 0 R>>");
-                kids.Add(objs.Count + " 0 R");
-            }
-            objs[1] = "<</Type/Pages/Kids[" + string.Join(" ", kids) + "]/Count " + kids.Count + ">>";
-            var pdf = new StringBuilder("%PDF-1.4\n");
-            var pos = new List<int>();
-            for (int i = 0; i < objs.Count; i++) { pos.Add(pdf.Length); pdf.Append(i + 1).Append(" 0 obj\n").Append(objs[i]).Append("\nendobj\n"); }
-            int xref = pdf.Length;
-            pdf.Append("xref\n0 ").Append(objs.Count + 1).Append("\n0000000000 65535 f \n");
-            foreach (int p in pos) pdf.Append(p.ToString("D10")).Append(" 00000 n \n");
-            pdf.Append("trailer\n<</Size ").Append(objs.Count + 1).Append("/Root 1 0 R>>\nstartxref\n").Append(xref).Append("\n%%EOF\n");
-            return Encoding.Latin1.GetBytes(pdf.ToString());
         }
 
         /// <summary>NFeEventosConfig (Acao 0 ArmazenarXML, 2 ArmazenarXMLCancelamento): keeps the event's procEventoNFe in NFE_Eventos;
