@@ -159,6 +159,10 @@ namespace Sefaz
             long.TryParse(r.D("ultNSU")?.InnerText, out long ult);
             var one = r.D("NSU");
             var docs = (one != null ? mine.Where(d => d.Nsu == long.Parse(one.InnerText)) : mine.Where(d => d.Nsu > ult).Take(50)).ToList();
+            // consChNFe: only the note of that key, to its emitter or recipient
+            string ch = r.D("chNFe")?.InnerText;
+            if (ch != null) docs = s.St.Notes.TryGetValue(ch, out var nota) && (nota.Emit == cnpj || nota.Dest == cnpj)
+                ? new List<Doc> { new Doc { Cnpj = cnpj, Key = ch, Schema = "procNFe" } } : new List<Doc>();
             return X("retDistDFeInt", V("1.01"), X("tpAmb", r.T("tpAmb")), X("verAplic", Ver),
                 docs.Count > 0 ? new[] { X("cStat", 138), X("xMotivo", "Documento localizado") } : new[] { X("cStat", 137), X("xMotivo", "Nenhum documento localizado") },
                 X("dhResp", Store.Now()), X("ultNSU", (one != null ? long.Parse(one.InnerText) : docs.Count > 0 ? docs[^1].Nsu : max).ToString("D15")), X("maxNSU", max.ToString("D15")),

@@ -26,22 +26,24 @@ namespace Peldedex.ServerStandIn
             app.MapGet("/API/GetUserDefinition", GetUserDefinition);
         }
 
-        /// <summary>ClassesApoio.ServerInfo: Status 1 (Conectado) when the database answers, 2 (Erro) with the reason otherwise.</summary>
+        /// <summary>ClassesApoio.ServerInfo: Status 1 (Conectado) when the database answers, 2 (Erro) with the reason otherwise;
+        /// VersaoDLL from Configuracao VERSAO_DLL, the update's files (Atualizacoes) from the download folder.</summary>
         public static async Task<IResult> ServerInfo(HttpRequest req)
         {
-            string erro = await TestaBanco(Db.Conexao);
+            string erro = await TestaBanco(Db.Conexao), servidor = req.Scheme + "://" + req.Host, download = servidor + "/Download";
+            var versao = erro.Length == 0 ? await Db.Linha("SELECT Valor FROM Configuracao WHERE Parametro = 'VERSAO_DLL'") : null;
             return Program.Json(new
             {
-                Status = erro.Length == 0 ? 1 : 2, VersaoDLL = "", AppServer = req.Scheme + "://" + req.Host, DownloadFolder = "",
-                Erro = erro, Atualizacoes = new string[0], AppFile = "", AppInstall = ""
+                Status = erro.Length == 0 ? 1 : 2, VersaoDLL = versao.Texto("Valor"), AppServer = servidor, DownloadFolder = download,
+                Erro = erro, Atualizacoes = Downloads.Atualizacoes().Select(f => download + "/" + f), AppFile = "", AppInstall = ""
             });
         }
 
-        /// <summary>SchemaInfo: this server keeps no schema package (FileName empty); Versao is the NFe layout in use.</summary>
-        static async Task<IResult> GetSchemas()
+        /// <summary>SchemaInfo: the server's schema package (Downloads) and, as Versao, the NFe layout in use.</summary>
+        static async Task<IResult> GetSchemas(HttpRequest req)
         {
             var p = await Db.Linha("SELECT Valor FROM Configuracao WHERE Parametro = 'NFE_VERSAO'");
-            return Program.Json(new { Url = "", Erro = "", Versao = p.Texto("Valor"), FileName = "" });
+            return Program.Json(new { Url = req.Scheme + "://" + req.Host + "/Schemas/" + Downloads.ArquivoSchemas, Erro = "", Versao = p.Texto("Valor"), FileName = Downloads.ArquivoSchemas });
         }
 
         /// <summary>Peldedex.Empresa (the licence record) from web_empresa.</summary>

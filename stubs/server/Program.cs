@@ -22,6 +22,8 @@ namespace Peldedex.ServerStandIn
             Dfe.Map(app);
             Etiquetas.Map(app);
             Importacao.Map(app);
+            Downloads.Map(app);
+            Suporte.Map(app);
             app.MapGet("/Services.aspx", (HttpRequest req) =>
             {
                 string acao = req.Query["action"];

@@ -23,6 +23,8 @@ CREATE TABLE IF NOT EXISTS web_usuario_empresa (
 -- Permitido per code of 001_Peldedex/src/Permissao.cs; codes without a row are allowed by the program
 CREATE TABLE IF NOT EXISTS web_permissao (CodUsuario INT NOT NULL, CodPermissao INT NOT NULL, Permitido TINYINT(1) NOT NULL, PRIMARY KEY (CodUsuario, CodPermissao));
 -- Tipo L: login session (Credencial.Hash); B: database key of GerarChaveAcessoBD, until Expira
+-- error reports of the program (Services.asmx EnviarEmailErro), for support to read
+CREATE TABLE IF NOT EXISTS web_erro (Codigo INT NOT NULL AUTO_INCREMENT PRIMARY KEY, Mensagem LONGTEXT NOT NULL, Recebido DATETIME NOT NULL);
 CREATE TABLE IF NOT EXISTS web_sessao (
   Hash CHAR(64) NOT NULL PRIMARY KEY, Tipo CHAR(1) NOT NULL, CodUsuario INT NOT NULL, CodEmpresa INT NOT NULL, Criada DATETIME NOT NULL, Expira DATETIME NULL
 );

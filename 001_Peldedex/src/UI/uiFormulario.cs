@@ -450,9 +450,8 @@ namespace Peldedex.UI
 			Retorno.Append("https://chat.chatra.io/?isModern=true#hostId=YOUR_CHATRA_HOST_ID&mode=widget&buttonType=round&lang=pt&currentPage=PeldedexWeb&isModern=true&groupId=YOUR_CHATRA_GROUP_ID");
 			try
 			{
-				// Process.Start on a URL opens the default browser. Any failure is ignored
-				// silently.
-				Process.Start(Retorno.ToString());
+				// The address opens in the default browser. Any failure is ignored silently.
+				Fn.AbrirArquivo(Retorno.ToString());
 			}
 			catch (Exception)
 			{

@@ -182,8 +182,7 @@ namespace Peldedex.Business.NFe
                 return oNfeLotes;
             }
 
-            // Files that already carry a signature skip signing and go straight to validation of
-            // the original path.
+            // Files that already carry a signature skip signing and go straight to validation.
             if (cAssinado == false)
             {
                 Wait.Update("Assinando o Documento");
@@ -210,6 +209,13 @@ namespace Peldedex.Business.NFe
                 oNfeLotes.CaminhoArquivo = pathfile;
                 // The caller's file is overwritten with the signed content.
                 Fn.Copy(pathfile, sFileAsigned);                
+            }
+            else
+            {
+                // A signed file goes where the signing would have left it, where the distribution
+                // looks for the note.
+                pathfile = PathXmlAssinado(scChaveAcesso);
+                Fn.Copy(sFile, pathfile);
             }
 
             string sValidarArquivoXML = NFeAux.NFe.ValidarArquivoXML(pathfile);
@@ -307,6 +313,7 @@ namespace Peldedex.Business.NFe
             if (!fExist)
             {
                 oNfeLotes.Mensagem = "Não foi possivel localizar o arquivo " + Fn.VbCrLf + sSearch;
+                oNfeLotes.Status = NFE_Lotes.status.Erro;
                 return oNfeLotes;
             }
 

@@ -446,7 +446,7 @@ namespace Peldedex.Business.NFe
                 {
                     string[] dos;
 
-                    dos = Fn.Split(this.Arquivo.FullName, "-");
+                    dos = Fn.Split(this.Arquivo.Name, "-");
                     for (int a = 0; a < dos.Length; a++)
                     {
                         if (dos[a].Contains(this.Cnpj))

@@ -9,8 +9,9 @@ namespace Peldedex.UI.Importacao
     /// </summary>
     public class uiImportaCustos : uiImportaTabelaPrecos
     {
-        public uiImportaCustos()
+        public uiImportaCustos() : base(ImportaPrecoCustoConfig.TpAcao.AtualizarCusto)
         {
+            Name = "uiImportaCustos";
             // Set before hiding columns, since the inherited screen is reconfigured afterwards for
             // this action.
             Servico.Config.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarCusto;

@@ -8,8 +8,9 @@ namespace Peldedex.UI.Importacao
     /// </summary>
     public class uiImportaMargem : uiImportaTabelaPrecos
     {
-        public uiImportaMargem()
+        public uiImportaMargem() : base(ImportaPrecoCustoConfig.TpAcao.AtualizarMargem)
         {
+            Name = "uiImportaMargem";
             // Fixes the action to margin update; the price table is replaced by an empty one
             // below.
             Servico.Config.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarMargem;

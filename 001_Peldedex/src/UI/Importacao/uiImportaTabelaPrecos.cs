@@ -18,12 +18,15 @@ namespace Peldedex.UI.Importacao
         private bool verificouServidor = false;
         private List<DropValue> __tabelas;
 
-        public uiImportaTabelaPrecos()
+        public uiImportaTabelaPrecos() : this(ImportaPrecoCustoConfig.TpAcao.AtualizarPreco) { }
+
+        protected uiImportaTabelaPrecos(ImportaPrecoCustoConfig.TpAcao acao)
         {
             Empresa = Fn.User.Empresas[0];
-            // Carrega a Configuração Local            
-            Servico = new ImportaPrecoCustoService(GetLocalConfig());
-            Servico.Config.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarPreco;
+            // Carrega a Configuração Local (o arquivo da ação desta tela)
+            Servico = new ImportaPrecoCustoService(new ImportaPrecoCustoConfig() { Acao = acao });
+            Servico.Config = GetLocalConfig();
+            Servico.Config.Acao = acao;
             // Code 0 means no branch was saved, so the first company of the user stays selected.
             if (Servico.Config.Filial.Codigo != 0)
                 Empresa = Fn.User.GetEmpresa(Servico.Config.Filial.Codigo);

@@ -155,15 +155,17 @@ namespace NFe.Service
         {
         }
 
-        /// <summary>Grava em arqSaida o procNFe do retDistDFeInt; devolve arqSaida ou "Erro: ...".</summary>
-        public string ObterXmlNFe(string arqRetorno, string arqSaida)
+        /// <summary>Grava em arqSaida o procNFe da chave chNFe do retDistDFeInt; devolve arqSaida ou "Erro: ...".</summary>
+        public string ObterXmlNFe(string arqRetorno, string arqSaida, string chNFe)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(arqRetorno);
             foreach (XmlElement zip in doc.GetElementsByTagName("docZip"))
             {
                 if (!zip.GetAttribute("schema").StartsWith("procNFe")) continue;
-                File.WriteAllText(arqSaida, TaskDFeRecepcao.Descompactar(zip.InnerText));
+                string xml = TaskDFeRecepcao.Descompactar(zip.InnerText);
+                if (!xml.Contains("<chNFe>" + chNFe + "</chNFe>")) continue;
+                File.WriteAllText(arqSaida, xml);
                 return arqSaida;
             }
             return "Erro: " + Fn.LerNodeInfoProt(doc.GetElementsByTagName("retDistDFeInt"), "xMotivo");

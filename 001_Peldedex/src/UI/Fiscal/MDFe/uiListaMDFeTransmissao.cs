@@ -365,6 +365,7 @@ namespace Peldedex.UI.Fiscal.MDFe {
                                         Fn.msgBox(data.Erro);
                                         return;
                                     }
+                                    System.Diagnostics.Process.Start("iexplore.exe", data.Arquivo);
                                     return;
                                 }
                                 if (data.Acao == AcoesMDFeConfig.TpAcao.GerarXML || data.Acao == AcoesMDFeConfig.TpAcao.ObterXMLAssinado || data.Acao == AcoesMDFeConfig.TpAcao.DownloadXML) {

@@ -155,11 +155,11 @@ namespace Peldedex.UI.Fiscal.NFe
                     if (pos == -1)
                     {
                         ListaPeriodo.Add(new DropValue(Periodo, Periodo));
-                        ClassesApoio.Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
 
-                        // Selecting the new entry with the handler attached would re-enter this
-                        // method, so it is detached around the assignment.
+                        // Refilling the list and selecting the new entry with the handler attached
+                        // would re-enter this method, so it is detached around both.
                         cmbFiltroData.SelectedIndexChanged -= new EventHandler(cmbFiltroData_SelectedIndexChanged);
+                        ClassesApoio.Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
                         cmbFiltroData.SelectedValue = Periodo;
                         cmbFiltroData.SelectedIndexChanged += new EventHandler(cmbFiltroData_SelectedIndexChanged);
                         cmbFiltroData.Refresh();
@@ -252,7 +252,7 @@ namespace Peldedex.UI.Fiscal.NFe
                 string di = arrData[0];
                 string df = arrData[1];
                 cfg.DataInicio = Peldedex.ClassesApoio.Fn.SetDateTime(di.Replace(" ", string.Empty).Trim());
-                cfg.DataFim = Peldedex.ClassesApoio.Fn.SetDateTime(df.Replace(" ", string.Empty).Trim());
+                cfg.DataFim = Fn.AbsoluteEnd(Peldedex.ClassesApoio.Fn.SetDateTime(df.Replace(" ", string.Empty).Trim()));
             }
             else
             {
@@ -754,9 +754,9 @@ namespace Peldedex.UI.Fiscal.NFe
                     data.Erro = string.Empty;
                     cfg.Arquivo = cfg.ArquivoDistribuicao;
                     cfg.LerXML(cfg.ArquivoDistribuicao);
-                    cfg.Situacao = GerenciaCapaNFe.status.Autorizada;
+                    if (cfg.Situacao != GerenciaCapaNFe.status.Cancelada) cfg.Situacao = GerenciaCapaNFe.status.Autorizada;
                     cfg.IsDistribuicao = true;
-                    // The stored record is marked authorized and as distribution before the
+                    // The stored record (unless cancelled) is marked authorized and as distribution before the
                     // upload. An upload failure therefore leaves the local data already updated,
                     // which is what the message below tells the user.
                     cfg.Update();
