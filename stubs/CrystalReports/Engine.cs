@@ -12,7 +12,7 @@ using System.IO;
 using System.Linq;
 using CrystalDecisions.Shared;
 
-// the program's CrystalInstalled check reports this assembly as Crystal Reports 13
+// the version of the Crystal Reports runtime it stands for
 [assembly: System.Reflection.AssemblyVersion("13.0.0.0")]
 
 namespace CrystalDecisions.CrystalReports.Engine

@@ -1,12 +1,9 @@
-using System;
-using System.Linq;
-using System.Reflection;
+using CrystalDecisions.CrystalReports.Engine;
 
 namespace Peldedex.ClassesApoio
 {
     /// <summary>
-    /// Verifica se as dlls do Crystal Reports estão presentes (carregadas ou ao lado do programa)
-    /// e qual a versão encontrada.
+    /// Verifica a versão das dlls do Crystal Reports que o programa usa.
     /// </summary>
     public class CrystalInstalled
     {
@@ -14,20 +11,7 @@ namespace Peldedex.ClassesApoio
 
         public TpCrystalVersion GetCrystalDLL()
         {
-            var asm = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.GetName().Name.StartsWith("CrystalDecisions"));
-            foreach (var nome in new[] { "CrystalDecisions.CrystalReports.Engine", "CrystalDecisions.StandIn" })
-            {
-                if (asm != null) break;
-                try
-                {
-                    asm = Assembly.Load(nome);
-                }
-                catch (Exception)
-                {
-                }
-            }
-            if (asm == null) return TpCrystalVersion.None;
-            int versao = asm.GetName().Version.Major;
+            int versao = typeof(ReportDocument).Assembly.GetName().Version.Major;
             return versao >= 13 ? TpCrystalVersion.Versao13 : versao >= 10 ? TpCrystalVersion.Versao10 : TpCrystalVersion.None;
         }
 
