@@ -10,7 +10,7 @@ using System.Windows.Forms;
 
 namespace ComponentFactory.Krypton.Ribbon
 {
-    public enum GroupButtonType { Push, DropDown }
+    public enum GroupButtonType { DropDown = 1 } // 0: a push button
 
     public enum GroupItemSize { Large }
 
@@ -127,8 +127,7 @@ namespace ComponentFactory.Krypton.Ribbon
         {
             int x = 2;
             foreach (KryptonRibbonGroupTriple t in Items)
-                foreach (KryptonRibbonGroupItem i in t.Items)
-                    if (i.Visivel) { i.Visual.Location = new Point(x, 2); x += i.Visual.Width + 2; }
+                foreach (KryptonRibbonGroupItem i in t.Items) { i.Visual.Location = new Point(x, 2); x += i.Visual.Width + 2; }
             int largura = Math.Max(x, TextRenderer.MeasureText(titulo.Text, titulo.Font).Width + 8) + 2;
             titulo.SetBounds(0, Visual.Height - 19, largura - 2, 15);
             if (Visual.Width != largura) Visual.Width = largura;
@@ -145,7 +144,6 @@ namespace ComponentFactory.Krypton.Ribbon
     public abstract class KryptonRibbonGroupItem : Component
     {
         internal virtual Control Visual => null;
-        internal virtual bool Visivel => true;
     }
 
     public abstract class KryptonRibbonGroupContainer : KryptonRibbonGroupItem { }
@@ -173,7 +171,6 @@ namespace ComponentFactory.Krypton.Ribbon
         string linha1 = "", linha2 = "";
         Image grande, pequena;
         GroupButtonType tipo;
-        bool visivel = true;
 
         public KryptonRibbonGroupButton()
         {
@@ -188,13 +185,11 @@ namespace ComponentFactory.Krypton.Ribbon
         }
 
         internal override Control Visual => botao;
-        internal override bool Visivel => visivel;
         public event EventHandler Click;
         public object Tag { get; set; }
         public string KeyTip { get; set; }
         public ContextMenuStrip ContextMenuStrip { get; set; }
         public bool Enabled { get => botao.Enabled; set => botao.Enabled = value; }
-        public bool Visible { get => visivel; set { visivel = value; botao.Visible = value; botao.Parent?.PerformLayout(); } }
         public GroupButtonType ButtonType { get => tipo; set { tipo = value; Mostra(); } }
         public string TextLine1 { get => linha1; set { linha1 = value ?? ""; Mostra(); } }
         public string TextLine2 { get => linha2; set { linha2 = value ?? ""; Mostra(); } }

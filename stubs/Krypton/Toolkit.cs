@@ -15,8 +15,8 @@ namespace ComponentFactory.Krypton.Toolkit
     {
         readonly Control dono;
         internal ContentValues(Control dono) { this.dono = dono; }
-        public string Text { get => dono.Text; set => dono.Text = value; }
-        public Image Image { get => ((ButtonBase)dono).Image; set => ((ButtonBase)dono).Image = value; }
+        public string Text { set => dono.Text = value; }
+        public Image Image { set => ((ButtonBase)dono).Image = value; }
     }
 
     public class KryptonForm : Form
