@@ -28,9 +28,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         public PrintOptions PrintOptions { get; } = new PrintOptions();
         public ReportOptions ReportOptions { get; } = new ReportOptions();
 
-        public void Load(string filename) { FileName = filename; }
         public void SetDataSource(DataSet dataSet) { tabelas = dataSet.Tables.Cast<DataTable>().ToList(); }
-        public void SetDataSource(DataTable dataTable) { tabelas = new List<DataTable> { dataTable }; }
         public void Close() { tabelas = new List<DataTable>(); }
 
         public void ExportToDisk(ExportFormatType formatType, string fileName)
@@ -94,7 +92,7 @@ namespace CrystalDecisions.CrystalReports.Engine
         public string Name { get; internal set; }
     }
 
-    /// <summary>A collection that creates the object asked for (by index or name) on first access, so writes to it are kept.</summary>
+    /// <summary>A collection that creates the object asked for (by index) on first access, so writes to it are kept.</summary>
     public class EngineObjects<T> : IEnumerable where T : EngineObjectBase
     {
         readonly List<T> itens = new List<T>();
@@ -103,24 +101,12 @@ namespace CrystalDecisions.CrystalReports.Engine
 
         internal EngineObjects(string prefixo, Func<string, T> novo) { this.prefixo = prefixo; this.novo = novo; }
 
-        public int Count { get { return itens.Count; } }
-
         public T this[int index]
         {
             get
             {
                 while (itens.Count <= index) itens.Add(novo(prefixo + (itens.Count + 1)));
                 return itens[index];
-            }
-        }
-
-        public T this[string name]
-        {
-            get
-            {
-                var o = itens.Find(x => string.Equals(x.Name, name, StringComparison.OrdinalIgnoreCase));
-                if (o == null) itens.Add(o = novo(name));
-                return o;
             }
         }
 

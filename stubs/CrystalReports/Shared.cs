@@ -6,7 +6,7 @@ namespace CrystalDecisions.Shared
 {
     public enum ExportFormatType { PortableDocFormat = 5 }
 
-    public enum PaperOrientation { DefaultPaperOrientation = 0, Portrait = 1 }
+    public enum PaperOrientation { Portrait = 1 }
 
     public class ExportOptions { }
 
