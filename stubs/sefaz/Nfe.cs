@@ -1,6 +1,6 @@
 // Stand-in for SEFAZ NFe web services (layout 4.00): status, authorization lots (sync and async),
 // receipts, situation query, events (cancel, CC-e, recipient manifestation, EPEC), voiding of
-// numbers, DFe distribution to the recipient and the taxpayer register query.
+// numbers and DFe distribution to the recipient.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -173,26 +173,6 @@ namespace Sefaz
             return X("resNFe", V("1.01"), X("chNFe", n.Key), X(emit.T("CNPJ").Length > 0 ? "CNPJ" : "CPF", n.Emit), X("xNome", emit.T("xNome")), Opt("IE", emit.T("IE")),
                 X("dhEmi", inf.T("ide", "dhEmi")), X("tpNF", inf.T("ide", "tpNF")), X("vNF", inf.T("total", "ICMSTot", "vNF")), X("digVal", prot.T("digVal")),
                 X("dhRecbto", prot.T("dhRecbto")), X("nProt", n.NProt), X("cSitNFe", n.Sit == 101 ? 3 : 1)).ToString(SaveOptions.DisableFormatting);
-        }
-
-        const string Ufs = "RO11AC12AM13RR14PA15AP16TO17MA21PI22CE23RN24PB25PE26AL27SE28BA29MG31ES32RJ33SP35PR41SC42RS43MS50MT51GO52DF53";
-
-        public static XElement Cad(Store s, XmlElement r)
-        {
-            var q = r.Ch("infCons");
-            string uf = q.T("UF"), cnpj = q.T("CNPJ"), cpf = q.T("CPF"), ie = q.T("IE");
-            var who = s.St.Notes.Values.Select(n => Store.Parse(n.Xml).Ch("infNFe")).SelectMany(i => new[] { i.Ch("emit"), i.Ch("dest") })
-                .Where(p => p != null && (p.Ch("enderEmit") ?? p.Ch("enderDest")).T("UF") == uf)
-                .FirstOrDefault(p => cnpj.Length > 0 ? p.T("CNPJ") == cnpj : cpf.Length > 0 ? p.T("CPF") == cpf : p.T("IE") == ie);
-            var end = who?.Ch("enderEmit") ?? who?.Ch("enderDest");
-            int i = uf.Length == 2 ? Ufs.IndexOf(uf, StringComparison.Ordinal) : -1;
-            return X("retConsCad", V("2.00"), X("infCons", X("verAplic", Ver),
-                who == null ? new[] { X("cStat", 259), X("xMotivo", "Rejeição: CNPJ da consulta não cadastrado como contribuinte na UF") }
-                    : new[] { X("cStat", 111), X("xMotivo", "Consulta cadastro com uma ocorrência") },
-                X("UF", uf), Opt("IE", ie), Opt("CNPJ", cnpj), Opt("CPF", cpf), X("dhCons", Store.Now()), X("cUF", i >= 0 && i % 4 == 0 ? Ufs.Substring(i + 2, 2) : "0"),
-                who == null ? null : X("infCad", Opt("IE", who.T("IE")), Opt("CNPJ", who.T("CNPJ")), Opt("CPF", who.T("CPF")), X("UF", uf), X("cSit", 1),
-                    X("indCredNFe", 1), X("indCredCTe", 4), X("xNome", who.T("xNome")),
-                    X("ender", new[] { "xLgr", "nro", "xBairro", "cMun", "xMun", "CEP" }.Select(f => Opt(f, end.T(f)))))));
         }
 
         // At first start: two notes from a supplier (CNPJ 99888777000166, SP) to the seeded company, for its DFe import.

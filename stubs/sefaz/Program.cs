@@ -59,7 +59,6 @@ app.MapPost("/{**path}", async (HttpContext ctx) =>
                     ("nfe", "envEvento") => Nfe.Evento(store, req),
                     ("nfe", "inutNFe") => Nfe.Inut(store, req),
                     ("nfe", "distDFeInt") => Nfe.Dist(store, req),
-                    ("nfe", "consCad") => Nfe.Cad(store, req),
                     ("mdfe", "consStatServMDFe") => Mdfe.Status(store, req),
                     ("mdfe", "enviMDFe") => Mdfe.Envi(store, req),
                     ("mdfe", "consReciMDFe") => Mdfe.Reci(store, req),
