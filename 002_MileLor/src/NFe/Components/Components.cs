@@ -85,14 +85,12 @@ namespace NFe.Components
             ID = id;
             Nome = nome;
             UF = uf;
-            LocalHomologacao = new URLws();
             LocalProducao = new URLws();
         }
 
         public int ID { get; private set; }
         public string Nome { get; private set; }
         public string UF { get; private set; }
-        public URLws LocalHomologacao { get; private set; }
         public URLws LocalProducao { get; private set; }
     }
 
