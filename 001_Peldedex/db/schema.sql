@@ -83,7 +83,7 @@ CREATE TABLE IF NOT EXISTS NFE_Capa (
 );
 CREATE TABLE IF NOT EXISTS NFE_Produtos (
   nrNotaFiscal INT, nrCodigoProduto INT, CodigoTributacao INT, nrCfop INT,
-  nrCodigoReferencia INT, NrCodServico INT DEFAULT 0
+  nrCodigoReferencia INT, NrCodServico INT DEFAULT 0, nrQuantidade DECIMAL(18,4) DEFAULT 0, vrUnitario DECIMAL(18,4) DEFAULT 0
 );
 CREATE TABLE IF NOT EXISTS NFE_Duplicatas (idVenda INT, dtVencimento DATETIME);
 CREATE TABLE IF NOT EXISTS NFE_Lotes (

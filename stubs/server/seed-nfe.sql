@@ -2,8 +2,6 @@
 -- Six finalized, not yet transmitted NF-e (model 55, series 1, numbers 1-6) of the seeded company, issued now, to two
 -- customers; GetXMLNFe (Nfe.cs) builds each note's XML from these rows. Re-running keeps existing rows.
 
--- the items' quantity and unit price, named as the program's NFE_Produtos class names them (002 NFeDllv2)
-ALTER TABLE NFE_Produtos ADD COLUMN IF NOT EXISTS nrQuantidade DECIMAL(18,4) DEFAULT 0, ADD COLUMN IF NOT EXISTS vrUnitario DECIMAL(18,4) DEFAULT 0;
 -- files received by UploadArquivosFiscais, by company and folder relative to the program's directory
 CREATE TABLE IF NOT EXISTS web_arquivo_fiscal (
   CodEmpresa INT NOT NULL, Folder VARCHAR(255) NOT NULL, Nome VARCHAR(255) NOT NULL, Xml LONGTEXT, Recebido DATETIME NOT NULL,
