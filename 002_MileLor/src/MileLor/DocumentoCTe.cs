@@ -430,7 +430,7 @@ namespace MileLor
         /// </summary>
         /// <param name="arqXSD"></param>
         /// <returns></returns>
-        public override string ValidaXML(string arqXSD)
+        public string ValidaXML(string arqXSD)
         {
             string _Erro = "";
 
