@@ -95,7 +95,7 @@ namespace Peldedex.UI.Importacao
             this.Servico.Config.TipoPessoa = Tipo.ToString();
 
             InitializeComponent();
-            // Stays hidden until RefreshGrid finds rows whose status is not Novo.
+            // Stays hidden until RefreshGrid finds rows whose status is not Importado.
             btnExportarDados.Visible = false;
             this.Text = "Importação de " + Tipo.ToString();
         }
@@ -283,7 +283,7 @@ namespace Peldedex.UI.Importacao
             btnExportarDados.Visible = false;
             if (Servico.Config.Lista.Count > 0)
             {
-                // Any status other than Novo counts, not only Erro. For example, 10 rows with 2 in
+                // Any status other than Importado counts, not only Erro. For example, 10 rows with 2 in
                 // another status show the Export button.
                 int QtdErros = Servico.Config.Lista.Count(c => c.cStatus != DetalhePessoa.TpStatus.Importado);
                 if (QtdErros > 0) btnExportarDados.Visible = true;

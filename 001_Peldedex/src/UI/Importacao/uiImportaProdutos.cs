@@ -255,7 +255,7 @@ namespace Peldedex.UI.Importacao
             this.btnExportarDados.Visible = false;
             if (this.Servico.Config.Lista.Count > 0)
             {
-                // Any status other than Sucesso counts here, not only Erro, so the export button
+                // Any status other than Importado counts here, not only Erro, so the export button
                 // shows for items not yet processed too.
                 var itensComErro = this.Servico.Config.Lista.Count(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.Importado);
                 if (itensComErro > 0)

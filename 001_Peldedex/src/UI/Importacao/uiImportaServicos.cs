@@ -167,7 +167,7 @@ namespace Peldedex.UI.Importacao
             this.GridListaDocumentos.Refresh();
             this.btnExportarDados.Visible = false;
             // The export button is hidden on every refresh and shown only while some row's status
-            // is not OK.
+            // is not Importado.
             if (Servico.Config.Lista.Count > 0)
             {
                 int cont = Servico.Config.Lista.Where(c => c.cStatus != ImportaProdutosConfig.DetalheProduto.TpStatus.Importado).Count();
@@ -594,7 +594,7 @@ namespace Peldedex.UI.Importacao
             this.Invalidate();
         }
         /// <summary>
-        /// Exports the whole list, including rows with OK status.
+        /// Exports the whole list, including rows with Importado status.
         /// </summary>
         private void btnExportarDados_Click(object sender, EventArgs e)
         {

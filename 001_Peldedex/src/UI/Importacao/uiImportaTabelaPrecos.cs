@@ -244,7 +244,7 @@ namespace Peldedex.UI.Importacao
                 GridListaDocumentos.Rows[i].Cells[CheckColumn.Name].Value = 0;
             GridListaDocumentos.Refresh();
             btnExportarDados.Visible = false;
-            // The export button is shown only when at least one row has a status other than OK.
+            // The export button is shown only when at least one row has a status other than Importado.
             if (Servico.Config.Lista.Count > 0)
             {
                 int contErro = Servico.Config.Lista.Count(c => c.cStatus != ImportaPrecoCustoConfig.DetalheProduto.TpStatus.Importado);
