@@ -2,7 +2,6 @@
 // Designer halves leave out. Capa: the columns of InitClass; Item: the DANFE item lines.
 using System;
 using System.Data;
-using System.Runtime.CompilerServices;
 using System.Xml.Schema;
 
 namespace NFeDllv2.Crystal.Danfe.DataSource
@@ -60,8 +59,7 @@ namespace NFeDllv2.Crystal.Danfe.DataSource
             public ItemDataTable()
             {
                 TableName = "Item";
-                foreach (var p in typeof(ItemRow).GetProperties())
-                    if (p.DeclaringType == typeof(ItemRow)) Columns.Add(p.Name, p.PropertyType);
+                LinhaTipada.CriaColunas(this, typeof(ItemRow));
             }
 
             public ItemRow NewItemRow() { return (ItemRow)NewRow(); }
@@ -71,13 +69,6 @@ namespace NFeDllv2.Crystal.Danfe.DataSource
             protected override DataRow NewRowFromBuilder(DataRowBuilder builder) { return new ItemRow(builder); }
         }
 
-        public abstract class LinhaTipada : DataRow
-        {
-            protected LinhaTipada(DataRowBuilder builder) : base(builder) { }
-            protected T G<T>([CallerMemberName] string c = null) { return IsNull(c) ? default(T) : (T)this[c]; }
-            protected void S(object v, [CallerMemberName] string c = null) { this[c] = v ?? DBNull.Value; }
-        }
-
         public class CapaRow : LinhaTipada
         {
             internal CapaRow(DataRowBuilder builder) : base(builder) { }
@@ -85,141 +76,141 @@ namespace NFeDllv2.Crystal.Danfe.DataSource
             // Typed access to the columns the DANFE/DAMDFE code sets; the others (Titulo11-12,
             // TituloData*, TituloValor*, EmitenteTel2) are reached by name.
 
-            public byte[] LogoTipo { get => G<byte[]>(); set => S(value); }
-            public byte[] BarCode { get => G<byte[]>(); set => S(value); }
-            public string EmitenteRazao { get => G<string>(); set => S(value); }
-            public string EmitenteFantasia { get => G<string>(); set => S(value); }
-            public string EmitenteEndereco { get => G<string>(); set => S(value); }
-            public string EmitenteCidade { get => G<string>(); set => S(value); }
-            public string EmitenteBairro { get => G<string>(); set => S(value); }
-            public string EmitenteUF { get => G<string>(); set => S(value); }
-            public string EmitenteTel1 { get => G<string>(); set => S(value); }
-            public string ChaveNfe { get => G<string>(); set => S(value); }
-            public string ProtocoloAut { get => G<string>(); set => S(value); }
-            public string NaturezaOperacao { get => G<string>(); set => S(value); }
-            public string DestinatarioRazao { get => G<string>(); set => S(value); }
-            public string DestinatarioFantasia { get => G<string>(); set => S(value); }
-            public string DestinatarioCnpj { get => G<string>(); set => S(value); }
-            public string EmitenteCnpj { get => G<string>(); set => S(value); }
-            public string DestinatarioEndereco { get => G<string>(); set => S(value); }
-            public string DestinatarioBairro { get => G<string>(); set => S(value); }
-            public string DestinatarioCidade { get => G<string>(); set => S(value); }
-            public string DestinatarioCEP { get => G<string>(); set => S(value); }
-            public string DestinatarioUF { get => G<string>(); set => S(value); }
-            public string DestinatarioIE { get => G<string>(); set => S(value); }
-            public string EmitenteIE { get => G<string>(); set => S(value); }
-            public string DataEmissao { get => G<string>(); set => S(value); }
-            public string DataSaidaEntrada { get => G<string>(); set => S(value); }
-            public string HoraSaida { get => G<string>(); set => S(value); }
-            public double BcICMS { get => G<double>(); set => S(value); }
-            public double VrICMS { get => G<double>(); set => S(value); }
-            public double BcICMS_ST { get => G<double>(); set => S(value); }
-            public double VrICMS_ST { get => G<double>(); set => S(value); }
-            public double VrProdutos { get => G<double>(); set => S(value); }
-            public double VrFrete { get => G<double>(); set => S(value); }
-            public double VrSeguro { get => G<double>(); set => S(value); }
-            public double VrDesconto { get => G<double>(); set => S(value); }
-            public double VrOutrasDespesas { get => G<double>(); set => S(value); }
-            public double VrIPI { get => G<double>(); set => S(value); }
-            public double VrTotalNota { get => G<double>(); set => S(value); }
-            public string TransportadorRazao { get => G<string>(); set => S(value); }
-            public string FreteConta { get => G<string>(); set => S(value); }
-            public string TransportadorCodigoANTT { get => G<string>(); set => S(value); }
-            public string TransportadorPlacaVeiculo { get => G<string>(); set => S(value); }
-            public string TransportadorUF { get => G<string>(); set => S(value); }
-            public string TransportadorCNPJ { get => G<string>(); set => S(value); }
-            public string TransportadorEndereco { get => G<string>(); set => S(value); }
-            public string TransportadorCidade { get => G<string>(); set => S(value); }
-            public string TransportadorBairro { get => G<string>(); set => S(value); }
-            public string TransportadorIE { get => G<string>(); set => S(value); }
-            public string TransportadorQTD { get => G<string>(); set => S(value); }
-            public string TransportadorEspecie { get => G<string>(); set => S(value); }
-            public string TransportadorMarca { get => G<string>(); set => S(value); }
-            public string TransportadorNumeracao { get => G<string>(); set => S(value); }
-            public string TransportadorPesoBruto { get => G<string>(); set => S(value); }
-            public string TransportadorPesoLiq { get => G<string>(); set => S(value); }
-            public string ISQN_InscMunicipal { get => G<string>(); set => S(value); }
-            public double VrTotalServicos { get => G<double>(); set => S(value); }
-            public double VrBC_ISQN { get => G<double>(); set => S(value); }
-            public double VrISQN { get => G<double>(); set => S(value); }
-            public string InfoComplementar { get => G<string>(); set => S(value); }
-            public int Codigo { get => G<int>(); set => S(value); }
-            public string Parcela1 { get => G<string>(); set => S(value); }
-            public string Parcela2 { get => G<string>(); set => S(value); }
-            public string Parcela3 { get => G<string>(); set => S(value); }
-            public string Parcela4 { get => G<string>(); set => S(value); }
-            public string Parcela5 { get => G<string>(); set => S(value); }
-            public string LogoEndereco { get => G<string>(); set => S(value); }
-            public string DestinatarioSuframa { get => G<string>(); set => S(value); }
-            public string DestinatarioTelefone { get => G<string>(); set => S(value); }
-            public string DestinatarioIE_ST { get => G<string>(); set => S(value); }
-            public string NFEnro { get => G<string>(); set => S(value); }
-            public string NFESerie { get => G<string>(); set => S(value); }
-            public string EmitenteIM { get => G<string>(); set => S(value); }
-            public double vTotTrib { get => G<double>(); set => S(value); }
-            public string CanhotoValor { get => G<string>(); set => S(value); }
-            public string CanhotoNroFatura { get => G<string>(); set => S(value); }
-            public string NroNfe { get => G<string>(); set => S(value); }
-            public string SerieNfe { get => G<string>(); set => S(value); }
-            public string dhRecbto { get => G<string>(); set => S(value); }
-            public string tpNF { get => G<string>(); set => S(value); }
-            public string EmitenteCep { get => G<string>(); set => S(value); }
-            public string infCpl { get => G<string>(); set => S(value); }
-            public string infAdFisco { get => G<string>(); set => S(value); }
-            public string Emitente_IE_ST { get => G<string>(); set => S(value); }
-            public double VrCofins { get => G<double>(); set => S(value); }
-            public double VrTotalTributos { get => G<double>(); set => S(value); }
-            public string lblCST_CSOSN { get => G<string>(); set => S(value); }
-            public string Titulo1 { get => G<string>(); set => S(value); }
-            public string Titulo2 { get => G<string>(); set => S(value); }
-            public string Titulo3 { get => G<string>(); set => S(value); }
-            public string Titulo4 { get => G<string>(); set => S(value); }
-            public string Titulo5 { get => G<string>(); set => S(value); }
-            public string Titulo6 { get => G<string>(); set => S(value); }
-            public string Titulo7 { get => G<string>(); set => S(value); }
-            public string Titulo8 { get => G<string>(); set => S(value); }
-            public string Titulo9 { get => G<string>(); set => S(value); }
-            public string Titulo10 { get => G<string>(); set => S(value); }
-            public int FormSeguranca { get => G<int>(); set => S(value); }
-            public int ExibeParcelas { get => G<int>(); set => S(value); }
-            public double vrPIS { get => G<double>(); set => S(value); }
-            public int tpEmis { get => G<int>(); set => S(value); }
-            public byte[] QrCode { get => G<byte[]>(); set => S(value); }
-            public string EndEntrega_Codigo { get => G<string>(); set => S(value); }
-            public string EndEntrega_RazaoSocial { get => G<string>(); set => S(value); }
-            public string EndEntrega_CpfCnpj { get => G<string>(); set => S(value); }
-            public string EndEntrega_Ie { get => G<string>(); set => S(value); }
-            public string EndEntrega_Rua { get => G<string>(); set => S(value); }
-            public string EndEntrega_Bairro { get => G<string>(); set => S(value); }
-            public string EndEntrega_Cep { get => G<string>(); set => S(value); }
-            public string EndEntrega_Municipio { get => G<string>(); set => S(value); }
-            public string EndEntrega_UF { get => G<string>(); set => S(value); }
-            public string EndEntrega_Telefone { get => G<string>(); set => S(value); }
-            public string EndEntrega_Nro { get => G<string>(); set => S(value); }
-            public string EndEntrega_Complemento { get => G<string>(); set => S(value); }
+            public byte[] LogoTipo { get => Valor<byte[]>(); set => SetValor(value); }
+            public byte[] BarCode { get => Valor<byte[]>(); set => SetValor(value); }
+            public string EmitenteRazao { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteFantasia { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteEndereco { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteCidade { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteBairro { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteUF { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteTel1 { get => Valor<string>(); set => SetValor(value); }
+            public string ChaveNfe { get => Valor<string>(); set => SetValor(value); }
+            public string ProtocoloAut { get => Valor<string>(); set => SetValor(value); }
+            public string NaturezaOperacao { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioRazao { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioFantasia { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioCnpj { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteCnpj { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioEndereco { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioBairro { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioCidade { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioCEP { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioUF { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioIE { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteIE { get => Valor<string>(); set => SetValor(value); }
+            public string DataEmissao { get => Valor<string>(); set => SetValor(value); }
+            public string DataSaidaEntrada { get => Valor<string>(); set => SetValor(value); }
+            public string HoraSaida { get => Valor<string>(); set => SetValor(value); }
+            public double BcICMS { get => Valor<double>(); set => SetValor(value); }
+            public double VrICMS { get => Valor<double>(); set => SetValor(value); }
+            public double BcICMS_ST { get => Valor<double>(); set => SetValor(value); }
+            public double VrICMS_ST { get => Valor<double>(); set => SetValor(value); }
+            public double VrProdutos { get => Valor<double>(); set => SetValor(value); }
+            public double VrFrete { get => Valor<double>(); set => SetValor(value); }
+            public double VrSeguro { get => Valor<double>(); set => SetValor(value); }
+            public double VrDesconto { get => Valor<double>(); set => SetValor(value); }
+            public double VrOutrasDespesas { get => Valor<double>(); set => SetValor(value); }
+            public double VrIPI { get => Valor<double>(); set => SetValor(value); }
+            public double VrTotalNota { get => Valor<double>(); set => SetValor(value); }
+            public string TransportadorRazao { get => Valor<string>(); set => SetValor(value); }
+            public string FreteConta { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorCodigoANTT { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorPlacaVeiculo { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorUF { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorCNPJ { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorEndereco { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorCidade { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorBairro { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorIE { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorQTD { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorEspecie { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorMarca { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorNumeracao { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorPesoBruto { get => Valor<string>(); set => SetValor(value); }
+            public string TransportadorPesoLiq { get => Valor<string>(); set => SetValor(value); }
+            public string ISQN_InscMunicipal { get => Valor<string>(); set => SetValor(value); }
+            public double VrTotalServicos { get => Valor<double>(); set => SetValor(value); }
+            public double VrBC_ISQN { get => Valor<double>(); set => SetValor(value); }
+            public double VrISQN { get => Valor<double>(); set => SetValor(value); }
+            public string InfoComplementar { get => Valor<string>(); set => SetValor(value); }
+            public int Codigo { get => Valor<int>(); set => SetValor(value); }
+            public string Parcela1 { get => Valor<string>(); set => SetValor(value); }
+            public string Parcela2 { get => Valor<string>(); set => SetValor(value); }
+            public string Parcela3 { get => Valor<string>(); set => SetValor(value); }
+            public string Parcela4 { get => Valor<string>(); set => SetValor(value); }
+            public string Parcela5 { get => Valor<string>(); set => SetValor(value); }
+            public string LogoEndereco { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioSuframa { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioTelefone { get => Valor<string>(); set => SetValor(value); }
+            public string DestinatarioIE_ST { get => Valor<string>(); set => SetValor(value); }
+            public string NFEnro { get => Valor<string>(); set => SetValor(value); }
+            public string NFESerie { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteIM { get => Valor<string>(); set => SetValor(value); }
+            public double vTotTrib { get => Valor<double>(); set => SetValor(value); }
+            public string CanhotoValor { get => Valor<string>(); set => SetValor(value); }
+            public string CanhotoNroFatura { get => Valor<string>(); set => SetValor(value); }
+            public string NroNfe { get => Valor<string>(); set => SetValor(value); }
+            public string SerieNfe { get => Valor<string>(); set => SetValor(value); }
+            public string dhRecbto { get => Valor<string>(); set => SetValor(value); }
+            public string tpNF { get => Valor<string>(); set => SetValor(value); }
+            public string EmitenteCep { get => Valor<string>(); set => SetValor(value); }
+            public string infCpl { get => Valor<string>(); set => SetValor(value); }
+            public string infAdFisco { get => Valor<string>(); set => SetValor(value); }
+            public string Emitente_IE_ST { get => Valor<string>(); set => SetValor(value); }
+            public double VrCofins { get => Valor<double>(); set => SetValor(value); }
+            public double VrTotalTributos { get => Valor<double>(); set => SetValor(value); }
+            public string lblCST_CSOSN { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo1 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo2 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo3 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo4 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo5 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo6 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo7 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo8 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo9 { get => Valor<string>(); set => SetValor(value); }
+            public string Titulo10 { get => Valor<string>(); set => SetValor(value); }
+            public int FormSeguranca { get => Valor<int>(); set => SetValor(value); }
+            public int ExibeParcelas { get => Valor<int>(); set => SetValor(value); }
+            public double vrPIS { get => Valor<double>(); set => SetValor(value); }
+            public int tpEmis { get => Valor<int>(); set => SetValor(value); }
+            public byte[] QrCode { get => Valor<byte[]>(); set => SetValor(value); }
+            public string EndEntrega_Codigo { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_RazaoSocial { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_CpfCnpj { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Ie { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Rua { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Bairro { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Cep { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Municipio { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_UF { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Telefone { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Nro { get => Valor<string>(); set => SetValor(value); }
+            public string EndEntrega_Complemento { get => Valor<string>(); set => SetValor(value); }
         }
 
         public class ItemRow : LinhaTipada
         {
             internal ItemRow(DataRowBuilder builder) : base(builder) { }
 
-            public int CodigoNF { get => G<int>(); set => S(value); }
-            public string CodProduto { get => G<string>(); set => S(value); }
-            public string Descricao { get => G<string>(); set => S(value); }
-            public string NCM { get => G<string>(); set => S(value); }
-            public string CST { get => G<string>(); set => S(value); }
-            public string CFOP { get => G<string>(); set => S(value); }
-            public string UNID { get => G<string>(); set => S(value); }
-            public string QUANT { get => G<string>(); set => S(value); }
-            public double VrUnitario { get => G<double>(); set => S(value); }
-            public double VrTotal { get => G<double>(); set => S(value); }
-            public double VrDesconto { get => G<double>(); set => S(value); }
-            public double VrBcICMS { get => G<double>(); set => S(value); }
-            public double VrICMS { get => G<double>(); set => S(value); }
-            public double VrIPI { get => G<double>(); set => S(value); }
-            public double percICMS { get => G<double>(); set => S(value); }
-            public double percIPI { get => G<double>(); set => S(value); }
-            public string EAN { get => G<string>(); set => S(value); }
+            public int CodigoNF { get => Valor<int>(); set => SetValor(value); }
+            public string CodProduto { get => Valor<string>(); set => SetValor(value); }
+            public string Descricao { get => Valor<string>(); set => SetValor(value); }
+            public string NCM { get => Valor<string>(); set => SetValor(value); }
+            public string CST { get => Valor<string>(); set => SetValor(value); }
+            public string CFOP { get => Valor<string>(); set => SetValor(value); }
+            public string UNID { get => Valor<string>(); set => SetValor(value); }
+            public string QUANT { get => Valor<string>(); set => SetValor(value); }
+            public double VrUnitario { get => Valor<double>(); set => SetValor(value); }
+            public double VrTotal { get => Valor<double>(); set => SetValor(value); }
+            public double VrDesconto { get => Valor<double>(); set => SetValor(value); }
+            public double VrBcICMS { get => Valor<double>(); set => SetValor(value); }
+            public double VrICMS { get => Valor<double>(); set => SetValor(value); }
+            public double VrIPI { get => Valor<double>(); set => SetValor(value); }
+            public double percICMS { get => Valor<double>(); set => SetValor(value); }
+            public double percIPI { get => Valor<double>(); set => SetValor(value); }
+            public string EAN { get => Valor<string>(); set => SetValor(value); }
         }
 
         public class CapaRowChangeEvent : EventArgs
