@@ -1,5 +1,4 @@
 using System;
-using System.Drawing;
 using CrystalDecisions.CrystalReports.Engine;
 
 namespace Peldedex.Relatorios
@@ -12,10 +11,7 @@ namespace Peldedex.Relatorios
         /// </summary>
         public void SetFieldFont(String NomeFonte, ReportDocument documento)
         {
-            foreach (Section sec in documento.ReportDefinition.Sections)
-                foreach (ReportObject obj in sec.ReportObjects)
-                    if (obj is FieldObject campo)
-                        campo.ApplyFont(new Font(NomeFonte, campo.Font.Size, campo.Font.Style));
+            MileLor.MDFeDanfe.AplicaFonte(documento, NomeFonte);
         }
     }
 }

@@ -14,7 +14,7 @@ namespace MileLor
         /// Aplica a fonte escolhida (mantendo tamanho e estilo) aos campos do relatório. Sem nome
         /// de fonte o relatório fica como está.
         /// </summary>
-        internal static void AplicaFonte(ReportDocument report, string nomeFonte)
+        public static void AplicaFonte(ReportDocument report, string nomeFonte)
         {
             if (report == null || string.IsNullOrEmpty(nomeFonte)) return;
             foreach (Section sec in report.ReportDefinition.Sections)
