@@ -1,13 +1,16 @@
-// Stand-in for the program's web server (PeldedexWEB): database access, sessions and the crypto contract
-// (HashParameters.CreateParams) shared by the endpoint files.
+// Stand-in for the program's web server (PeldedexWEB): database access, sessions (and a request's session and company
+// database) and the crypto contract (HashParameters.CreateParams) shared by the endpoint files.
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using System.Threading.Tasks;
+using Microsoft.AspNetCore.Http;
 using MySqlConnector;
 
 namespace Peldedex.ServerStandIn
@@ -52,11 +55,22 @@ namespace Peldedex.ServerStandIn
 
         public static async Task<Dictionary<string, object>> Linha(string sql, params object[] p) { return (await Consulta(sql, p)).FirstOrDefault(); }
 
-        public static async Task<int> Executa(string sql, params object[] p)
+        public static Task<int> Executa(string sql, params object[] p) { return ExecutaEm(Conexao, sql, p); }
+
+        public static async Task<int> ExecutaEm(string conexao, string sql, params object[] p)
         {
-            using var cn = new MySqlConnection(Conexao);
+            using var cn = new MySqlConnection(conexao);
             await cn.OpenAsync();
             return await Comando(cn, sql, p).ExecuteNonQueryAsync();
+        }
+
+        /// <summary>The next code of a company table as the program's Indexador hands it out, past any code already used.</summary>
+        public static async Task<int> ProxCodigo(string conexao, string tabela)
+        {
+            var l = await ConsultaEm(conexao, "INSERT INTO Indexador (Indice, Tabela) SELECT 0, @t FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM Indexador WHERE Tabela = @t); " +
+                "UPDATE Indexador SET Indice = GREATEST(Indice, (SELECT COALESCE(MAX(Codigo), 0) FROM " + tabela + ")) + 1 WHERE Tabela = @t; " +
+                "SELECT Indice FROM Indexador WHERE Tabela = @t", "@t", tabela);
+            return l[0].Int("Indice");
         }
 
         /// <summary>The company's own database, as its web_empresa row names it.</summary>
@@ -78,6 +92,37 @@ namespace Peldedex.ServerStandIn
             return Linha("SELECT s.*, u.Login, u.Nome, u.Email, u.Telefone, u.Departamento, u.CodigoUsuarioLocal, u.IsSystemAdm, ue.IsProprietario FROM web_sessao s " +
                          "JOIN web_usuario u ON u.Codigo = s.CodUsuario LEFT JOIN web_usuario_empresa ue ON ue.CodUsuario = s.CodUsuario AND ue.CodEmpresa = s.CodEmpresa " +
                          "WHERE s.Hash = @h AND s.Tipo = @t AND (s.Expira IS NULL OR s.Expira > NOW())", "@h", hash ?? string.Empty, "@t", tipo);
+        }
+
+        /// <summary>A login session and its company's database; (null, null) when the session is unknown or expired.</summary>
+        public static async Task<(Dictionary<string, object> Sessao, string Conexao)> SessaoEmpresa(string hash)
+        {
+            var s = await Sessao(hash, "L");
+            return s == null ? (null, null) : (s, ConexaoEmpresa(await Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa"))));
+        }
+
+        /// <summary>The request's JSON object (empty when the body holds none) and its login session: userHash in the body, else in the query.</summary>
+        public static async Task<(JsonObject Config, Dictionary<string, object> Sessao, string Conexao)> Pedido(HttpRequest req)
+        {
+            JsonObject c;
+            try { c = JsonNode.Parse((await new StreamReader(req.Body).ReadToEndAsync()).TrimStart('\uFEFF')) as JsonObject ?? new JsonObject(); }
+            catch (Exception) { c = new JsonObject(); }
+            string hash = c["userHash"]?.ToString() ?? "";
+            var (s, cx) = await SessaoEmpresa(hash.Length > 0 ? hash : req.Query["userHash"].ToString());
+            return (c, s, cx);
+        }
+
+        /// <summary>Answers the request's own config with the error text of acao (config, session, company database) in Erro:
+        /// empty on success, Auth.SessaoInvalida for an unknown session.</summary>
+        public static async Task<IResult> Atende(HttpRequest req, Func<JsonObject, Dictionary<string, object>, string, Task<string>> acao)
+        {
+            var (c, s, cx) = await Pedido(req);
+            string erro = Auth.SessaoInvalida;
+            if (cx != null)
+                try { erro = await acao(c, s, cx); }
+                catch (Exception ex) { erro = ex.Message; }
+            c["Erro"] = erro;
+            return Program.Json(c);
         }
 
         /// <summary>CRYPTO CONTRACT: [{"Key":"1","Val":texto}] → AES-256-CBC (key+IV from PBKDF2-SHA1(salt, "PeldedexSalt", 1000)) → Base64 → UrlTokenEncode.

@@ -39,8 +39,8 @@ namespace Peldedex.ServerStandIn
         /// and in NSU the last NSU the company has imported.</summary>
         static async Task<IResult> Lista(HttpRequest req)
         {
-            var (c, cn) = await Fiscal.Pedido(req);
-            if (cn == null) return Program.Json(c);
+            var (c, _, cn) = await Db.Pedido(req);
+            if (cn == null) return Fiscal.Erro(c, Auth.SessaoInvalida);
             int emp = Fiscal.I(c, "Empresa");
             var linhas = await Db.ConsultaEm(cn, "SELECT * FROM web_dfe WHERE (@e = 0 OR Empresa = @e) AND dhEmi BETWEEN @di AND @df AND (@s < 0 OR cSitConf = @s) ORDER BY dhEmi, Codigo",
                 "@e", emp, "@di", Fiscal.D(c, "DataInicio"), "@df", Fiscal.D(c, "DataFim"), "@s", Fiscal.I(c, "Situacao"));
@@ -62,8 +62,8 @@ namespace Peldedex.ServerStandIn
         /// <summary>AcoesDFeConfig.TpAcao: 2 ArmazenarRetorno, 3 DownloadDanfePDF, 4 DownloadXML, 5 SalvarTabelas.</summary>
         static async Task<IResult> Acoes(HttpRequest req)
         {
-            var (c, cn) = await Fiscal.Pedido(req);
-            if (cn == null) return Program.Json(c);
+            var (c, _, cn) = await Db.Pedido(req);
+            if (cn == null) return Fiscal.Erro(c, Auth.SessaoInvalida);
             c["Erro"] = "";
             if (Fiscal.I(c, "Acao") == 5) return await SalvarTabelas(c, cn);
             int cod = Fiscal.I(c, "Codigo"), acao = Fiscal.I(c, "Acao");
@@ -74,7 +74,7 @@ namespace Peldedex.ServerStandIn
                 case 2:
                     int tp = Fiscal.I(c, "tpEvento") != 0 ? Fiscal.I(c, "tpEvento") : Fiscal.I(c, "Situacao");
                     if (Sit(tp) == "SemManifestacao" || Fiscal.S(c, "NumeroProtocolo").Length == 0) return Fiscal.Erro(c, "Evento ou protocolo da manifestação não informado!");
-                    await Fiscal.ExecutaEm(cn, "UPDATE web_dfe SET cSitConf = @s, NrProt = @p, xJust = @j, XmlEvento = @x WHERE Codigo = @c",
+                    await Db.ExecutaEm(cn, "UPDATE web_dfe SET cSitConf = @s, NrProt = @p, xJust = @j, XmlEvento = @x WHERE Codigo = @c",
                         "@s", tp, "@p", Fiscal.S(c, "NumeroProtocolo"), "@j", Fiscal.S(c, "xJust"), "@x", Fiscal.S(c, "XML"), "@c", cod);
                     break;
                 case 3:
@@ -117,7 +117,7 @@ namespace Peldedex.ServerStandIn
                 if (r.Name.LocalName is "resNFe" or "nfeProc")
                 {
                     var em = r.Name.LocalName == "resNFe" ? r : F(r, "emit");
-                    await Fiscal.ExecutaEm(cn, "INSERT INTO web_dfe (Empresa, NSU, chNFe, CNPJ, xNome, IE, dhEmi, tpNF, vNF, nProt, cSitNFe, Xml) " +
+                    await Db.ExecutaEm(cn, "INSERT INTO web_dfe (Empresa, NSU, chNFe, CNPJ, xNome, IE, dhEmi, tpNF, vNF, nProt, cSitNFe, Xml) " +
                         "VALUES (@e, @n, @k, @cnpj, @x, @ie, @dh, @tp, @v, @p, @s, @xml) ON DUPLICATE KEY UPDATE NSU = GREATEST(NSU, VALUES(NSU)), " +
                         "Xml = IF(VALUES(Xml) LIKE '<nfeProc%', VALUES(Xml), Xml), cSitNFe = IF(cSitNFe = 3, 3, VALUES(cSitNFe))",
                         "@e", emp, "@n", nsu, "@k", T(r, "chNFe"), "@cnpj", T(em, "CNPJ") + T(em, "CPF"), "@x", T(em, "xNome"), "@ie", T(em, "IE"),
@@ -125,7 +125,7 @@ namespace Peldedex.ServerStandIn
                         "@v", decimal.Parse(T(r, "vNF"), CultureInfo.InvariantCulture), "@p", T(r, "nProt"), "@s", r.Name.LocalName == "nfeProc" ? "1" : T(r, "cSitNFe"), "@xml", xml);
                 }
                 else if (T(r, "tpEvento") == "110111")
-                    await Fiscal.ExecutaEm(cn, "UPDATE web_dfe SET cSitNFe = 3, NSU = GREATEST(NSU, @n) WHERE Empresa = @e AND chNFe = @k", "@n", nsu, "@e", emp, "@k", T(r, "chNFe"));
+                    await Db.ExecutaEm(cn, "UPDATE web_dfe SET cSitNFe = 3, NSU = GREATEST(NSU, @n) WHERE Empresa = @e AND chNFe = @k", "@n", nsu, "@e", emp, "@k", T(r, "chNFe"));
             }
             int novos = (await Db.ConsultaEm(cn, conta, "@e", emp))[0].Int("N") - antes;
             c["Mensagem"] = docs + " documento(s) recebido(s) da SEFAZ, " + novos + " nota(s) nova(s) importada(s). Último NSU: " + T0(ret, "ultNSU");
@@ -137,36 +137,28 @@ namespace Peldedex.ServerStandIn
         /// <summary>The DANFE of a note received, as a plain PDF: the items when the full NF-e is known, the summary otherwise.</summary>
         static async Task<IResult> Danfe(HttpRequest req)
         {
-            if (await Db.Sessao(req.Query["userHash"], "L") is not { } s) return Results.StatusCode(401);
-            string cn = Db.ConexaoEmpresa(await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa")));
+            var (_, cn) = await Db.SessaoEmpresa(req.Query["userHash"]);
+            if (cn == null) return Results.StatusCode(401);
             int.TryParse(req.Query["Codigo"], out int cod);
             var d = (await Db.ConsultaEm(cn, "SELECT f.*, e.RazaoSocial, e.cpfCnpj FROM web_dfe f LEFT JOIN Empresa e ON e.Codigo = f.Empresa WHERE f.Codigo = @c", "@c", cod)).FirstOrDefault();
             if (d == null) return Results.NotFound();
             string k = d.Texto("chNFe");
-            var linhas = new List<string>
+            // the full note (nfeProc) as Nfe.cs writes a DANFE; of a summary (resNFe) what it holds
+            var linhas = d.Texto("Xml").StartsWith("<nfeProc") ? Nfe.Danfe(XDocument.Parse(d.Texto("Xml")), d.Int("cSitNFe") == 3) : new List<string>
             {
+                "DANFE - DOCUMENTO AUXILIAR DA NOTA FISCAL ELETRÔNICA", "",
                 "Emitente: " + d.Texto("xNome") + "   CNPJ/CPF " + d.Texto("CNPJ") + "   IE " + d.Texto("IE"),
                 "Destinatário: " + d.Texto("RazaoSocial") + "   CNPJ " + d.Texto("cpfCnpj"),
                 "", (d.Int("tpNF") == 0 ? "Entrada" : "Saída") + "   Modelo 55   Série " + int.Parse(k.Substring(22, 3)) + "   Número " + long.Parse(k.Substring(25, 9))
                     + "   Emissão " + ((DateTime)d["dhEmi"]).ToString("dd/MM/yyyy HH:mm:ss"),
                 "Chave de acesso: " + string.Join(" ", Enumerable.Range(0, 11).Select(i => k.Substring(i * 4, 4))),
                 "Protocolo de autorização: " + d.Texto("nProt") + "   Situação: " + (d.Int("cSitNFe") == 3 ? "CANCELADA" : d.Int("cSitNFe") == 2 ? "DENEGADA" : "AUTORIZADA"),
-                "Manifestação do destinatário: " + Sit(d.Int("cSitConf")) + (d.Texto("NrProt").Length > 0 ? "   Protocolo " + d.Texto("NrProt") : ""),
-                "Valor total da nota: R$ " + Convert.ToDecimal(d["vNF"]).ToString("N2", Fiscal.Br), ""
+                "Valor total da nota: R$ " + Convert.ToDecimal(d["vNF"]).ToString("N2", Fiscal.Br), "",
+                "Resumo da NF-e: o documento completo fica disponível após a manifestação do destinatário."
             };
-            var nfe = d.Texto("Xml").StartsWith("<nfeProc") ? XElement.Parse(d.Texto("Xml")) : null;
-            if (nfe == null) linhas.Add("Resumo da NF-e: o documento completo fica disponível após a manifestação do destinatário.");
-            else
-            {
-                linhas.Add("Produtos:");
-                foreach (var p in nfe.Descendants().Where(e => e.Name.LocalName == "prod"))
-                {
-                    string V(string n) => p.Elements().FirstOrDefault(e => e.Name.LocalName == n)?.Value ?? "";
-                    linhas.Add("   " + V("cProd") + "  " + V("xProd") + "   " + decimal.Parse(V("qCom"), CultureInfo.InvariantCulture).ToString("N2", Fiscal.Br) + " " + V("uCom")
-                        + "   R$ " + decimal.Parse(V("vProd"), CultureInfo.InvariantCulture).ToString("N2", Fiscal.Br));
-                }
-            }
-            return Results.File(Fiscal.Pdf("DANFE - Documento Auxiliar da Nota Fiscal Eletrônica", linhas), "application/pdf", "DANFE_" + k + ".pdf");
+            linhas.Add("");
+            linhas.Add("Manifestação do destinatário: " + Sit(d.Int("cSitConf")) + (d.Texto("NrProt").Length > 0 ? "   Protocolo " + d.Texto("NrProt") : ""));
+            return Results.File(Fiscal.Pdf(linhas[0], linhas.Skip(2)), "application/pdf", "DANFE_" + k + ".pdf");
         }
     }
 }

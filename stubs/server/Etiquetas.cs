@@ -28,7 +28,7 @@ namespace Peldedex.ServerStandIn
         static async Task<IResult> Lista(string userHash, int? Max)
         {
             int max = Max > 0 ? Max.Value : 200;
-            string cx = await Importacao.Conexao(userHash);
+            var (_, cx) = await Db.SessaoEmpresa(userHash);
             if (cx == null) return Program.Json(new { Status = 3, Erro = Auth.SessaoInvalida, Etiquetas = "", userHash, Max = max });
             var par = (await Db.ConsultaEm(cx, "SELECT Parametro, Valor FROM Configuracao WHERE Parametro IN ('MODELO_ETIQUETA_TERMICA', 'GERA_ETIQUETA_POR_PECA')"))
                 .ToDictionary(p => p.Texto("Parametro"), p => p.Texto("Valor"), StringComparer.OrdinalIgnoreCase);
@@ -46,12 +46,12 @@ namespace Peldedex.ServerStandIn
         /// <summary>Deletes the labels of Ids ("4,7,9").</summary>
         static async Task<IResult> Excluir(string userHash, string Ids)
         {
-            string cx = await Importacao.Conexao(userHash);
+            var (_, cx) = await Db.SessaoEmpresa(userHash);
             var ids = (Ids ?? "").Split(',').Select(s => int.TryParse(s.Trim(), out int i) ? i : 0).Where(i => i > 0).Distinct().ToList();
             // an error answers 400, so the program's ServerRequest reports it (ExcluirEtiquetas reads no reply)
             if (cx == null || ids.Count == 0) return Results.Json(new { Status = 3, Erro = cx == null ? Auth.SessaoInvalida : "Nenhuma etiqueta informada." }, Db.Json, statusCode: 400);
-            int n = await Importacao.Executa(cx, "DELETE FROM Etiquetas WHERE Id IN (" + string.Join(", ", ids.Select((_, i) => "@i" + i)) + ")",
-                                             ids.SelectMany((id, i) => new object[] { "@i" + i, id }).ToArray());
+            int n = await Db.ExecutaEm(cx, "DELETE FROM Etiquetas WHERE Id IN (" + string.Join(", ", ids.Select((_, i) => "@i" + i)) + ")",
+                                       ids.SelectMany((id, i) => new object[] { "@i" + i, id }).ToArray());
             return Program.Json(new { Status = n > 0 ? 1 : 2, Erro = "" });
         }
     }

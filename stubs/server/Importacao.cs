@@ -4,13 +4,11 @@
 // or TabelaPrecos_Produto, and answers the same object with each row's cStatus (1 Importado, 2 Erro) and Erro.
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
-using MySqlConnector;
 
 namespace Peldedex.ServerStandIn
 {
@@ -47,36 +45,9 @@ namespace Peldedex.ServerStandIn
             app.MapMethods("/API/ObterLista", new[] { "GET", "POST" }, ObterLista);
         }
 
-        /// <summary>The company database of a login session (Credencial.Hash = UserDefinition.ID); null when unknown.</summary>
-        internal static async Task<string> Conexao(string userHash)
+        static Task<IResult> Atende(HttpRequest req, Func<JsonObject, string, HttpRequest, Task<string>> acao)
         {
-            var s = await Db.Sessao(userHash, "L");
-            return s == null ? null : Db.ConexaoEmpresa(await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa")));
-        }
-
-        internal static async Task<int> Executa(string cx, string sql, params object[] p)
-        {
-            using var cn = new MySqlConnection(cx);
-            await cn.OpenAsync();
-            return await Db.Comando(cn, sql, p).ExecuteNonQueryAsync();
-        }
-
-        static async Task<JsonObject> Corpo(HttpRequest req)
-        {
-            try { return JsonNode.Parse((await new StreamReader(req.Body).ReadToEndAsync()).TrimStart('\uFEFF')) as JsonObject ?? new JsonObject(); }
-            catch (Exception) { return new JsonObject(); }
-        }
-
-        static async Task<IResult> Atende(HttpRequest req, Func<JsonObject, string, HttpRequest, Task<string>> acao)
-        {
-            var c = await Corpo(req);
-            string hash = T(c, "userHash");
-            string cx = await Conexao(hash.Length > 0 ? hash : req.Query["userHash"].ToString()), erro = Auth.SessaoInvalida;
-            if (cx != null)
-                try { erro = await acao(c, cx, req); }
-                catch (Exception ex) { erro = ex.Message; }
-            c["Erro"] = erro;
-            return Program.Json(c);
+            return Db.Atende(req, (c, s, cx) => acao(c, cx, req));
         }
 
         static string T(JsonNode o, string n) { var v = o?[n]; return v == null ? "" : v.GetValueKind() == System.Text.Json.JsonValueKind.String ? v.GetValue<string>().Trim() : v.ToJsonString(); }
@@ -99,21 +70,12 @@ namespace Peldedex.ServerStandIn
             }
         }
 
-        /// <summary>The next code of a table as the program's Indexador hands it out, past any code already used.</summary>
-        static async Task<int> ProxCodigo(string cx, string tabela)
-        {
-            var l = await Db.ConsultaEm(cx, "INSERT INTO Indexador (Indice, Tabela) SELECT 0, @t FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM Indexador WHERE Tabela = @t); " +
-                "UPDATE Indexador SET Indice = GREATEST(Indice, (SELECT COALESCE(MAX(Codigo), 0) FROM " + tabela + ")) + 1 WHERE Tabela = @t; " +
-                "SELECT Indice FROM Indexador WHERE Tabela = @t", "@t", tabela);
-            return l[0].Int("Indice");
-        }
-
         /// <summary>Inserts the row, or updates the one with the same key; an update keeps the stored value where the new one is empty or zero.</summary>
         static Task<int> Grava(string cx, string tabela, Dictionary<string, object> v)
         {
             string cols = string.Join(", ", v.Keys), pars = string.Join(", ", v.Keys.Select(k => "@" + k));
             string upd = string.Join(", ", v.Keys.Skip(1).Select(k => k + " = COALESCE(NULLIF(VALUES(" + k + "), ''), " + k + ")"));
-            return Executa(cx, "INSERT INTO " + tabela + " (" + cols + ") VALUES (" + pars + ") ON DUPLICATE KEY UPDATE " + upd, v.SelectMany(p => new[] { "@" + p.Key, p.Value }).ToArray());
+            return Db.ExecutaEm(cx, "INSERT INTO " + tabela + " (" + cols + ") VALUES (" + pars + ") ON DUPLICATE KEY UPDATE " + upd, v.SelectMany(p => new[] { "@" + p.Key, p.Value }).ToArray());
         }
 
         static async Task<Dictionary<string, object>> Linha(string cx, string sql, params object[] p) { return (await Db.ConsultaEm(cx, sql, p)).FirstOrDefault(); }
@@ -134,7 +96,7 @@ namespace Peldedex.ServerStandIn
                     cod = (await Linha(cx, "SELECT Codigo FROM Empresa WHERE cpfCnpj = @d AND tipoEmpresa = @t", "@d", doc, "@t", tipo)).Int("Codigo");
                 var atual = cod > 0 ? await Linha(cx, "SELECT tipoEmpresa FROM Empresa WHERE Codigo = @c", "@c", cod) : null;
                 if (atual != null && atual.Int("tipoEmpresa") != tipo) return "O código " + cod + " pertence a outro cadastro.";
-                if (cod == 0) cod = await ProxCodigo(cx, "Empresa");
+                if (cod == 0) cod = await Db.ProxCodigo(cx, "Empresa");
 
                 string xUF = T(r["UF"], "Descricao"), xPais = T(r["Pais"], "Descricao"), xCidade = T(r["Cidade"], "Descricao");
                 var uf = await Linha(cx, "SELECT nrUF, stUF FROM cad_UFs WHERE stUF = @s OR nrUF = @n", "@s", xUF, "@n", I(r["UF"], "Codigo"));
@@ -182,9 +144,9 @@ namespace Peldedex.ServerStandIn
                 if (grupo == 0 && xGrupo.Length > 0)
                 {
                     grupo = (await Linha(cx, "SELECT Codigo FROM ParametrosSistema_Detalhe WHERE Descricao = @d", "@d", xGrupo)).Int("Codigo");
-                    if (grupo == 0) await Executa(cx, "INSERT INTO ParametrosSistema_Detalhe (Codigo, Descricao) VALUES (@c, @d)", "@c", grupo = await ProxCodigo(cx, "ParametrosSistema_Detalhe"), "@d", xGrupo);
+                    if (grupo == 0) await Db.ExecutaEm(cx, "INSERT INTO ParametrosSistema_Detalhe (Codigo, Descricao) VALUES (@c, @d)", "@c", grupo = await Db.ProxCodigo(cx, "ParametrosSistema_Detalhe"), "@d", xGrupo);
                 }
-                if (cod == 0) cod = await ProxCodigo(cx, "Produto");
+                if (cod == 0) cod = await Db.ProxCodigo(cx, "Produto");
                 await Grava(cx, "Produto", new Dictionary<string, object>
                 {
                     ["Codigo"] = cod, ["Descricao"] = desc, ["Tipo"] = I(r, "Tipo"), ["Grupo"] = grupo, ["MetricaTxt"] = T(r, "xUnid"), ["stNcm"] = T(r, "xNCM"),
@@ -213,9 +175,9 @@ namespace Peldedex.ServerStandIn
                 if (T(r, "xDesc").Length == 0) r["xDesc"] = p.Texto("Descricao");
                 decimal v = D(r, acao == 1 ? "CustoUn" : acao == 2 ? "Margem" : "PrecoUn");
                 if (v <= 0) return falta;
-                if (acao == 1 || tabela == 0) await Executa(cx, "UPDATE Produto SET " + campo + " = @v WHERE Codigo = @c", "@v", v, "@c", I(r, "Cod"));
-                else await Executa(cx, "INSERT INTO TabelaPrecos_Produto (CodTabela, CodProduto, " + campo + ") VALUES (@t, @c, @v) ON DUPLICATE KEY UPDATE " + campo + " = @v",
-                                   "@t", tabela, "@c", I(r, "Cod"), "@v", v);
+                if (acao == 1 || tabela == 0) await Db.ExecutaEm(cx, "UPDATE Produto SET " + campo + " = @v WHERE Codigo = @c", "@v", v, "@c", I(r, "Cod"));
+                else await Db.ExecutaEm(cx, "INSERT INTO TabelaPrecos_Produto (CodTabela, CodProduto, " + campo + ") VALUES (@t, @c, @v) ON DUPLICATE KEY UPDATE " + campo + " = @v",
+                                        "@t", tabela, "@c", I(r, "Cod"), "@v", v);
                 return "";
             });
             return "";
@@ -224,8 +186,7 @@ namespace Peldedex.ServerStandIn
         /// <summary>ListaConfig[]: the list of query tipo, or (POST, ConsumirServicos) one per Tipo of the body; Search filters the search lists.</summary>
         static async Task<IResult> ObterLista(HttpRequest req)
         {
-            var c = req.Method == "POST" ? await Corpo(req) : new JsonObject();
-            string cx = await Conexao(req.Query["userHash"]);
+            var (c, _, cx) = await Db.Pedido(req);
             var tipos = int.TryParse(req.Query["tipo"], out int t) ? new List<int> { t } : (c["Tipo"] as JsonArray ?? new JsonArray()).Select(n => (int)n).ToList();
             var resposta = new JsonArray();
             foreach (int tipo in tipos)

@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.Json;
@@ -16,7 +15,6 @@ using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
-using MySqlConnector;
 
 namespace Peldedex.ServerStandIn
 {
@@ -42,8 +40,8 @@ namespace Peldedex.ServerStandIn
         /// <summary>ListaTransmissaoMDFeConfig: the company's manifests issued in DataInicio..DataFim (Situacao -1: any).</summary>
         static async Task<IResult> Lista(HttpRequest req)
         {
-            var (c, cn) = await Fiscal.Pedido(req);
-            if (cn == null) return Program.Json(c);
+            var (c, _, cn) = await Db.Pedido(req);
+            if (cn == null) return Fiscal.Erro(c, Auth.SessaoInvalida);
             var linhas = await Db.ConsultaEm(cn, Sql + "WHERE (@e = 0 OR d.Empresa = @e) AND d.dhEmi BETWEEN @di AND @df AND (@s < 0 OR m.cSitMDFe = @s) ORDER BY d.nMDF",
                 "@e", Fiscal.I(c, "Empresa"), "@di", Fiscal.D(c, "DataInicio"), "@df", Fiscal.D(c, "DataFim"), "@s", Fiscal.I(c, "Situacao"));
             c["Dados"] = JsonSerializer.SerializeToNode(linhas.Select(l => new
@@ -60,8 +58,8 @@ namespace Peldedex.ServerStandIn
         /// 9 ArmazenarArquivoDistribuicao (the others run in the program itself).</summary>
         static async Task<IResult> Acoes(HttpRequest req)
         {
-            var (c, cn) = await Fiscal.Pedido(req);
-            if (cn == null) return Program.Json(c);
+            var (c, _, cn) = await Db.Pedido(req);
+            if (cn == null) return Fiscal.Erro(c, Auth.SessaoInvalida);
             int cod = Fiscal.I(c, "Codigo"), acao = Fiscal.I(c, "Acao");
             var m = (await Db.ConsultaEm(cn, Sql + "WHERE m.Codigo = @c", "@c", cod)).FirstOrDefault();
             if (m == null) return Fiscal.Erro(c, "MDFe Não Localizado: " + cod);
@@ -92,7 +90,7 @@ namespace Peldedex.ServerStandIn
                     break;
                 case 9:
                     if (Fiscal.S(c, "XML").Length == 0) return Fiscal.Erro(c, "XML do MDFe não informado!");
-                    await Fiscal.ExecutaEm(cn, "UPDATE web_mdfe SET XmlDistribuicao = @x WHERE Codigo = @c", "@x", Fiscal.S(c, "XML"), "@c", cod);
+                    await Db.ExecutaEm(cn, "UPDATE web_mdfe SET XmlDistribuicao = @x WHERE Codigo = @c", "@x", Fiscal.S(c, "XML"), "@c", cod);
                     break;
                 default:
                     return Fiscal.Erro(c, "Ação Não Disponível no Servidor: " + acao);
@@ -119,7 +117,7 @@ namespace Peldedex.ServerStandIn
             string k = m.Int("codUF").ToString("D2") + dh.ToString("yyMM") + Fiscal.Digitos(m.Texto("cpfCnpj")).PadLeft(14, '0') + "58" + m.Int("Serie").ToString("D3")
                 + m.Int("nMDF").ToString("D9") + "1" + Random.Shared.Next(10000000, 100000000);
             k += Fiscal.Dv(k);
-            await Fiscal.ExecutaEm(cn, "UPDATE web_mdfe SET Chave = @k, dhEmi = @d WHERE Codigo = @c", "@k", k, "@d", dh, "@c", m.Int("Codigo"));
+            await Db.ExecutaEm(cn, "UPDATE web_mdfe SET Chave = @k, dhEmi = @d WHERE Codigo = @c", "@k", k, "@d", dh, "@c", m.Int("Codigo"));
             m["Chave"] = k;
             m["dhEmi"] = dh;
             return m;
@@ -158,9 +156,9 @@ namespace Peldedex.ServerStandIn
         /// <summary>List of ObterMunicipios.Data (getName, getId = IBGE code) of one UF.</summary>
         static async Task<IResult> Municipios(HttpRequest req)
         {
-            if (await Db.Sessao(req.Query["userHash"], "L") is not { } s) return Results.StatusCode(401);
-            var e = await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa"));
-            var l = await Db.ConsultaEm(Db.ConexaoEmpresa(e), "SELECT m.nrMunicipio, m.stMunicipio FROM cad_Municipios m JOIN cad_UFs u ON u.nrUF = m.nrUF " +
+            var (_, cn) = await Db.SessaoEmpresa(req.Query["userHash"]);
+            if (cn == null) return Results.StatusCode(401);
+            var l = await Db.ConsultaEm(cn, "SELECT m.nrMunicipio, m.stMunicipio FROM cad_Municipios m JOIN cad_UFs u ON u.nrUF = m.nrUF " +
                 "WHERE u.stUF = @uf ORDER BY m.stMunicipio", "@uf", ((string)req.Query["uf"] ?? "").ToUpperInvariant());
             return Program.Json(l.Select(r => new { getName = r.Texto("stMunicipio"), getId = r.Texto("nrMunicipio") }));
         }
@@ -168,10 +166,10 @@ namespace Peldedex.ServerStandIn
         /// <summary>The DAMDFE of one manifest, as a plain PDF.</summary>
         static async Task<IResult> Damdfe(HttpRequest req)
         {
-            if (await Db.Sessao(req.Query["userHash"], "L") is not { } s) return Results.StatusCode(401);
-            var e = await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa"));
+            var (_, cn) = await Db.SessaoEmpresa(req.Query["userHash"]);
+            if (cn == null) return Results.StatusCode(401);
             int.TryParse(req.Query["Codigo"], out int cod);
-            var m = (await Db.ConsultaEm(Db.ConexaoEmpresa(e), Sql + "WHERE m.Codigo = @c", "@c", cod)).FirstOrDefault();
+            var m = (await Db.ConsultaEm(cn, Sql + "WHERE m.Codigo = @c", "@c", cod)).FirstOrDefault();
             if (m == null) return Results.NotFound();
             string k = m.Texto("Chave"), prot = Fiscal.Tag(m.Texto("XmlDanfe"), "protMDFe", "nProt");
             var linhas = new List<string>
@@ -196,21 +194,10 @@ namespace Peldedex.ServerStandIn
         }
     }
 
-    /// <summary>What the fiscal endpoints (Mdfe.cs, Dfe.cs) share.</summary>
+    /// <summary>What the fiscal endpoints (Nfe.cs, Mdfe.cs, Dfe.cs) share.</summary>
     public static class Fiscal
     {
         public static readonly CultureInfo Br = CultureInfo.GetCultureInfo("pt-BR");
-
-        /// <summary>The request's config and the connection to its user's company database (null, with Erro set, for an unknown session).</summary>
-        public static async Task<(JsonObject, string)> Pedido(HttpRequest req)
-        {
-            JsonObject c;
-            try { c = JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()) as JsonObject ?? new JsonObject(); }
-            catch (JsonException) { c = new JsonObject(); }
-            var s = await Db.Sessao(S(c, "userHash"), "L");
-            if (s == null) { c["Erro"] = "Sessão inválida ou encerrada: o usuário não foi autenticado para acessar o sistema."; return (c, null); }
-            return (c, Db.ConexaoEmpresa(await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa"))));
-        }
 
         public static IResult Erro(JsonObject c, string erro) { c["Erro"] = erro; return Program.Json(c); }
         public static int I(JsonObject c, string n) => c[n] is JsonValue v && v.TryGetValue(out int i) ? i : 0;
@@ -223,13 +210,6 @@ namespace Peldedex.ServerStandIn
         {
             var a = c[n] as JsonValue;
             if (sempre || a == null || (a.TryGetValue(out string s) && s.Length == 0) || (a.TryGetValue(out double d) && d == 0)) c[n] = JsonSerializer.SerializeToNode(v, Db.Json);
-        }
-
-        public static async Task<int> ExecutaEm(string conexao, string sql, params object[] p)
-        {
-            using var cn = new MySqlConnection(conexao);
-            await cn.OpenAsync();
-            return await Db.Comando(cn, sql, p).ExecuteNonQueryAsync();
         }
 
         public static string Digitos(string s) => new string((s ?? "").Where(char.IsDigit).ToArray());

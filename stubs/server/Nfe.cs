@@ -7,16 +7,13 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
-using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading.Tasks;
 using System.Xml.Linq;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
-using MySqlConnector;
 
 namespace Peldedex.ServerStandIn
 {
@@ -49,42 +46,14 @@ namespace Peldedex.ServerStandIn
             public HttpRequest Req;
             public Dictionary<string, object> Sessao;
             public string Conexao;
-            public async Task<List<Dictionary<string, object>>> Consulta(string sql, params object[] p) { return await Db.ConsultaEm(Conexao, sql, p); }
-            public async Task<int> Executa(string sql, params object[] p)
-            {
-                using var cn = new MySqlConnection(Conexao);
-                await cn.OpenAsync();
-                return await Db.Comando(cn, sql, p).ExecuteNonQueryAsync();
-            }
-            /// <summary>The next code of a table as the program's Indexador hands it out (past any code written without it).</summary>
-            public async Task<int> ProxCodigo(string tabela)
-            {
-                var l = await Consulta("INSERT INTO Indexador (Indice, Tabela) SELECT 0, @t FROM DUAL WHERE NOT EXISTS (SELECT 1 FROM Indexador WHERE Tabela = @t); " +
-                    "UPDATE Indexador SET Indice = GREATEST(Indice, (SELECT COALESCE(MAX(Codigo), 0) FROM " + tabela + ")) + 1 WHERE Tabela = @t; " +
-                    "SELECT Indice FROM Indexador WHERE Tabela = @t", "@t", tabela);
-                return l[0].Int("Indice");
-            }
+            public Task<List<Dictionary<string, object>>> Consulta(string sql, params object[] p) { return Db.ConsultaEm(Conexao, sql, p); }
+            public Task<int> Executa(string sql, params object[] p) { return Db.ExecutaEm(Conexao, sql, p); }
+            public Task<int> ProxCodigo(string tabela) { return Db.ProxCodigo(Conexao, tabela); }
         }
 
-        static async Task<IResult> Atende(HttpRequest req, Func<JsonObject, Pedido, Task<string>> acao)
+        static Task<IResult> Atende(HttpRequest req, Func<JsonObject, Pedido, Task<string>> acao)
         {
-            JsonObject c;
-            try { c = JsonNode.Parse(await new StreamReader(req.Body).ReadToEndAsync()) as JsonObject ?? new JsonObject(); }
-            catch (Exception) { c = new JsonObject(); }
-            string hash = T(c, "userHash");
-            var s = await Db.Sessao(hash.Length > 0 ? hash : req.Query["userHash"].ToString(), "L");
-            string erro = Auth.SessaoInvalida;
-            if (s != null)
-            {
-                try
-                {
-                    var e = await Db.Linha("SELECT * FROM web_empresa WHERE Codigo = @c", "@c", s.Int("CodEmpresa"));
-                    erro = await acao(c, new Pedido { Req = req, Sessao = s, Conexao = Db.ConexaoEmpresa(e) });
-                }
-                catch (Exception ex) { erro = ex.Message; }
-            }
-            c["Erro"] = erro;
-            return Program.Json(c);
+            return Db.Atende(req, (c, s, cx) => acao(c, new Pedido { Req = req, Sessao = s, Conexao = cx }));
         }
 
         static string T(JsonObject c, string n) { return c[n]?.ToString() ?? ""; }
@@ -138,7 +107,7 @@ namespace Peldedex.ServerStandIn
             if (!danfe) return "";
             if (xml.Length == 0) return "Não Foi Possível Obter o XML da Nota Fiscal!";
             string id = Db.NovoToken() + ".pdf";
-            var linhas = Danfe(XDocument.Parse(xml), n.Int("stStatus"));
+            var linhas = Danfe(XDocument.Parse(xml), n.Int("stStatus") == 4);
             Danfes[id] = Fiscal.Pdf(linhas[0], linhas.Skip(2));
             c["Arquivo"] = p.Req.Scheme + "://" + p.Req.Host + "/API/Danfe/" + id;
             return "";
@@ -162,7 +131,7 @@ namespace Peldedex.ServerStandIn
             {
                 if (cNF.Length != 8) cNF = RandomNumberGenerator.GetInt32(10000000, 100000000).ToString();
                 string k43 = emit.Int("codUF").ToString("00") + dh.ToString("yyMM") + doc.PadLeft(14, '0') + modelo + serie.ToString("000") + nNF.ToString("000000000") + "1" + cNF;
-                chave = k43 + Dv(k43);
+                chave = k43 + Fiscal.Dv(k43);
                 await p.Executa("UPDATE NFE_Capa SET Chave = @k, stChave = @k, stCodigoNf = @n WHERE Codigo = @c", "@k", chave, "@n", cNF, "@c", n.Int("Codigo"));
                 n["Chave"] = chave; n["stCodigoNf"] = cNF;
             }
@@ -207,15 +176,8 @@ namespace Peldedex.ServerStandIn
             return xml;
         }
 
-        static int Dv(string k43)
-        {
-            int s = 0, w = 2;
-            for (int i = k43.Length - 1; i >= 0; i--) { s += (k43[i] - '0') * w; w = w == 9 ? 2 : w + 1; }
-            return s % 11 < 2 ? 0 : 11 - s % 11;
-        }
-
         /// <summary>The DANFE's text: the note's key, number, parties, items, totals and protocol, from its XML (NFe or nfeProc).</summary>
-        static List<string> Danfe(XDocument x, int status)
+        internal static List<string> Danfe(XDocument x, bool cancelada)
         {
             string V(XElement e, params string[] caminho) { foreach (var c in caminho) e = e?.Element(Ns + c); return e?.Value ?? ""; }
             var inf = x.Descendants(Ns + "infNFe").First();
@@ -225,6 +187,7 @@ namespace Peldedex.ServerStandIn
             string Doc(XElement e) => V(e, "CNPJ").Length > 0 ? "CNPJ " + V(e, "CNPJ") : "CPF " + V(e, "CPF");
             string Ender(XElement e) => e == null ? "" : "  " + V(e, "xLgr") + ", " + V(e, "nro") + " - " + V(e, "xBairro") + " - " + V(e, "xMun") + "/" + V(e, "UF") + " - CEP " + V(e, "CEP");
             string Dh(string s) => DateTimeOffset.TryParse(s, Inv, DateTimeStyles.None, out var d) ? d.ToString("dd/MM/yyyy HH:mm:ss") : s;
+            decimal N(string s) => decimal.Parse(s.Length > 0 ? s : "0", Inv);
             var l = new List<string>
             {
                 "DANFE - DOCUMENTO AUXILIAR DA NOTA FISCAL ELETRÔNICA", "",
@@ -232,7 +195,7 @@ namespace Peldedex.ServerStandIn
                 "Chave de acesso: " + string.Join(" ", Enumerable.Range(0, 11).Select(i => chave.Length == 44 ? chave.Substring(i * 4, 4) : "")).Trim(),
                 prot != null && V(prot, "cStat") == "100" ? "Protocolo de autorização: " + V(prot, "nProt") + "  " + Dh(V(prot, "dhRecbto")) : "SEM PROTOCOLO DE AUTORIZAÇÃO - SEM VALOR FISCAL",
                 V(ide, "tpAmb") == "2" ? "EMITIDA EM AMBIENTE DE HOMOLOGAÇÃO - SEM VALOR FISCAL" : "",
-                status == 4 ? "*** NF-e CANCELADA ***" : "",
+                cancelada ? "*** NF-e CANCELADA ***" : "",
                 "Natureza da operação: " + V(ide, "natOp"), "",
                 "EMITENTE: " + V(emit, "xNome") + "   " + Doc(emit) + "   IE " + V(emit, "IE"), Ender(emit?.Element(Ns + "enderEmit")), "",
                 dest == null ? "DESTINATÁRIO: não identificado" : "DESTINATÁRIO: " + V(dest, "xNome") + "   " + Doc(dest) + (V(dest, "IE").Length > 0 ? "   IE " + V(dest, "IE") : ""),
@@ -245,13 +208,13 @@ namespace Peldedex.ServerStandIn
                 var p = d.Element(Ns + "prod");
                 string xProd = V(p, "xProd");
                 l.Add(string.Format(Inv, "{0,-10} {1,-32} {2,-8} {3,-4} {4,-3} {5,10:N4} {6,12:N2} {7,12:N2}", V(p, "cProd"), xProd.Length > 32 ? xProd.Substring(0, 32) : xProd,
-                    V(p, "NCM"), V(p, "CFOP"), V(p, "uCom"), decimal.Parse(V(p, "qCom"), Inv), decimal.Parse(V(p, "vUnCom"), Inv), decimal.Parse(V(p, "vProd"), Inv)));
+                    V(p, "NCM"), V(p, "CFOP"), V(p, "uCom"), N(V(p, "qCom")), N(V(p, "vUnCom")), N(V(p, "vProd"))));
             }
             l.Add("");
             l.Add("CÁLCULO DO IMPOSTO");
             foreach (var (rotulo, campo) in new[] { ("Base de cálculo do ICMS", "vBC"), ("Valor do ICMS", "vICMS"), ("Valor total dos produtos", "vProd"), ("Valor do frete", "vFrete"),
                 ("Desconto", "vDesc"), ("Valor total da nota", "vNF") })
-                l.Add(string.Format(Inv, "  {0,-30} {1,14:N2}", rotulo, decimal.Parse(V(tot, campo) is { Length: > 0 } t ? t : "0", Inv)));
+                l.Add(string.Format(Inv, "  {0,-30} {1,14:N2}", rotulo, N(V(tot, campo))));
             return l.Where((s, i) => s.Length > 0 || i == 0 || l[i - 1].Length > 0).ToList();
         }
 
