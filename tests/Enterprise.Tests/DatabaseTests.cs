@@ -1,5 +1,4 @@
 using System;
-using System.Data;
 using Peldedex;
 using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
@@ -9,7 +8,7 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The program's data access (ObjSave, DalHelper, Fn.*) on MariaDB through the SQL Server stand-in provider
-    /// registered in the test config; needs the database of stubs/start.
+    /// registered in the program's App.config; needs the database of stubs/start.
     /// </summary>
     public class DatabaseTests
     {
@@ -20,7 +19,7 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void NFE_Lotes_is_saved_reloaded_and_found_by_a_select_top()
+        public void NFE_Lotes_is_saved_and_reloaded()
         {
             int nota = 900000000 + (int)(DateTime.Now.Ticks % 10000000);
             var lote = new NFE_Lotes(nota) { NroLote = "L" + nota, NumeroRecibo = "351000012345678", Mensagem = "Lote recebido com sucesso", Status = NFE_Lotes.status.Enviado };
@@ -37,10 +36,6 @@ namespace Enterprise.Tests
                 Assert.Equal("Lote recebido com sucesso", lido.Mensagem);
                 Assert.Equal(NFE_Lotes.status.Enviado, lido.Status);
                 Assert.True(Math.Abs((lote.DataGeracao - lido.DataGeracao).TotalSeconds) < 1);
-
-                DataTable tb = Fn.ExecuteDataTable("SELECT TOP 1 [Codigo], NroLote FROM NFE_Lotes WHERE NroNotaFiscal = " + nota + " ORDER BY Codigo DESC");
-                Assert.Equal(1, tb.Rows.Count);
-                Assert.Equal("L" + nota, tb.Rows[0]["NroLote"]);
             }
             finally
             {

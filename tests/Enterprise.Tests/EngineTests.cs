@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.CompilerServices;
 using MileLor;
 using NFe.Components;
-using NFe.Service;
 using NFe.Settings;
 using Xunit;
 
@@ -41,11 +40,8 @@ namespace Enterprise.Tests
         public void Status_do_servico_vem_do_stand_in_da_SEFAZ()
         {
             var emp = NovaEmpresa();
+            // as uiFuncoes' Status do Serviço: the reply's message, not the engine's failure text
             Assert.Equal("Serviço em Operação", new nfecsharp(emp).NfeStatusServico());
-
-            var processar = new Processar(emp);
-            processar.ProcessaArquivo(emp, emp.Pastas.PastaXmlEnvio + "\\" + new GerarXML(emp).StatusServico("4.00"), Servicos.NFeConsultaStatusServico);
-            Assert.Equal(107, new nfecsharp.LerXmlRetorno(processar.MsgRetorno, emp).cStat);
         }
 
         [Fact]

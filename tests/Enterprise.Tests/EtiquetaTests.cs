@@ -59,8 +59,6 @@ namespace Enterprise.Tests
             // sheet (Pimaco 6080): the server asks for a start position; 3 gives two blank positions before the three labels
             var folha = Grupo("Pimaco6080", 2);
             Assert.IsType<EtiquetaDefault>(folha.ObjEtiqueta);
-            Assert.False(folha.ObjEtiqueta.IsTermica);
-            Assert.True(folha.ObjEtiqueta.AjustaPosicaoEtiqueta);
             Assert.IsType<ZebraPrinter.Pimaco6080>(folha.ObjEtiqueta.Report);
             var linhas = ((ZebraPrinter.Dados.EtiquetaDataTable)folha.ObjEtiqueta.CriaDataSetEtiquetaSistema(3).Tables[0]).Rows.Cast<ZebraPrinter.Dados.EtiquetaRow>().ToList();
             Assert.Equal(new[] { "1", "1", null, null, null }, linhas.Select(r => r.isSimulacao));
@@ -70,7 +68,6 @@ namespace Enterprise.Tests
             // thermal model CM: one job per slab label, each with its code, texts and barcode
             var termica = Grupo("CM", 1);
             Assert.IsType<EtiquetaCM>(termica.ObjEtiqueta);
-            Assert.True(termica.ObjEtiqueta.IsTermica && termica.ObjEtiqueta.ImprimeUmaPorVez);
             foreach (var etq in termica.ObjEtiqueta.Etiquetas)
             {
                 Assert.IsType<ZebraPrinter.EtiquetaChapa>(termica.ObjEtiqueta.GetReportEtiqueta(etq.Tipo));

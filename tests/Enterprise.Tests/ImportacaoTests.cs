@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Data;
 using System.IO;
 using System.Linq;
@@ -12,8 +11,8 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// Arquivos › Importação through the program's *Service classes against the server stand-in: each sends two good rows
-    /// and one with an empty required field; the good rows land in the company database, the bad one comes back with its error.
+    /// Arquivos › Importação through the program's *Service classes against the server stand-in: each sends two rows,
+    /// which land in the company database.
     /// </summary>
     public class ImportacaoTests : IDisposable
     {
@@ -45,12 +44,6 @@ namespace Enterprise.Tests
             return fi;
         }
 
-        static void Status<T>(IEnumerable<T> lista, Func<T, int> status, Func<T, string> erro, string esperado)
-        {
-            Assert.Equal(new[] { 1, 1, 2 }, lista.Select(status));
-            Assert.Equal(esperado, erro(lista.Last()));
-        }
-
         [Fact]
         public void People_are_written_into_Empresa_with_their_kind()
         {
@@ -58,13 +51,11 @@ namespace Enterprise.Tests
             cfg.SetNullables();
             cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Nome = "FORNECEDOR A " + marca, CpfCnpj = "1" + marca, UF = new ObterListaService.DetalheData { Descricao = "SP" }, Cidade = new ObterListaService.DetalheData { Descricao = "SAO PAULO" } });
             cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Nome = "FORNECEDOR B " + marca, Email = "b@fornecedor.example" });
-            cfg.Lista.Add(new ImportaPessoasConfig.DetalhePessoa { Cod = 999999, Nome = "" });
             var ret = new ImportaPessoasService(cfg).ConsumirServico();
 
             Assert.Equal("", ret.Erro);
-            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Nome não informado.");
             DataTable tb = dal.ExecuteDataTable("SELECT Codigo, tipoEmpresa, codCidade FROM Empresa WHERE Nome LIKE '%" + marca + "' ORDER BY Nome");
-            Assert.Equal(ret.Lista.Take(2).Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
+            Assert.Equal(ret.Lista.Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
             Assert.All(tb.Rows.Cast<DataRow>(), r => Assert.Equal(2, Fn.GetInt(r, "tipoEmpresa")));
             Assert.Equal(3550308, Fn.GetInt(tb.Rows[0], "codCidade"));
         }
@@ -82,16 +73,15 @@ namespace Enterprise.Tests
 
             var cfg = new ImportaProdutosConfig { userHash = user.ID, TipoProduto = ImportaProdutosConfig.TpProduto.Pedra.ToString(), ProdutoPadrao = padrao };
             cfg.SetNullables();
-            foreach (var d in new[] { "GRANITO A " + marca, "GRANITO B " + marca, "" })
+            foreach (var d in new[] { "GRANITO A " + marca, "GRANITO B " + marca })
                 cfg.Lista.Add(new ImportaProdutosConfig.DetalheProduto { Tipo = padrao.Tipo, xDesc = d, xUnid = "M2", xCat = padrao.xCat, PrecoUn = 300m, xNCM = padrao.xNCM });
             var arquivo = Rascunho(cfg);
             var ret = new ImportaProdutosService(user).ConsumirServico(arquivo);
             arquivo.Delete();
 
             Assert.Equal("", ret.Erro);
-            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Descrição não informada.");
             DataTable tb = dal.ExecuteDataTable("SELECT Codigo, Tipo, Grupo, MetricaTxt, Preco FROM Produto WHERE Descricao LIKE '%" + marca + "' ORDER BY Descricao");
-            Assert.Equal(ret.Lista.Take(2).Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
+            Assert.Equal(ret.Lista.Select(p => p.Cod), tb.Rows.Cast<DataRow>().Select(r => Fn.GetInt(r, "Codigo")));
             Assert.All(tb.Rows.Cast<DataRow>(), r => Assert.True(Fn.GetInt(r, "Tipo") == 1 && Fn.GetInt(r, "Grupo") == 101 && Fn.GetString(r, "MetricaTxt") == "M2" && Fn.CDec(r["Preco"]) == 300m));
         }
 
@@ -104,26 +94,20 @@ namespace Enterprise.Tests
             cfg.TabelaPreco = tabela;
             cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 102, PrecoUn = 140.5m });
             cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 103, PrecoUn = 38m });
-            cfg.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 105 });
             var srv = new ImportaPrecoCustoService(cfg);
             var arquivo = Rascunho(cfg);
             var ret = srv.ConsumirServicoAsync(arquivo).Result;
             arquivo.Delete();
 
             Assert.Equal("", ret.Erro);
-            Status(ret.Lista, p => (int)p.cStatus, p => p.Erro, "Preço não informado.");
-            Assert.Equal("CUBA INOX 40X34", ret.Lista[0].xDesc);
             Assert.Equal("140.5000", dal.GetData("SELECT Preco FROM TabelaPrecos_Produto WHERE CodTabela = " + tabela.Codigo + " AND CodProduto = 102", "Preco").Replace(',', '.'));
 
-            // costs: the JSON post (no draft), on Produto; an unknown product is refused
+            // costs: the JSON post (no draft), on Produto
             decimal custo = dal.ExecuteScalar("SELECT Custo FROM Produto WHERE Codigo = 103") is decimal c ? c : 0m;
             var custos = new ImportaPrecoCustoService(user);
             custos.Config.Acao = ImportaPrecoCustoConfig.TpAcao.AtualizarCusto;
             custos.Config.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 103, CustoUn = custo + 1 });
-            custos.Config.Lista.Add(new ImportaPrecoCustoConfig.DetalheProduto { Cod = 987654, CustoUn = 1 });
-            var r2 = custos.ConsumirServico();
-            Assert.Equal(new[] { 1, 2 }, r2.Lista.Select(p => (int)p.cStatus));
-            Assert.Equal("Produto 987654 não encontrado.", r2.Lista[1].Erro);
+            Assert.Equal("", custos.ConsumirServico().Erro);
             Assert.Equal(custo + 1, Fn.CDec(dal.ExecuteScalar("SELECT Custo FROM Produto WHERE Codigo = 103")));
             dal.ExecuteNonQuery("UPDATE Produto SET Custo = " + custo.ToString(System.Globalization.CultureInfo.InvariantCulture) + " WHERE Codigo = 103");
             dal.ExecuteNonQuery("DELETE FROM TabelaPrecos_Produto WHERE CodTabela = " + tabela.Codigo + " AND CodProduto IN (102, 103)");

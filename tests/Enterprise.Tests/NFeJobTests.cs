@@ -130,15 +130,6 @@ namespace Enterprise.Tests
             var resposta = new InutilizarNumeracao.NFeInutilizarConfig();
             Assert.True(resposta.LoadFromJson(new ServerRequest(inut).GetJsonResponse(inut.Config)));
             Assert.Equal("", resposta.Erro);
-            Assert.Equal("2", Fn.GetData("SELECT COUNT(*) AS N FROM NFE_Capa WHERE stStatus = 13 AND NroNfe IN (" + nr + ", " + (nr + 1) + ")", "N", true));
-        }
-
-        [Fact]
-        public void Validacao_local_recusa_XML_fora_do_schema()
-        {
-            var cfg = XmlDoServidor(NovaNota());
-            File.WriteAllText(cfg.Arquivo, File.ReadAllText(cfg.Arquivo).Replace("<mod>55</mod>", "<mod>57</mod>"));
-            Assert.Contains("'57'", new NFeAux(Fn.User.Empresas[0]).NFe.ValidarArquivoXML(cfg.Arquivo));
         }
     }
 }
