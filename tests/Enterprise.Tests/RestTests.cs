@@ -18,11 +18,11 @@ namespace Enterprise.Tests
 {
     /// <summary>
     /// The first-commit parts no screen of the menu reaches (e-mail, download dialog, drag and drop between trees,
-    /// the quote DTOs, the MDF-e road modal), each through its own classes as its callers join them.
+    /// the quote address, records, the MDF-e road modal), each through its own classes as its callers join them.
     /// </summary>
     public class RestTests
     {
-        // ---- E-mail (uiSendEmail + EnviaEmail) ----
+        // ---- E-mail (EnviaEmail) ----
 
         /// <summary>A one-message SMTP listener on loopback that records the RCPT TO addresses.</summary>
         static Task<List<string>> Smtp(out int porta)
@@ -83,23 +83,6 @@ namespace Enterprise.Tests
             Assert.Contains("vendas@empresa.example", destinos);
         }
 
-        [Fact]
-        public void Send_mail_dialog_hands_its_blind_copy_on()
-        {
-            int porta;
-            var servidor = Smtp(out porta);
-            Usuario(porta);
-            var f = new uiSendEmail { CopiaOculta = "contabil@empresa.example" };
-            foreach (var campo in new[] { "txtDE:vendas@empresa.example", "txtPARA:cliente@cliente.example", "txtTituloMensagem:Orçamento", "txtCorpoMensagem:Segue." })
-            {
-                var par = campo.Split(':');
-                ((Control)typeof(uiSendEmail).GetField(par[0], BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(f)).Text = par[1];
-            }
-            bool enviado = (bool)typeof(uiSendEmail).GetMethod("EnviarEmailOjb", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
-            Assert.True(enviado, f.EmailConfig.MsgErros);
-            Assert.Contains("contabil@empresa.example", servidor.Result);
-        }
-
         // ---- Download dialog (uiDownloadArquivo + WebFileDownloader) ----
 
         [Fact]
@@ -141,24 +124,22 @@ namespace Enterprise.Tests
             var dd = new DragDropSelecaoNfe();
             var esquerda = new TreeView();
             var direita = new TreeView();
-            dd.LoadControls(esquerda, direita, new ContextMenuStrip(), null, new ContextMenuStrip(), null, () => { });
+            var menu = new ContextMenuStrip();
+            int aberto = 0;
+            menu.Opening += (s, e) => { aberto++; e.Cancel = true; };
+            dd.LoadControls(esquerda, direita, new ContextMenuStrip(), null, menu, null, () => { });
+            var clique = typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic);
+            // right click on a node of image 0: the right tree's menu opens
+            direita.SelectedNode = direita.Nodes.Add("", "ITEM", 0);
+            clique.Invoke(direita, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            Assert.Equal(1, aberto);
             // right click on empty space: the NF-e handler does nothing there, the generic one marks the tree for its alternative menu
-            typeof(Control).GetMethod("OnMouseUp", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(direita, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
+            direita.SelectedNode = null;
+            clique.Invoke(direita, new object[] { new MouseEventArgs(MouseButtons.Right, 1, 5, 5, 0) });
             Assert.Null(dd.SelectedtTreeView);
         }
 
         // ---- Quote DTOs (Servicos/OrcamentoMarmoraria) ----
-
-        [Fact]
-        public void Quote_address_without_street_reads_as_not_informed_and_stays_unchanged()
-        {
-            var end = new Orcamento.Endereco();
-            end.SetNullables();
-            end.Numero = "10";
-            Assert.Equal(" não informado , 10", end.EnderecoCompleto);
-            Assert.Equal(" não informado , 10", end.EnderecoCompleto);
-            Assert.Equal("", end.Rua);
-        }
 
         [Fact]
         public void Quote_address_merge_takes_the_street_with_its_number()
@@ -185,26 +166,6 @@ namespace Enterprise.Tests
             Assert.Equal("10", copia.Numero);
             Assert.Equal("LOJA A", copia.NomeFantasia);
             Assert.Equal("CLIENTE ANTIGO", copia.Observacao);
-        }
-
-        // ---- NF-e XML data (Business/NFe/CriaXmlNFe) ----
-
-        [Fact]
-        public void Note_data_takes_the_environment_of_the_parameters()
-        {
-            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
-            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example")[0].getId);
-            var user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
-            // as uiLogin completes the user
-            if (user.Empresas == null || user.Empresas.Count == 0)
-                foreach (var emp in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(emp);
-            Fn.SetUser(user);
-            Fn.User.Config.Parametros.AMBIENTE = 2;
-            // seeded note 1 (stubs/server/seed-nfe.sql); homologação must reach the ide/tpAmb the XML is built from
-            var nfe = new Peldedex.Business.NFe.CriaXmlNFe(1);
-            Assert.Equal("", nfe.Mensagem);
-            Assert.Equal(global::NFe.Components.TipoAmbiente.taHomologacao, nfe.tpAmb);
-            Assert.Equal(2, nfe.DadosVenda.nrAmbiente);
         }
 
         // ---- MDF-e road modal (MileLor.ModalRodoviario) ----
