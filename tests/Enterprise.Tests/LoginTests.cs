@@ -1,14 +1,16 @@
 using System.Data;
 using System.Linq;
+using ComponentFactory.Krypton.Ribbon;
 using Peldedex;
 using Peldedex.ClassesApoio;
 using Peldedex.Servicos;
+using Peldedex.UI;
 using Xunit;
 
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// Login and remote SQL through the program's own classes, against the server stand-in of stubs/start.
+    /// Login, its refusals and permissions, and remote SQL through the program's own classes, against the server stand-in of stubs/start.
     /// </summary>
     public class LoginTests
     {
@@ -21,16 +23,16 @@ namespace Enterprise.Tests
             Assert.Equal(Peldedex.ClassesApoio.ServerInfo.TpStatusConexao.Conectado, Fn.Servidor.Status);
         }
 
-        static int EmpresaID()
+        static int EmpresaID(string email = Email)
         {
-            DropValue empresa = Credencial.ObterListaEmpresas(Email).First();
+            DropValue empresa = Credencial.ObterListaEmpresas(email).First();
             Assert.True(Fn.CInt(empresa.getId) != 0, empresa.getName);
             return Fn.CInt(empresa.getId);
         }
 
-        static UserDefinition Login(string senha)
+        static UserDefinition Login(string email = Email)
         {
-            Credencial cred = Credencial.GetCredencial(Email, senha, EmpresaID());
+            Credencial cred = Credencial.GetCredencial(email, "senha123", EmpresaID(email));
             Assert.Equal("", cred.Erro);
             return UserDefinition.GetUserDefinition(cred);
         }
@@ -38,7 +40,7 @@ namespace Enterprise.Tests
         [Fact]
         public void Good_password_gives_the_user_and_a_working_company_database()
         {
-            UserDefinition user = Login("senha123");
+            UserDefinition user = Login();
             Assert.Equal("", user.Erro);
             Assert.NotEqual(0, user.Codigo);
             Assert.StartsWith("Data Source=", user.ConexaoDB);
@@ -48,17 +50,34 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Wrong_password_is_refused_with_the_servers_message()
+        public void Wrong_password_and_blocked_user_are_refused()
         {
             Credencial cred = Credencial.GetCredencial(Email, "senha-errada", EmpresaID());
-            Assert.NotEqual("", cred.Erro);
+            Assert.Equal("Usuário Não Autenticado para Acesso ao Sistema!", cred.Erro);
             Assert.Equal("", cred.Hash);
+            // the program has no text of its own for a blocked user: it reads the reply's situation and gets no session
+            cred = Credencial.GetCredencial("bloqueado@empresa.example", "senha123", EmpresaID("bloqueado@empresa.example"));
+            Assert.Equal(Credencial.TpSituacao.UsuarioBloqueado, cred.Situacao);
+            Assert.Equal("", cred.Hash);
+        }
+
+        [Fact]
+        public void Main_window_shows_the_Fiscal_tab_only_with_NOTAS_FISCAIS()
+        {
+            foreach (var caso in new[] { (Email, true), ("operador@empresa.example", false) })
+            {
+                // as InicialMain's onShow after the login
+                Fn.SetUser(Login(caso.Item1));
+                var main = new InicialMain();
+                main.PopulaMenu();
+                Assert.Equal(caso.Item2, main.Controls.OfType<KryptonRibbon>().Single().RibbonTabs.Any(t => t.Text == "Fiscal"));
+            }
         }
 
         [Fact]
         public void Remote_sql_runs_on_the_company_database()
         {
-            Fn.SetUser(Login("senha123"));
+            Fn.SetUser(Login());
             string antes = new DalHelper(Fn.User.ConexaoDB).GetData("SELECT Valor FROM Configuracao WHERE Parametro = 'NRO_ULT_LOTE_NFE'", "Valor", false);
             try
             {
