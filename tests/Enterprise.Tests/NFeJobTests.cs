@@ -6,13 +6,14 @@ using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
 using Peldedex.Servicos;
 using Peldedex.UI;
+using Peldedex.UI.Fiscal.Configuracao;
 using Xunit;
 using static Peldedex.Servicos.ObterXmlNFe;
 
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// Fiscal › NFe and Funções SEFAZ as the program joins them: the server stand-in's NF-e endpoints (GetXMLNFe, EnviarEventosNFe,
+    /// Fiscal › NFe, Funções SEFAZ and Parâmetros as the program joins them: the server stand-in's NF-e endpoints (GetXMLNFe, EnviarEventosNFe,
     /// UploadArquivosFiscais, InutilizarNumeracao) with the engine and the SEFAZ stand-in (services of stubs/start).
     /// </summary>
     public class NFeJobTests
@@ -130,6 +131,33 @@ namespace Enterprise.Tests
             var resposta = new InutilizarNumeracao.NFeInutilizarConfig();
             Assert.True(resposta.LoadFromJson(new ServerRequest(inut).GetJsonResponse(inut.Config)));
             Assert.Equal("", resposta.Erro);
+        }
+
+        [Fact]
+        public void Parametro_salvo_na_tela_chega_ao_motor()
+        {
+            // the screen keeps its file beside the program (the test host's): put back what was there
+            string arq = Path.Combine(Fn.DiretorioAplicacao, "NFe", "Configuracao.xml"), antes = File.Exists(arq) ? File.ReadAllText(arq) : null;
+            var tela = new uiConfiguracaoNFe();
+            tela.Shown += (s, e) =>
+            {
+                tela.Controls.Find("txtGMT", true)[0].Text = "-02:00";
+                // the save's "Dados Salvos" box is closed as soon as it shows
+                var t = new System.Windows.Forms.Timer { Interval = 200 };
+                t.Tick += (o, a) => { foreach (var f in System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().Where(f => f != tela).ToList()) f.Close(); };
+                t.Start();
+                ((System.Windows.Forms.Button)tela.Controls.Find("btnSalvar", true)[0]).PerformClick();
+                t.Dispose();
+            };
+            try
+            {
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, tela.ShowDialog());
+                Assert.Equal("-02:00", new NFeAux(Fn.User.Empresas[0]).Settings.GMT);
+            }
+            finally
+            {
+                if (antes == null) File.Delete(arq); else File.WriteAllText(arq, antes);
+            }
         }
     }
 }
