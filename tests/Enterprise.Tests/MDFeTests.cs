@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Runtime.InteropServices;
 using Peldedex;
 using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
@@ -37,17 +38,33 @@ namespace Enterprise.Tests
             // as uiLogin does: the user's companies come from the company database
             foreach (var e in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(e);
             Fn.SetUser(user);
-            // the program keeps its fiscal folders beside its executable (here the test host's): give them the schemas, as the installer does
-            string origem = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NFe", "Schemas");
-            foreach (string xsd in Directory.GetFiles(origem, "*.xsd", SearchOption.AllDirectories))
-            {
-                string destino = Path.Combine(Fn.DiretorioAplicacao, "NFe", "Schemas") + xsd.Substring(origem.Length);
-                Directory.CreateDirectory(Path.GetDirectoryName(destino));
-                if (!File.Exists(destino)) File.Copy(xsd, destino);
-            }
+            Schemas();
             var emp = Fn.User.Empresas[0];
             emp.CertificadoInfo = new Peldedex.Certificado.CertificadoInfo(emp) { Tipo = NFe.Settings.Empresa.TpCertificado.TpCertificadoArquivo };
             Assert.True(emp.CertificadoInfo.SetCertificado(Pfx(), "peldedex"), emp.CertificadoInfo.Erro);
+        }
+
+        [DllImport("libc")] static extern int symlink(string destino, string link);
+        [DllImport("libc")] static extern int rename(string de, string para);
+        static bool ligadas;
+
+        /// <summary>
+        /// The program reads its schemas beside its executable, here the test host's: that folder becomes a link to the
+        /// NFe/Schemas the build lays out beside the tests (once a run; a folder of earlier copies is put aside).
+        /// </summary>
+        static void Schemas()
+        {
+            if (ligadas) return;
+            string pasta = Path.Combine(Fn.DiretorioAplicacao, "NFe", "Schemas"), link = pasta + "." + Guid.NewGuid().ToString("N");
+            Directory.CreateDirectory(Path.GetDirectoryName(pasta));
+            Assert.Equal(0, symlink(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NFe", "Schemas"), link));
+            if (rename(link, pasta) != 0)
+            {
+                Assert.Equal(0, rename(pasta, link + ".antes"));
+                Assert.Equal(0, rename(link, pasta));
+                Directory.Delete(link + ".antes", true);
+            }
+            ligadas = true;
         }
 
         public MDFeTests() { Login(); }
