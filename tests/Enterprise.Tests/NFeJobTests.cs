@@ -96,6 +96,25 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Funcoes_Sefaz_assina_transmite_e_localiza_pelo_numero()
+        {
+            // as uiFuncoes: Assinar XML overwrites the chosen file, Transmitir XML sends it, Localizar XML finds it by number
+            var xml = XmlDoServidor(NovaNota());
+            var aux = new NFeAux(Fn.User.Empresas[0]);
+            Assert.True(aux.SetCertificado());
+            Fn.Copy(Fn.ExtractFiles(aux.NFe.AssinarArquivoXML(xml.Arquivo, "infNFe"))[0], xml.Arquivo);
+
+            var lote = new FuncoesNFe().TransmitirNFeSefaz(Fn.User.Empresas[0], xml.Arquivo);
+            Assert.Equal(NFE_Lotes.status.Enviado, lote.Status);
+            Assert.EndsWith(xml.Chave + "-procNFe.xml", lote.CaminhoArquivo);
+            Assert.Contains("<chNFe>" + xml.Chave + "</chNFe>", File.ReadAllText(lote.CaminhoArquivo));
+
+            var lista = new ListaNotas(aux.Settings, Fn.CLong(xml.Chave.Substring(25, 9)).ToString());
+            lista.GeraListagem();
+            Assert.Contains(xml.Chave, lista.ExibeTexto());
+        }
+
+        [Fact]
         public void Envio_sem_servidor_fica_pendente_e_sai_pelas_Pendencias()
         {
             string arquivo = Path.Combine(Path.GetTempPath(), "nfejob-" + Guid.NewGuid().ToString("N") + ".xml");
