@@ -100,11 +100,13 @@ namespace Enterprise.Tests
         {
             // as uiFuncoes: Assinar XML overwrites the chosen file, Transmitir XML sends it, Localizar XML finds it by number
             var xml = XmlDoServidor(NovaNota());
+            string arquivo = Path.Combine(Path.GetTempPath(), "nota-" + Guid.NewGuid().ToString("N") + ".xml");
+            File.Copy(xml.Arquivo.Replace('\\', '/'), arquivo, true);
             var aux = new NFeAux(Fn.User.Empresas[0]);
             Assert.True(aux.SetCertificado());
-            Fn.Copy(Fn.ExtractFiles(aux.NFe.AssinarArquivoXML(xml.Arquivo, "infNFe"))[0], xml.Arquivo);
+            Fn.Copy(Fn.ExtractFiles(aux.NFe.AssinarArquivoXML(arquivo, "infNFe"))[0], arquivo);
 
-            var lote = new FuncoesNFe().TransmitirNFeSefaz(Fn.User.Empresas[0], xml.Arquivo);
+            var lote = new FuncoesNFe().TransmitirNFeSefaz(Fn.User.Empresas[0], arquivo);
             Assert.Equal(NFE_Lotes.status.Enviado, lote.Status);
             Assert.EndsWith(xml.Chave + "-procNFe.xml", lote.CaminhoArquivo);
             Assert.Contains("<chNFe>" + xml.Chave + "</chNFe>", File.ReadAllText(lote.CaminhoArquivo));
