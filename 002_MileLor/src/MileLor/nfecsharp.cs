@@ -5093,7 +5093,7 @@ namespace MileLor
                     if (File.Exists(arqretorno))
                     {
                         TaskNFeDownload distDFe = new TaskNFeDownload(Emp);
-                        result = distDFe.ObterXmlNFe(arqretorno, arqSaida, chave);
+                        result = distDFe.ObterXmlNFe(arqretorno, arqSaida);
                         // Any result not starting with "Erro" is treated as a path and must exist.
                         // Otherwise it is reported as not found.
                         if (NFeDllv2.Apoio.Fn.Left(result, 4) != "Erro")

@@ -155,8 +155,8 @@ namespace NFe.Service
         {
         }
 
-        /// <summary>Grava em arqSaida o procNFe da chave chNFe do retDistDFeInt; devolve arqSaida ou "Erro: ...".</summary>
-        public string ObterXmlNFe(string arqRetorno, string arqSaida, string chNFe)
+        /// <summary>Grava em arqSaida o procNFe do retDistDFeInt; devolve arqSaida ou "Erro: ...".</summary>
+        public string ObterXmlNFe(string arqRetorno, string arqSaida)
         {
             XmlDocument doc = new XmlDocument();
             doc.Load(arqRetorno);
@@ -164,7 +164,6 @@ namespace NFe.Service
             {
                 if (!zip.GetAttribute("schema").StartsWith("procNFe")) continue;
                 string xml = TaskDFeRecepcao.Descompactar(zip.InnerText);
-                if (!xml.Contains("<chNFe>" + chNFe + "</chNFe>")) continue;
                 File.WriteAllText(arqSaida, xml);
                 return arqSaida;
             }
