@@ -1,21 +1,34 @@
 namespace Peldedex.com.peldedexweb.www {
     using System;
     using System.ComponentModel;
-    using System.Web.Services;
-    using System.Web.Services.Protocols;
+    using System.Net;
+    using System.Security;
+    using System.Text;
+    using System.Xml;
 
     /// <summary>
-    /// SOAP proxy of the PeldedexWEB web service (address: setting Peldedex_com_peldedexweb_www_Services).
+    /// SOAP client of the PeldedexWEB web service (address: setting Peldedex_com_peldedexweb_www_Services). It posts the
+    /// SOAP 1.1 envelope itself: under Mono, System.Web.Services' client protocol can swap the process's configuration
+    /// system (seen in the test host), after which appSettings (the SEFAZ address) read empty.
     /// </summary>
-    [WebServiceBinding(Name = "ServicesSoap", Namespace = "http://tempuri.org/")]
-    public partial class Services : SoapHttpClientProtocol {
+    public partial class Services {
+        const string Ns = "http://tempuri.org/";
+
+        public string Url { get; set; }
+
         public Services() {
             this.Url = global::Peldedex.Properties.Settings.Default.Peldedex_com_peldedexweb_www_Services;
         }
 
-        [SoapDocumentMethod("http://tempuri.org/EnviarEmailErro", RequestNamespace = "http://tempuri.org/", ResponseNamespace = "http://tempuri.org/")]
         public string EnviarEmailErro(string mensagem) {
-            return (string)this.Invoke("EnviarEmailErro", new object[] { mensagem })[0];
+            using (WebClient web = new WebClient { Encoding = Encoding.UTF8 }) {
+                web.Headers[HttpRequestHeader.ContentType] = "text/xml; charset=utf-8";
+                web.Headers["SOAPAction"] = "\"" + Ns + "EnviarEmailErro\"";
+                XmlDocument resposta = new XmlDocument();
+                resposta.LoadXml(web.UploadString(this.Url, "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                    "<EnviarEmailErro xmlns=\"" + Ns + "\"><mensagem>" + SecurityElement.Escape(mensagem) + "</mensagem></EnviarEmailErro></soap:Body></soap:Envelope>"));
+                return resposta.GetElementsByTagName("EnviarEmailErroResult", Ns)[0].InnerText;
+            }
         }
     }
 
