@@ -14,7 +14,7 @@ namespace Enterprise.Tests
         public void Pfx_certificate_reaches_the_transmission_settings()
         {
             // logs in as uiLogin does and gives the company the pfx, as Certificado Digital does (CertificadoInfo.SetCertificado)
-            MDFeTests.Login();
+            Sessao.LoginFiscal();
             var empresa = Fn.User.Empresas[0];
             var info = empresa.CertificadoInfo;
             Assert.True(new CertificadoProviders(info.GetCertificado(), Path.GetTempPath(), empresa, "").TestarProvider(new CertProviders()));
@@ -30,7 +30,7 @@ namespace Enterprise.Tests
         public void Wrong_password_is_refused()
         {
             var info = new CertificadoInfo(null) { Tipo = TpCertificado.TpCertificadoArquivo };
-            Assert.False(info.SetCertificado(MDFeTests.Pfx(), "senha-errada"));
+            Assert.False(info.SetCertificado(Sessao.Pfx(), "senha-errada"));
             Assert.NotEqual("", info.Erro);
         }
     }

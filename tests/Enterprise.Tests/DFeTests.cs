@@ -19,7 +19,7 @@ namespace Enterprise.Tests
     [Collection("Fiscal")]
     public class DFeTests
     {
-        public DFeTests() { MDFeTests.Login(); }
+        public DFeTests() { Sessao.LoginFiscal(); }
 
         /// <summary>A supplier's NF-e to the company, authorized by the SEFAZ stand-in (signed with the test certificate).</summary>
         static string NotaDoFornecedor(nfecsharp nfe)

@@ -26,10 +26,7 @@ namespace Enterprise.Tests
 
         public EtiquetaTests()
         {
-            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
-            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
-            user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
-            Fn.SetUser(user);
+            user = Sessao.Login();
             // two slab labels (thermal) and three product labels, two print runs of this test's user
             var dal = new DalHelper(user.ConexaoDB);
             for (int i = 1; i <= 5; i++)

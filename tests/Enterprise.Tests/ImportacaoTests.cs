@@ -22,10 +22,7 @@ namespace Enterprise.Tests
 
         public ImportacaoTests()
         {
-            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
-            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
-            user = UserDefinition.GetUserDefinition(Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID));
-            Fn.SetUser(user);
+            user = Sessao.Login();
             dal = new DalHelper(user.ConexaoDB);
         }
 

@@ -14,8 +14,6 @@ namespace Enterprise.Tests
     /// </summary>
     public class LoginTests
     {
-        const string Email = "admin@empresa.example";
-
         public LoginTests()
         {
             // as the splash does (ObjSplash.ConnectDB)
@@ -23,25 +21,10 @@ namespace Enterprise.Tests
             Assert.Equal(Peldedex.ClassesApoio.ServerInfo.TpStatusConexao.Conectado, Fn.Servidor.Status);
         }
 
-        static int EmpresaID(string email = Email)
-        {
-            DropValue empresa = Credencial.ObterListaEmpresas(email).First();
-            Assert.True(Fn.CInt(empresa.getId) != 0, empresa.getName);
-            return Fn.CInt(empresa.getId);
-        }
-
-        static UserDefinition Login(string email = Email)
-        {
-            Credencial cred = Credencial.GetCredencial(email, "senha123", EmpresaID(email));
-            Assert.Equal("", cred.Erro);
-            return UserDefinition.GetUserDefinition(cred);
-        }
-
         [Fact]
         public void Good_password_gives_the_user_and_a_working_company_database()
         {
-            UserDefinition user = Login();
-            Assert.Equal("", user.Erro);
+            UserDefinition user = Sessao.Login();
             Assert.NotEqual(0, user.Codigo);
             Assert.StartsWith("Data Source=", user.ConexaoDB);
             DataTable tb = new DalHelper(user.ConexaoDB).ExecuteDataTable("SELECT Codigo, RazaoSocial FROM Empresa WHERE tipoEmpresa = 0 AND Codigo > 0");
@@ -52,11 +35,11 @@ namespace Enterprise.Tests
         [Fact]
         public void Wrong_password_and_blocked_user_are_refused()
         {
-            Credencial cred = Credencial.GetCredencial(Email, "senha-errada", EmpresaID());
+            Credencial cred = Credencial.GetCredencial(Sessao.Email, "senha-errada", Sessao.EmpresaID());
             Assert.Equal("Usuário Não Autenticado para Acesso ao Sistema!", cred.Erro);
             Assert.Equal("", cred.Hash);
             // the program has no text of its own for a blocked user: it reads the reply's situation and gets no session
-            cred = Credencial.GetCredencial("bloqueado@empresa.example", "senha123", EmpresaID("bloqueado@empresa.example"));
+            cred = Credencial.GetCredencial("bloqueado@empresa.example", "senha123", Sessao.EmpresaID("bloqueado@empresa.example"));
             Assert.Equal(Credencial.TpSituacao.UsuarioBloqueado, cred.Situacao);
             Assert.Equal("", cred.Hash);
         }
@@ -64,10 +47,10 @@ namespace Enterprise.Tests
         [Fact]
         public void Main_window_shows_the_Fiscal_tab_only_with_NOTAS_FISCAIS()
         {
-            foreach (var caso in new[] { (Email, true), ("operador@empresa.example", false) })
+            foreach (var caso in new[] { (Sessao.Email, true), ("operador@empresa.example", false) })
             {
                 // as InicialMain's onShow after the login
-                Fn.SetUser(Login(caso.Item1));
+                Sessao.Login(caso.Item1);
                 var main = new InicialMain();
                 main.PopulaMenu();
                 Assert.Equal(caso.Item2, main.Controls.OfType<KryptonRibbon>().Single().RibbonTabs.Any(t => t.Text == "Fiscal"));
@@ -77,7 +60,7 @@ namespace Enterprise.Tests
         [Fact]
         public void Remote_sql_runs_on_the_company_database()
         {
-            Fn.SetUser(Login());
+            Sessao.Login();
             string antes = new DalHelper(Fn.User.ConexaoDB).GetData("SELECT Valor FROM Configuracao WHERE Parametro = 'NRO_ULT_LOTE_NFE'", "Valor", false);
             try
             {

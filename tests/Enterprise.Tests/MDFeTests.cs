@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
 using Peldedex;
 using Peldedex.Business.NFe;
 using Peldedex.ClassesApoio;
@@ -18,56 +17,7 @@ namespace Enterprise.Tests
     [Collection("Fiscal")]
     public class MDFeTests
     {
-        public static string Pfx([System.Runtime.CompilerServices.CallerFilePath] string fonte = "")
-        {
-            return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(fonte), "..", "..", ".run", "cert", "empresa.pfx"));
-        }
-
-        /// <summary>Logs in as the program does and gives the company the A1 certificate (Fiscal › Configurações › Certificado Digital).</summary>
-        public static void Login()
-        {
-            // the program runs on a Brazilian Windows: MileLor reads the XML's decimals through the pt-BR culture
-            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("pt-BR");
-            if (Fn.Servidor == null) Fn.Servidor = Peldedex.ClassesApoio.ServerInfo.GetServerInfo();
-            Assert.Equal("", Fn.Servidor.Erro);
-            int empresaID = Fn.CInt(Credencial.ObterListaEmpresas("admin@empresa.example").First().getId);
-            Credencial cred = Credencial.GetCredencial("admin@empresa.example", "senha123", empresaID);
-            Assert.Equal("", cred.Erro);
-            UserDefinition user = UserDefinition.GetUserDefinition(cred);
-            Assert.Equal("", user.Erro);
-            // as uiLogin does: the user's companies come from the company database
-            foreach (var e in user.GetEmpresas(new DalHelper(user.ConexaoDB))) user.SetEmpresa(e);
-            Fn.SetUser(user);
-            Schemas();
-            var emp = Fn.User.Empresas[0];
-            emp.CertificadoInfo = new Peldedex.Certificado.CertificadoInfo(emp) { Tipo = NFe.Settings.Empresa.TpCertificado.TpCertificadoArquivo };
-            Assert.True(emp.CertificadoInfo.SetCertificado(Pfx(), "peldedex"), emp.CertificadoInfo.Erro);
-        }
-
-        [DllImport("libc")] static extern int symlink(string destino, string link);
-        [DllImport("libc")] static extern int rename(string de, string para);
-        static bool ligadas;
-
-        /// <summary>
-        /// The program reads its schemas beside its executable, here the test host's: that folder becomes a link to the
-        /// NFe/Schemas the build lays out beside the tests (once a run; a folder of earlier copies is put aside).
-        /// </summary>
-        static void Schemas()
-        {
-            if (ligadas) return;
-            string pasta = Path.Combine(Fn.DiretorioAplicacao, "NFe", "Schemas"), link = pasta + "." + Guid.NewGuid().ToString("N");
-            Directory.CreateDirectory(Path.GetDirectoryName(pasta));
-            Assert.Equal(0, symlink(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "NFe", "Schemas"), link));
-            if (rename(link, pasta) != 0)
-            {
-                Assert.Equal(0, rename(pasta, link + ".antes"));
-                Assert.Equal(0, rename(link, pasta));
-                Directory.Delete(link + ".antes", true);
-            }
-            ligadas = true;
-        }
-
-        public MDFeTests() { Login(); }
+        public MDFeTests() { Sessao.LoginFiscal(); }
 
         /// <summary>A new manifest (web_mdfe + NFE_MDFe) copied from the seeded one, with its own Codigo and number.</summary>
         static int NovoMDFe()

@@ -20,7 +20,7 @@ namespace Enterprise.Tests
     {
         static readonly Random Sorteio = new Random();
 
-        public NFeJobTests() { MDFeTests.Login(); }
+        public NFeJobTests() { Sessao.LoginFiscal(); }
 
         static string Nota(int codigo) { return "SELECT Codigo, stStatus, ProtocoloNFE FROM NFE_Capa WHERE Codigo = " + codigo; }
 
