@@ -179,9 +179,8 @@ namespace Peldedex.Business.Cadastros
         {
             get
             {
-                // The getter returns NomeObjeto, not the stored descCatProfissional, so the value
-                // given to the setter is never read back through this property.
-                return NomeObjeto;
+                // The getter returns the stored descCatProfissional given to the setter.
+                return descCatProfissional;
             }
             set
             {
@@ -632,11 +631,11 @@ namespace Peldedex.Business.Cadastros
             NomeObjeto = "Cliente";
             SetDefaultValues();
 
-            // When the code is 0 the object stays a new, blank customer, and tipoEmpresa keeps its
-            // default value instead of being set to 1.
+            tipoEmpresa = 1;
+
+            // When the code is 0 the object stays a new, blank customer.
             if (codigoCliente != 0)
             {
-                tipoEmpresa = 1;
                 Load(codigoCliente);
                 DetectaTipoPessoa();
             }
@@ -847,9 +846,9 @@ namespace Peldedex.Business.Cadastros
             SetDefaultValues();
             ImpSobreRetorno = 0;
             IsFinanceira = false;
+            tipoEmpresa = 2;
             if (codigoCliente != 0)
             {
-                tipoEmpresa = 2;
                 Load(codigoCliente);
                 DetectaTipoPessoa();
             }
@@ -993,10 +992,10 @@ namespace Peldedex.Business.Cadastros
         {
             NomeObjeto = "Prestador";
             SetDefaultValues();
+            tipoEmpresa = 5;
 
             if (codigoCliente != 0)
             {
-                tipoEmpresa = 5;
                 Load(codigoCliente);
                 DetectaTipoPessoa();
             }
