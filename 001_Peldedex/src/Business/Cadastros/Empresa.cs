@@ -401,6 +401,7 @@ namespace Peldedex.Business.Cadastros
                 using (MemoryStream stream = new MemoryStream(imgLogo, 0, imgLogo.Length))
                 {
                     stream.Write(imgLogo, 0, imgLogo.Length);
+                    stream.Position = 0;
 
                     ImageResize img = new ImageResize();
                     // The thumbnail is bounded to 171 wide by 114 high (114 + 57 and 90 + 24).
