@@ -97,9 +97,6 @@ namespace Peldedex.Business.Cadastros
             if (codCidade == 0) codCidade = 0;
             if (UF.Length == 0) UF = empresa.UF;
             if (codUF == 0) codUF = empresa.codUF;
-            // When the company has no state code, codUF goes back to 0 even if this address
-            // already had one.
-            if (empresa.codUF == 0) codUF = 0;
             codPais = 1058;
             pais = "BRASIL";
             if (inscRG.Length == 0) inscRG = empresa.inscRG;
