@@ -278,7 +278,7 @@ namespace Peldedex.Business.NFe
             {
                 // Compares ultNSU with maxNSU to choose the message about whether more documents
                 // remain to fetch.
-                if (ultNSU <= maxNSU)
+                if (ultNSU >= maxNSU)
                     return "SEFAZ não possui mais documentos para o CNPJ informado;";
                 else
                     return "SEFAZ possui mais documentos para o CNPJ informado, ou ainda não avaliou a totalidade da sua base de dados.";
