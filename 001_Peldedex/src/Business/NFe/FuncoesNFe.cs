@@ -470,7 +470,7 @@ namespace Peldedex.Business.NFe
                     // invoice number only after distribution succeeds.
                     UploadArquivosFiscais.CriaListaTransmissao(dados);
                     ReportProgress(95, "Processamento Concluído");
-                    AtualizarUltimaNFe(dados.Codigo);
+                    AtualizarUltimaNFe(Fn.CInt(Fn.GetData("SELECT NroPedido FROM NFE_Capa WHERE Codigo = @Codigo", "NroPedido", true, Fn.CriarParametro("@Codigo", DbType.Int32, dados.Codigo))));
                     MensagemErro = string.Empty;                    
                 }
                 else
@@ -707,9 +707,8 @@ namespace Peldedex.Business.NFe
                     {
                         try
                         {
-                            // This DANFE watermark flag checks Excluída, unlike the other exports,
-                            // which check Cancelada.
-                            bool isCanceled = Fn.CInt(dr["stStatus"]) == GerenciaCapaNFe.status.Excluída.GetHashCode();
+                            // This DANFE watermark flag checks Cancelada, like the other exports.
+                            bool isCanceled = Fn.CInt(dr["stStatus"]) == GerenciaCapaNFe.status.Cancelada.GetHashCode();
                             string xmlContent = Fn.SetTexto(dr["XmlDanfe"]);
                             string chAcesso = Fn.SetTexto(dr["Chave"]);
                             string codNFE = Fn.SetTexto(dr["Codigo"]);
@@ -1104,7 +1103,7 @@ namespace Peldedex.Business.NFe
 
         /// <summary>
         /// Returns the next invoice number for an emitter and model. The stored sequence wins;
-        /// otherwise the highest used number is taken, and 1 when both are zero. With update set,
+        /// otherwise one past the highest used number is taken, and 1 when both are zero. With update set,
         /// the stored sequence is moved one past the returned number.
         /// </summary>
         public int GeraNroNota(int nrEmpresa, bool isNFCe, bool update)
@@ -1116,9 +1115,9 @@ namespace Peldedex.Business.NFe
             if (!isNFCe)
             {
                 NNota = Fn.CInt(Fn.GetData("select nroSeqNfe from Empresa where Codigo = " + nrEmpresa, "nroSeqNfe", true));
-                // This fallback returns the last used number, not the next one, so a company
-                // without a stored sequence gets a number already used unless the sequence is set.
-                if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe);
+                // This fallback returns the number after the last used one, for a company
+                // without a stored sequence.
+                if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe) + 1;
                 NNota = NNota == 0 ? 1 : NNota;
                 // Read and write are separate statements, so two simultaneous calls can receive
                 // the same number.
@@ -1127,7 +1126,7 @@ namespace Peldedex.Business.NFe
             else
             {
                 NNota = Fn.CInt(Fn.GetData("select nroSeqNFCe from Empresa where Codigo = " + nrEmpresa, "nroSeqNFCe",true));
-                if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe);
+                if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe) + 1;
                 NNota = NNota == 0 ? 1 : NNota;
                 if (update) Fn.ExecuteCommand("UPDATE Empresa set nroSeqNFCe = " + (NNota + 1) + " where Codigo = " + nrEmpresa);
 
