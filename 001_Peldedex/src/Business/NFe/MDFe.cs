@@ -472,7 +472,7 @@ namespace Peldedex.Business.NFe
 				StringBuilder sb = new StringBuilder();
 				sb.Append("<?xml version=\"1.0\" encoding=\"UTF-8\"?>");
 				sb.Append("<mdfeProc xmlns=\"" + DocMDFe.targetNamespace + "\" versao=\"1.00\">");
-				sb.Append(mdfe[0].InnerXml);
+				sb.Append(mdfe[0].OuterXml);
 				if (GerarRecebedor)
 				{
 					sb.Append("<protMDFe versao=\"1.00\" xmlns=\"" + DocMDFe.targetNamespace + "\">");
@@ -504,7 +504,7 @@ namespace Peldedex.Business.NFe
 		public bool TransmitirMDFe(int nroLote)
 		{
 			Config.Erro = string.Empty;
-			if (Status == StatusMDFe.Autorizado || Status == StatusMDFe.Cancelado)
+			if (Status == StatusMDFe.Autorizado || Status == StatusMDFe.Cancelado || Status == StatusMDFe.Encerrado)
 			{
 				Config.Erro = "Documento não pode ser transmitido. Motivo: O mesmo encontra-se " + Status.ToString().ToUpper();
 				return false;
