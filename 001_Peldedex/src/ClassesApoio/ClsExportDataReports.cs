@@ -229,8 +229,8 @@ namespace Peldedex.ClassesApoio
                 string ColumnType = col.CellType.Name.ToString();
                 if (ColumnType == "CalendarCell" |
                     ColumnType == "DataGridViewTextBoxCell" |
-                    ColumnType == "DataGridViewCheckBoxColumn" |
-                    ColumnType == "DataGridViewComboBoxColumn")
+                    ColumnType == "DataGridViewCheckBoxCell" |
+                    ColumnType == "DataGridViewComboBoxCell")
                 {
                     if (col.Visible)
                     {
@@ -256,8 +256,8 @@ namespace Peldedex.ClassesApoio
                         string ColumnType = dt.Columns[cell.ColumnIndex].CellType.Name.ToString();
                         if (ColumnType == "CalendarCell" |
                             ColumnType == "DataGridViewTextBoxCell" |
-                            ColumnType == "DataGridViewCheckBoxColumn" |
-                            ColumnType == "DataGridViewComboBoxColumn")
+                            ColumnType == "DataGridViewCheckBoxCell" |
+                            ColumnType == "DataGridViewComboBoxCell")
                         {
                             if (dt.Columns[cell.ColumnIndex].Visible)
                             {
@@ -402,7 +402,7 @@ namespace Peldedex.ClassesApoio
             }
             else
             {
-                numLinhas = Math.Max(numLinhas, dt.Rows.Count);
+                numLinhas = Math.Min(numLinhas, dt.Rows.Count);
             }
 
             // Null arguments take defaults: tab between columns, Fn.VbCrLf between lines, and
