@@ -333,11 +333,13 @@ namespace Peldedex.ClassesApoio
                 //Retorna as linhas selecionadas(check)
                 foreach (DataGridViewRow dr in dgv.Rows)
                 {
+                    if (dr.IsNewRow || dr.Cells[NomeColuna].Value == null || dr.Cells[NomeColuna].Value == DBNull.Value)
+                        continue;
                     int ordem = Fn.CInt(dr.Cells[NomeColuna].Value.ToString());
                     string valor = dr.Cells[NomeColuna].Value.ToString();
                     // Writes the check value back as an Int32 (true becomes 1) and treats any
-                    // nonzero value as selected. A null cell in any row throws, and the whole call
-                    // then returns an empty list.
+                    // nonzero value as selected. The new row and rows with a null cell are skipped
+                    // as unselected.
                     dr.Cells[NomeColuna].Value = Convert.ToInt32(dr.Cells[NomeColuna].Value);
                     if (Convert.ToBoolean(dr.Cells[NomeColuna].Value))
                     {
