@@ -59,7 +59,7 @@ namespace Peldedex.ClassesApoio
                     if (_obj == null)
                         _obj = null;
                     else
-                        _obj = Convert.ToDateTime(_obj);
+                        _obj = Convert.ChangeType(_obj, Nullable.GetUnderlyingType(_type));
                     return _obj;
                 }
 
@@ -134,8 +134,8 @@ namespace Peldedex.ClassesApoio
                 }
                 if (_type == typeof(ulong))
                 {
-                    _obj = (_obj == null || _obj.ToString().Length == 0 ? false : _obj);
-                    _obj = Convert.ToBoolean(_obj);
+                    _obj = (_obj == null || _obj.ToString().Length == 0 ? 0 : _obj);
+                    _obj = Convert.ToUInt64(_obj);
                     return _obj;
                 }
                 return _obj;
@@ -179,7 +179,8 @@ namespace Peldedex.ClassesApoio
                                     objValue = false;
                             }
 
-                            objValue = System.Convert.ToBoolean(objValue);
+                            if (!DBNull.Value.Equals(objValue) && !(objValue is string))
+                                objValue = System.Convert.ToBoolean(objValue);
                         }
                         objValue = GetObj(objValue, theFieldGeneric.FieldType);
                         theFieldGeneric.SetValue(_Struct, objValue);
