@@ -61,8 +61,9 @@ namespace Peldedex.ClassesApoio
                 }
 
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                Excessao = ex;
                 Success = false;
                 this.erro = GetError();
             }
@@ -226,7 +227,7 @@ namespace Peldedex.ClassesApoio
             {
                 StringBuilder mesagem = new StringBuilder();
                 mesagem.Append(ex.Message);                
-                mesagem.Append("Instrução Sql: "+ cmd.CommandText + "\r\n");
+                mesagem.Append("Instrução Sql: "+ cmdText + "\r\n");
                 Excessao = new Exception(mesagem.ToString(), ex);
                 erro = GetError();
                 Success = false;
@@ -334,8 +335,8 @@ namespace Peldedex.ClassesApoio
             {
                 StringBuilder mesagem = new StringBuilder();
                 mesagem.Append(ex.Message);
-                mesagem.Append("Instrução Sql: "+ cmd.CommandText + "\r\n");
-                if (cmd.Parameters.Count > 0)
+                mesagem.Append("Instrução Sql: "+ cmdText + "\r\n");
+                if (cmd != null && cmd.Parameters.Count > 0)
                 {
                     try
                     {
@@ -520,11 +521,11 @@ namespace Peldedex.ClassesApoio
         {
             object retorno = null;
 
-            DbCommand cmd = CriarComando(cmdText, cmdType, parameters);
-            VerificarConexao();
-            cmd.Connection = conexao;
             try
             {
+                DbCommand cmd = CriarComando(cmdText, cmdType, parameters);
+                VerificarConexao();
+                cmd.Connection = conexao;
                 retorno = cmd.ExecuteScalar();
                 Fechar();
                 return retorno;
@@ -545,10 +546,10 @@ namespace Peldedex.ClassesApoio
         {
             object retorno = null;
 
-            VerificarConexao();
-            cmd.Connection = conexao;
             try
             {
+                VerificarConexao();
+                cmd.Connection = conexao;
                 retorno = cmd.ExecuteScalar();
                 this.Fechar();
                 return retorno;
@@ -778,7 +779,7 @@ namespace Peldedex.ClassesApoio
             {
                 Excessao = ex;
                 this.erro = GetError();
-                this.erro = this.erro + " O erro ocorreu ao criar o parâmetro: " + name + " do tipo " + type.ToString() + " para o valor " + value.ToString();
+                this.erro = this.erro + " O erro ocorreu ao criar o parâmetro: " + name + " do tipo " + type.ToString() + " para o valor " + Convert.ToString(value);
             }
 
             return param;
