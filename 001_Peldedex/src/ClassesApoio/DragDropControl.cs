@@ -325,8 +325,9 @@ namespace Peldedex.ClassesApoio
                 // point.
                 TreeNode targetNode = tv.SelectedNode;
 
-                // Checked before the null fallback below, so a drop on empty space with no
-                // selection throws here.
+                // With no selection, the first root is used as the target before it is checked.
+                if (targetNode == null)
+                    targetNode = tv.Nodes[0];
                 string msgErro = VerificaNodes(nodeMoving, targetNode);
                 if (msgErro != string.Empty)
                 {
