@@ -190,22 +190,22 @@ namespace Peldedex.ClassesApoio
         }
     }
     /// <summary>
-    /// Item selection variant. Its left-tree handlers act on tvDireita, so right clicks on the left
-    /// tree select and open menus in the right tree.
+    /// Item selection variant. Its left-tree handlers act on tvEsquerda, so right clicks on the left
+    /// tree select and open menus in the left tree.
     /// </summary>
     public class DragDropSelecaoItens : DragDropControl
     {
 
         public override void tvEsquerda_MouseDown(object sender, MouseEventArgs e)
         {
-            // The left tree's mouse coordinates are used to hit-test tvDireita.
-            SetSelectedNodeByPosition(tvDireita, e.X, e.Y);
+            // The left tree's mouse coordinates are used to hit-test tvEsquerda.
+            SetSelectedNodeByPosition(tvEsquerda, e.X, e.Y);
 
-            if (tvDireita.SelectedNode == null) { return; }
+            if (tvEsquerda.SelectedNode == null) { return; }
             else
             {
                 // Compares references against the literal, the same as the NF-e check.
-                if (tvDireita.SelectedNode.Tag == "Principal") return;
+                if (tvEsquerda.SelectedNode.Tag == "Principal") return;
                 if (e.Button == MouseButtons.Right)
                 {
 
@@ -218,11 +218,11 @@ namespace Peldedex.ClassesApoio
             switch (e.Button)
             {
                 case MouseButtons.Right:
-                    if (tvDireita.SelectedNode == null) return;
-                    var node = tvDireita.SelectedNode;
+                    if (tvEsquerda.SelectedNode == null) return;
+                    var node = tvEsquerda.SelectedNode;
                     if (node.ImageIndex == 0)
                     {
-                        tvDireitaMenu.Show(tvDireita, new Point(e.X, e.Y));
+                        tvEsquerdaMenu.Show(tvEsquerda, new Point(e.X, e.Y));
                     }
                     break;
                 default:
