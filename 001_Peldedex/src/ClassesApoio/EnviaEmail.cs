@@ -244,6 +244,11 @@ namespace Peldedex.ClassesApoio
                 this.MsgErros = "Falha ao enviar email: " + exception.Message.ToString() + "<br>";
                 flag = false;
             }
+            finally
+            {
+                if (this.Email != null)
+                    this.Email.Dispose();
+            }
             return flag;
         }
         
