@@ -935,7 +935,7 @@ namespace Peldedex.ClassesApoio
         {
             if (string.IsNullOrEmpty(texto))
                 return string.Empty;
-            var data = Encoding.ASCII.GetBytes(texto);
+            var data = Encoding.UTF8.GetBytes(texto);
             return HttpServerUtility.UrlTokenEncode(data);
 
         }
@@ -946,7 +946,7 @@ namespace Peldedex.ClassesApoio
                 if (string.IsNullOrEmpty(texto))
                     return string.Empty;
                 var byts = HttpServerUtility.UrlTokenDecode(texto);
-                return Encoding.ASCII.GetString(byts);
+                return Encoding.UTF8.GetString(byts);
             }
             catch (Exception)
             {
@@ -1281,9 +1281,10 @@ namespace Peldedex.ClassesApoio
         // verificar se CPF ou CNPJ é válido
         public static bool ValidaCPF_CNPJ(string CPF_CNPJ)
         {
-            if (CPF_CNPJ.Length == 11)
+            string numeros = RemoveChar(CPF_CNPJ, true);
+            if (numeros.Length == 11)
             {
-                return ValidaCPF(CPF_CNPJ);
+                return ValidaCPF(numeros);
             }
             else
             {
@@ -1967,7 +1968,7 @@ namespace Peldedex.ClassesApoio
                     }
                     else
                     {
-                        _obj = Convert.ToDateTime(_obj);
+                        _obj = Convert.ChangeType(_obj, Nullable.GetUnderlyingType(_type));
                     }
                     return _obj;
                 }
@@ -2023,7 +2024,7 @@ namespace Peldedex.ClassesApoio
                     _obj = _obj == null || _obj.ToString().Length == 0 ? false : _obj;
                     if (Convert.ToString(_obj) == "1" | Convert.ToString(_obj) == "0")
                     {
-                        if ((string)_obj == "1")
+                        if (Convert.ToString(_obj) == "1")
                         {
                             _obj = true;
                         }
@@ -2042,7 +2043,7 @@ namespace Peldedex.ClassesApoio
                 }
                 if (_type == typeof(ulong))
                 {
-                    _obj = Convert.ToBoolean(_obj == null || _obj.ToString().Length == 0 ? false : _obj);
+                    _obj = Convert.ToUInt64(_obj == null || _obj.ToString().Length == 0 ? 0 : _obj);
                     return _obj;
                 }
                 return _obj;
@@ -2486,7 +2487,7 @@ namespace Peldedex.ClassesApoio
             {
                 if (cont == 3)
                 {
-                    cont = 0;
+                    cont = 1;
                     retorno = vld.Substring(i - 1, 1) + "." + retorno;
                 }
                 else
@@ -2889,10 +2890,8 @@ namespace Peldedex.ClassesApoio
             Image image = null;
             try
             {
-                using (MemoryStream ms = new MemoryStream(array))
-                {
-                    image = Image.FromStream(ms);
-                }
+                MemoryStream ms = new MemoryStream(array);
+                image = Image.FromStream(ms);
             }
             catch (Exception)
             {
@@ -3030,7 +3029,7 @@ namespace Peldedex.ClassesApoio
 
             }
             fi = new FileInfo(path);
-            if (fi.Exists)
+            if (destroy && fi.Exists)
             {
                 try
                 {
