@@ -219,7 +219,7 @@ namespace Peldedex.ClassesApoio
 
         public static string CreateParams( HashParameters hash )
         {
-            return CreateParams(hash, "CHAVE_PADRAO_PLACEHOLDER");
+            return CreateParams(hash, string.Empty);
         }
 
         /// <summary>
@@ -347,9 +347,8 @@ namespace Peldedex.ClassesApoio
         }
 
         /// <summary>
-        /// Always uses the fixed default key. ReadParams(string) tries the user ID first, so that
-        /// text reads back only with the same key passed explicitly or when no user ID is
-        /// available.
+        /// Uses the user ID as key when available, else the fixed default key, resolving it the
+        /// same way ReadParams(string) does.
         /// </summary>
         public override string ToString()
         {
