@@ -107,6 +107,8 @@ namespace Peldedex.ClassesApoio
                 this.NrCasas = dez2.Length;
                 this.Inteiro = Fn.CInt(dez1);
                 this.Point = CreateDecimal(string.Empty, dez2);
+                if (dez1.TrimStart().StartsWith("-"))
+                    this.Point = -this.Point;
                 this.Valor = CreateDecimal(this.Inteiro, this.Point);
             }
             else
@@ -155,6 +157,7 @@ namespace Peldedex.ClassesApoio
         {
             this.Inteiro = s;
             this.Point = 0;
+            this.Valor = s;
         }
 
 
