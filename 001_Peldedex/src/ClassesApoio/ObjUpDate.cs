@@ -88,7 +88,11 @@ namespace Peldedex.ClassesApoio
                 ms.Position = 0;
                 using (var zip = new GZipStream(ms, CompressionMode.Decompress))
                 {
-                    zip.Read(buffer, 0, buffer.Length);
+                    int total = 0, read;
+                    while (total < buffer.Length && (read = zip.Read(buffer, total, buffer.Length - total)) > 0)
+                    {
+                        total += read;
+                    }
                 }
 
                 // ASCII turns any byte above 127 into '?', so the payload must be plain ASCII.
@@ -333,7 +337,13 @@ namespace Peldedex.ClassesApoio
                         // copy the new clone to the list
                         // (since no generic constraint could be applied ... use the IList interface)
                         System.Collections.IList NewList = (System.Collections.IList)val.Value.GetValue(clone);
-                        if (NewList != null)
+                        bool novaLista = NewList != null && !NewList.IsFixedSize && object.ReferenceEquals(NewList, targetIEnumerable);
+                        if (novaLista)
+                        {
+                            NewList = (System.Collections.IList)System.Activator.CreateInstance(NewList.GetType());
+                            val.Value.SetValue(clone, NewList);
+                        }
+                        if (NewList != null && !NewList.IsFixedSize)
                         {
                             foreach (object o in targetIEnumerable)
                             {
@@ -344,7 +354,8 @@ namespace Peldedex.ClassesApoio
                                     System.ICloneable cloneable = (System.ICloneable)o;
                                     NewList.Add(cloneable.Clone());
                                 }
-                                // no else, only cloneable are copied
+                                // the clone's own new list keeps the other items as they are
+                                else if (novaLista) NewList.Add(o);
                             }
                         }
                     }
@@ -352,9 +363,15 @@ namespace Peldedex.ClassesApoio
                     {
                         // cop the new clone to the dictionary
                         System.Collections.IDictionary NewDictionary = (System.Collections.IDictionary)val.Value.GetValue(clone);
+                        bool novoDicionario = NewDictionary != null && object.ReferenceEquals(NewDictionary, targetIEnumerable);
+                        if (novoDicionario)
+                        {
+                            NewDictionary = (System.Collections.IDictionary)System.Activator.CreateInstance(NewDictionary.GetType());
+                            val.Value.SetValue(clone, NewDictionary);
+                        }
                         if (targetIEnumerable != null)
                         {
-                            foreach (System.Collections.DictionaryEntry de in targetIEnumerable)
+                            foreach (System.Collections.DictionaryEntry de in (System.Collections.IDictionary)targetIEnumerable)
                             {
                                 // clones only ICloneable entries, overwrite existing entry
                                 HasCloneable = de.Value.GetType().GetInterface("ICloneable", false);
@@ -365,7 +382,8 @@ namespace Peldedex.ClassesApoio
                                     // Add would.
                                     NewDictionary[de.Key] = cloneable.Clone();
                                 }
-                                // no else, only cloneable are copied
+                                // the clone's own new dictionary keeps the other values as they are
+                                else if (novoDicionario) NewDictionary[de.Key] = de.Value;
                             }
                         }
                     }
