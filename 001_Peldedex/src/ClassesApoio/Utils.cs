@@ -304,7 +304,7 @@ namespace Peldedex.ClassesApoio
                 string atualizacoes = string.Empty;
                 foreach (string a in Fn.Servidor.Atualizacoes)
                 {
-                    string arquivo = a.Replace(Fn.Servidor.DownloadFolder, string.Empty).Replace("/", string.Empty).Replace(@"\", string.Empty).Trim();
+                    string arquivo = a.Replace("http:", "https:").Replace(Fn.Servidor.DownloadFolder, string.Empty).Replace("/", string.Empty).Replace(@"\", string.Empty).Trim();
                     atualizacoes += (atualizacoes.Length == 0) ? arquivo : @"?" + arquivo;
                 }
 
