@@ -345,6 +345,7 @@ namespace Peldedex.Etiquetas
             foreach (DataRow row in response.Data.Rows)
                 ret.Add(new EtiquetaDetalhe(row));
 
+            ObjEtiqueta.Etiquetas = ret;
         }
     }
 }
