@@ -92,11 +92,16 @@ namespace Peldedex.Formularios
                     {
                         RenomeiaArquivo(NomeArquivo + ".old");
                     }
+                    else
+                    {
+                        throw new Exception("O tamanho do arquivo baixado não confere com o esperado.");
+                    }
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show("Erro ao atualizar arquivo: " + ex.Message);
                     DowloadOk = false;
+                    this.Close();
                     return;
                 }
                 DowloadOk = true;
