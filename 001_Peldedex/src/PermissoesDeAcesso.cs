@@ -73,7 +73,7 @@ namespace Peldedex
                 PermissaoUsuario objPerm = objPermissao.Permissoes[i];
                 int pos = this.Permissoes.FindIndex(c => c.CodPermissao == objPerm.CodPermissao);
                 if (pos != -1)
-                    objPermissao.Permissoes[i].Allow = objPerm.Allow;
+                    objPermissao.Permissoes[i].Allow = this.Permissoes[pos].Allow;
             }
             this.Permissoes = objPermissao.Permissoes;
         }
