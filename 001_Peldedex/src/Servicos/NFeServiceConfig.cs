@@ -57,9 +57,9 @@ namespace Peldedex.Servicos
         {
             try
             {
-                // The default name is a timestamp to the second, for example
-                // AcoesDFe_20240101120000.txt.
-                FileInfo f = new FileInfo(Fn.PastaTransmissão + "\\" + this.TipoServico.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt");
+                // The default name is a timestamp to the second followed by a unique suffix, for
+                // example AcoesDFe_20240101120000&lt;guid&gt;.txt.
+                FileInfo f = new FileInfo(Fn.PastaTransmissão + "\\" + this.TipoServico.ToString() + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + Guid.NewGuid().ToString("N") + ".txt");
 
                 if (this is AcoesMDFe.AcoesMDFeConfig)
                 {
