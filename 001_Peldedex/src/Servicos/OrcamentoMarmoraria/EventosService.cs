@@ -162,13 +162,7 @@ namespace Peldedex.Servicos.OrcamentoMarmoraria
                 {
                     if (this.Config.Anexos == null)
                         this.Config.Anexos = new List<Peldedex.Servicos.Agenda.AgendaData.Anexo>();
-                    if (this.Config.Anexos.Count == 0)
-                    {
-                        this.Config.Erro = "Não Foi Possível Carregar o Arquivo!";
-                        return false;
-                    }
-                    else
-                        return true;
+                    return true;
                 }
             }
         }
