@@ -14,6 +14,9 @@ namespace System.Windows.Forms
         [DllImport("user32", CharSet = CharSet.Auto)]
         private static extern IntPtr GetWindowDC(IntPtr hwnd);
 
+        [DllImport("user32")]
+        private static extern int ReleaseDC(IntPtr hwnd, IntPtr hdc);
+
         public BootButton()
             : base()
         {
@@ -51,6 +54,7 @@ namespace System.Windows.Forms
                     // 100-pixel-wide button the last column is 99.
                     g.DrawRectangle(p, 0, 0, this.Width - 1, this.Height - 1);
                 }
+                ReleaseDC(Handle, hdc);
             }
         }
     }
@@ -61,6 +65,9 @@ namespace System.Windows.Forms
 
         [DllImport("user32", CharSet = CharSet.Auto)]
         private static extern IntPtr GetWindowDC(IntPtr hwnd);
+
+        [DllImport("user32")]
+        private static extern int ReleaseDC(IntPtr hwnd, IntPtr hdc);
 
         public BootTextBox()
             : base()
@@ -104,6 +111,7 @@ namespace System.Windows.Forms
                     g.DrawRectangle(p, 0, 0, this.Width, this.Height);
                 }
             }
+            ReleaseDC(Handle, hdc);
         }
     }
 }
