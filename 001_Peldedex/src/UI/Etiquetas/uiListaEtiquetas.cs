@@ -119,6 +119,7 @@ namespace Peldedex.UI.Etiquetas
                     dgr.Height = 30;
                     GridListaDocumentos.Rows.Add(dgr);
                     UpdateRow(x, it);
+                    GridListaDocumentos.Rows[x].Tag = it;
                     x++;
                 }
                 GridListaDocumentos.Refresh();
@@ -137,10 +138,9 @@ namespace Peldedex.UI.Etiquetas
             if (e.ColumnIndex > -1 && e.RowIndex > -1)
             {
                 var dgv = (DataGridView)sender;
-                var email = Fn.SetTexto(dgv.Rows[e.RowIndex].Cells[Usuario.Name].Value);
-                // Rows carry no key, so a row is matched back to its entry by creator, ignoring
-                // case. If two entries had the same creator, the first one found would be used.
-                var idx = Lista.Etiquetas.FindIndex(c => c.CriadoPor.ToUpper().Equals(email.ToUpper()));
+                // Each row carries its own entry (RefreshGrid sets it), so sorting the grid or a
+                // reloaded list cannot point a row at another entry.
+                var idx = Lista.Etiquetas.IndexOf(dgv.Rows[e.RowIndex].Tag as EtiquetaMgr);
                 if (idx == -1) return;
 
                 if (dgv.Columns[e.ColumnIndex].Name.Equals(btnImprimirEtq.Name))
