@@ -297,7 +297,8 @@ namespace Peldedex.UI.Fiscal.Configuracao
             GetCertificadoInfo();
             try
             {
-                ValidarCertificadoA3();
+                if (!ValidarCertificadoA3())
+                    ret = "Validação do PIN - Resultado: falha na validação do certificado.";
             }
             catch (Exception erro)
             {
@@ -332,6 +333,20 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 KryptonMessageBox.Show(Forms.MdiForm, "Certificado Validado com Sucesso!", "Seleção de certificado digital.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                 return true;
             }
+        }
+
+        private bool ValidarCertificadoWindows()
+        {
+            bool valido = Empresa.CertificadoInfo.SetCertificado(Empresa.CertificadoInfo.GetCertificado());
+
+            if (!valido)
+            {
+                KryptonMessageBox.Show(Forms.MdiForm, Empresa.CertificadoInfo.Erro, "Seleção de certificado digital.", MessageBoxButtons.OK);
+                return false;
+            }
+
+            KryptonMessageBox.Show(Forms.MdiForm, "Certificado Validado com Sucesso!", "Seleção de certificado digital.", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+            return true;
         }
 
         private bool ValidarCertificadoA3()
@@ -398,6 +413,8 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 GetCertificadoInfo();
                 if (useIsA3)
                     validado = ValidarCertificadoA3();
+                else if (IsCertificadoWindows)
+                    validado = ValidarCertificadoWindows();
                 else
                     validado = ValidarCertificadoArquivo();
             }
