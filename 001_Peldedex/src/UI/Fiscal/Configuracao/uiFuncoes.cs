@@ -275,7 +275,7 @@ namespace Peldedex.UI.Fiscal.Configuracao
                     var oServico = new InutilizarNumeracao(Fn.User);
                     oServico.SetConfig(oDados);
                     oServico.Config.NrProtocolo = string.Empty;
-                    oServico.Config.Data = new DateTime(oServico.Config.Ano, DateTime.Now.Month, DateTime.Now.Day);
+                    oServico.Config.Data = new DateTime(oServico.Config.Ano, DateTime.Now.Month, Math.Min(DateTime.Now.Day, DateTime.DaysInMonth(oServico.Config.Ano, DateTime.Now.Month)));
                     oServico.Config.Empresa = this.Empresa.Codigo;
                     oServico.Config.Acao = InutilizarNumeracao.NFeInutilizarConfig.TpAcao.ArmazenarXMLeGerarNFs;
                     oServico.Config.ProcessaRetornoSefaz(sRetorno);
