@@ -80,6 +80,7 @@ namespace Peldedex.UI.Fiscal.DFe
             // Re-selecting the same value does nothing; this also stops re-entry when
             // SelectedValue is set programmatically.
             if (Periodo.Equals(Fn.SetTexto(cmbFiltroData.SelectedValue))) return;
+            string periodoAnterior = Periodo;
             Periodo = Fn.SetTexto(cmbFiltroData.SelectedValue);
 
             if (Fn.CInt(cmbFiltroData.SelectedValue) == -1)
@@ -97,14 +98,22 @@ namespace Peldedex.UI.Fiscal.DFe
                     if (idx == -1)
                     {
                         ListaPeriodo.Add(new DropValue(Periodo, Periodo));
-                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
-                        // Detached so that selecting the newly added entry does not re-run this
-                        // handler before the refresh below.
+                        // Detached so that rebinding and selecting the newly added entry do not
+                        // re-run this handler before the refresh below.
                         cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
                         cmbFiltroData.SelectedValue = Periodo;
                         cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
                         cmbFiltroData.Refresh();
                     }
+                }
+                else
+                {
+                    Periodo = periodoAnterior;
+                    cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                    cmbFiltroData.SelectedValue = Periodo;
+                    cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
+                    return;
                 }
             }
             AtualizaLista();
