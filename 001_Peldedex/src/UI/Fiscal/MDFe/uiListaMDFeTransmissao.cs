@@ -80,6 +80,7 @@ namespace Peldedex.UI.Fiscal.MDFe {
             // An unchanged value is ignored. Changes the code makes itself detach the handler
             // first, so they never arrive here.
             if (Periodo.Equals(Fn.SetTexto(cmbFiltroData.SelectedValue))) return;
+            string periodoAnterior = Periodo;
             Periodo = Fn.SetTexto(cmbFiltroData.SelectedValue);
             // "-1" is the "Adicionar Período" entry; it opens the range dialog instead of naming a
             // month.
@@ -92,14 +93,20 @@ namespace Peldedex.UI.Fiscal.MDFe {
                     int idx = ListaPeriodo.FindIndex(c => c.getId.ToUpper().Equals(Periodo.ToUpper()));
                     if (idx == -1) {
                         ListaPeriodo.Add(new DropValue(Periodo, Periodo));
-                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
-                        // The handler is detached so that selecting the new range by code does not
-                        // run this handler again and reload twice.
+                        // The handler is detached so that rebinding and selecting the new range by
+                        // code does not run this handler again and reload twice.
                         cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
                         cmbFiltroData.SelectedValue = Periodo;
                         cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
                         cmbFiltroData.Refresh();
                     }
+                } else {
+                    Periodo = periodoAnterior;
+                    cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                    cmbFiltroData.SelectedValue = Periodo;
+                    cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
+                    return;
                 }
             }
             AtualizaLista();
