@@ -46,8 +46,9 @@ namespace Peldedex.UI.Fiscal.NFe
 				else
 					config.LoadFromJson(receive);
 			}
-			catch(Exception)
+			catch(Exception ex)
 			{
+				config.Erro = ex.Message;
 				
 			}
 			// The flag is cleared after the catch, so a thrown request still ends the process.
