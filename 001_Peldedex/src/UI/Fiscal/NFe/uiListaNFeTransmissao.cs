@@ -59,7 +59,8 @@ namespace Peldedex.UI.Fiscal.NFe
         private Button btnTransmitir;
 
         /// <summary>
-        /// Empresa starts as the user's first branch. Lista.Config is loaded when missing, or
+        /// Empresa starts as the user's first branch, then follows the stored branch when the
+        /// branch combo holds it. Lista.Config is loaded when missing, or
         /// reloaded when it holds no branch and no load is running.
         /// </summary>
         public uiListaNFeTransmissao()
@@ -91,6 +92,7 @@ namespace Peldedex.UI.Fiscal.NFe
             List<DropValue> filiais = Fn.ListaFiliais();
             ClassesApoio.Fn.SetDataSource(cbEmpresas, filiais);
             cbEmpresas.SelectedValue = Lista.Config.Empresa.ToString();
+            if (cbEmpresas.SelectedValue != null) Empresa = Fn.GetUser().GetEmpresa(Fn.CInt(cbEmpresas.SelectedValue));
 
             ListaPeriodo = GetListaMovimentos();
             ClassesApoio.Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
@@ -101,7 +103,8 @@ namespace Peldedex.UI.Fiscal.NFe
             // SelectedValue stays null, and the current month is chosen instead.
             if (cmbFiltroData.SelectedValue == null)
             {
-                cmbFiltroData.SelectedValue = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("dd/MM/yyyy");
+                Periodo = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).ToString("dd/MM/yyyy");
+                cmbFiltroData.SelectedValue = Periodo;
             }
 
             cbEmpresas.SelectedIndexChanged += new EventHandler(cbEmpresas_SelectedIndexChanged);
@@ -141,6 +144,7 @@ namespace Peldedex.UI.Fiscal.NFe
             // Nothing is reloaded when the selected id equals the current period.
             if (Periodo.Equals(ClassesApoio.Fn.SetTexto(cmbFiltroData.SelectedValue))) return;
 
+            var periodoAnterior = Periodo;
             Periodo = ClassesApoio.Fn.SetTexto(cmbFiltroData.SelectedValue);
             // "-1" is the "Adicionar Período" entry. A chosen range is stored as "dd/MM/yyyy a
             // dd/MM/yyyy", the form CriaConfig splits on " a ".
@@ -164,6 +168,12 @@ namespace Peldedex.UI.Fiscal.NFe
                         cmbFiltroData.SelectedIndexChanged += new EventHandler(cmbFiltroData_SelectedIndexChanged);
                         cmbFiltroData.Refresh();
                     }
+                }
+                else
+                {
+                    Periodo = periodoAnterior;
+                    cmbFiltroData.SelectedValue = Periodo;
+                    return;
                 }
             }
             AtualizaLista(true);
