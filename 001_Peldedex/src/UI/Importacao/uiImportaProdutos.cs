@@ -993,10 +993,18 @@ namespace Peldedex.UI.Importacao
         {
             ImportaProdutosConfig retorno = new ImportaProdutosConfig();
 
-            // The saved draft file is sent when it exists. Otherwise the in-memory configuration
-            // is sent.
+            // When a draft file exists, it is rewritten from the in-memory configuration and then
+            // sent. Otherwise the in-memory configuration is sent.
             if (File.Exists(this.LocalFilePath))
+            {
+                string salvo = this.SaveLocalConfig();
+                if (salvo.StartsWith("Erro:"))
+                {
+                    Fn.msgBox(salvo, "Atenção", true);
+                    return;
+                }
                 retorno = this.Servico.ConsumirServico(new FileInfo(this.LocalFilePath));
+            }
             else
                 retorno = this.Servico.ConsumirServico();
             retorno.SetNullables();
