@@ -83,6 +83,7 @@ namespace Peldedex.UI.Vendas.Orcamentos
         private void cmbFiltroData_SelectedIndexChanged(object sender, EventArgs e)
         {
             if (Periodo.Equals(Fn.SetTexto(cmbFiltroData.SelectedValue))) return;
+            var periodoAnterior = Periodo;
             Periodo = Fn.SetTexto(cmbFiltroData.SelectedValue);
             // "-1" is the value of the "Adicionar Período" entry, which asks for a custom range.
             if (Fn.CInt(cmbFiltroData.SelectedValue) == -1)
@@ -98,14 +99,22 @@ namespace Peldedex.UI.Vendas.Orcamentos
                     if (_idx == -1)
                     {
                         ListaPeriodo.Add(new DropValue(Periodo, Periodo));
-                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
-                        // The handler is detached so that selecting the new entry does not
-                        // re-enter this method.
+                        // The handler is detached so that rebinding and selecting the new entry do
+                        // not re-enter this method.
                         cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                        Fn.SetDataSource(cmbFiltroData, ListaPeriodo);
                         cmbFiltroData.SelectedValue = Periodo;
                         cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
                         cmbFiltroData.Refresh();
                     }
+                }
+                else
+                {
+                    Periodo = periodoAnterior;
+                    cmbFiltroData.SelectedIndexChanged -= cmbFiltroData_SelectedIndexChanged;
+                    cmbFiltroData.SelectedValue = Periodo;
+                    cmbFiltroData.SelectedIndexChanged += cmbFiltroData_SelectedIndexChanged;
+                    return;
                 }
             }
 
