@@ -9,6 +9,7 @@ namespace Peldedex.UI
 	{
 		static FormSpinner wait = null;
 		static Thread t = null;
+		static ManualResetEvent ready = new ManualResetEvent(false);
 		public static void Show(string mensagem)
 		{
 			if (wait != null && wait.Visible) return;
@@ -16,8 +17,10 @@ namespace Peldedex.UI
 			t = new Thread(new ThreadStart(() =>
 			{
 				wait = new FormSpinner(mensagem);
+				wait.Shown += (s, e) => ready.Set();
 				Application.Run(wait);
 			}));
+			ready.Reset();
 			t.SetApartmentState(ApartmentState.STA);
 			t.Start();
 			Thread.Sleep(100);
@@ -43,6 +46,7 @@ namespace Peldedex.UI
 
 		public static void Close()
 		{
+			while (t != null && t.IsAlive && !ready.WaitOne(100)) { }
 			if (wait == null || wait.IsDisposed) return;
 			wait.Invoke(new MethodInvoker(() =>
 			{
