@@ -63,10 +63,10 @@ namespace Peldedex.UI
             // Header clicks arrive with RowIndex -1 and are ignored.
             if (e.ColumnIndex > -1 && e.RowIndex > -1)
             {
-                string file = Fn.SetTexto(GridAnexos.Rows[e.RowIndex].Cells[NomeArquivo.Name].Value);
-                // Finds the first entry whose full path contains the shown file name, ignoring
+                string file = Fn.SetTexto(GridAnexos.Rows[e.RowIndex].Cells[Arquivo.Name].Value);
+                // Finds the entry whose full path equals the row's stored path, ignoring
                 // case; the grid row index is not used to pick the entry.
-                int index = Arquivos.FindIndex(c => c.Arquivo.ToUpper().Contains(file.ToUpper()));
+                int index = Arquivos.FindIndex(c => string.Equals(c.Arquivo, file, StringComparison.OrdinalIgnoreCase));
 
                 if (index == -1)
                     return;
@@ -112,7 +112,7 @@ namespace Peldedex.UI
                     // reason.
                     if (Result.Length==0)
                     {
-                        erros.Add(Request.Erro);
+                        arquivo.Erro = Request.Erro;
                     }
                     else
                         arquivo.LoadFromJson(Result);
