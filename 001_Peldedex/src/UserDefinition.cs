@@ -99,7 +99,7 @@ namespace Peldedex
             {
                 Empresas.Add(empresa);
             }
-            else
+            else if (index != -1)
             {
                 Empresas[index] = empresa;
             }
@@ -113,7 +113,7 @@ namespace Peldedex
             else
             {
                 int index = Empresas.FindIndex(c => c.Codigo.Equals(codigo));
-                return Empresas[index];
+                return index != -1 ? Empresas[index] : new Business.Cadastros.Empresa();
             }
         }
 
@@ -126,9 +126,11 @@ namespace Peldedex
             if (empresas.Count == 0) { return GetEmpresa(codigo); }
 
             var emp = empresas[0];
+            if (Empresas == null) { Empresas = new List<Business.Cadastros.Empresa>(); }
             int index = Empresas.FindIndex(c => c.Codigo.Equals(emp.Codigo));
             
             if (index != -1) { Empresas[index] = emp; }
+            else { Empresas.Add(emp); }
             return emp;
         }
 
