@@ -222,13 +222,13 @@ namespace MileLor
         {
             //cria um objeto arquivo na memoria
             var arquivo = new FileInfo(@caminho);
-            //se o arquivo existe deletar
-            if (arquivo.Exists) arquivo.Delete();
             //cria o arquivo xml no HD
             var xmldoc = new XmlDocument();
-            // The generated string is parsed before saving, so malformed XML throws here, after
-            // any existing file has already been deleted.
+            // The generated string is parsed before saving, so malformed XML throws here, before
+            // any existing file is deleted.
             xmldoc.LoadXml(GeraXml());
+            //se o arquivo existe deletar
+            if (arquivo.Exists) arquivo.Delete();
             xmldoc.Save(arquivo.FullName);
         }
         public string ObterGMT(NFe.Settings.Empresa Emp)
@@ -365,14 +365,14 @@ namespace MileLor
 
 
             // infAdic is written only when at least one of its two children has content. The text
-            // is appended unescaped.
+            // is escaped before it is appended.
             if ((infAdFisco.Length > 0) || (infCpl.Length > 0))
             {
                 xml.Append("<infAdic>");
                 if (infAdFisco.Length > 0)
-                    xml.Append("<infAdFisco>" + infAdFisco + "</infAdFisco>");
+                    xml.Append("<infAdFisco>" + System.Security.SecurityElement.Escape(infAdFisco) + "</infAdFisco>");
                 if (infCpl.Length > 0)
-                    xml.Append("<infCpl>" + infCpl + "</infCpl>");
+                    xml.Append("<infCpl>" + System.Security.SecurityElement.Escape(infCpl) + "</infCpl>");
                 xml.Append("</infAdic>");
             }
             xml.Append("</infMDFe>");
