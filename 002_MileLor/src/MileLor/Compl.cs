@@ -163,13 +163,13 @@ namespace MileLor
             }
             /// <summary>
             /// The XML comes from ToString, so anything that stringifies an Observacao gets the
-            /// element markup. Descricao and Texto are not escaped.
+            /// element markup. Descricao and Texto are escaped for XML.
             /// </summary>
             public override string ToString()
             {
                 StringBuilder texto = new StringBuilder();
-                texto.Append("<" + Tag + " xCampo=\"" + Descricao + "\">");
-                texto.Append("<xTexto>" + Texto + "</xTexto>");
+                texto.Append("<" + Tag + " xCampo=\"" + System.Security.SecurityElement.Escape(Descricao) + "\">");
+                texto.Append("<xTexto>" + System.Security.SecurityElement.Escape(Texto) + "</xTexto>");
                 texto.Append("</" + Tag + ">");
                 return texto.ToString();
             }
