@@ -361,7 +361,7 @@ namespace MileLor
             texto.Append("<cUF>" + this.cUF.ToString() + "</cUF>");
             texto.Append("<cCT>" + this.cCT + "</cCT>");
             texto.Append("<CFOP>" + this.CFOP + "</CFOP>");
-            texto.Append("<natOp>" + this.natOp + "</natOp>");
+            texto.Append("<natOp>" + System.Security.SecurityElement.Escape(this.natOp) + "</natOp>");
             texto.Append("<mod>" + mod + "</mod>");
             texto.Append("<serie>" + this.serie.ToString() + "</serie>");
             texto.Append("<nCT>" + this.nCT.ToString() + "</nCT>");
@@ -393,10 +393,11 @@ namespace MileLor
             texto.Append("<retira>" + ((int)this.retira).ToString() + "</retira>");
             // xDetRetira is optional and is left out when empty; a null value would throw here.
             if (this.xDetRetira.Length > 0)
-                texto.Append("<xDetRetira>" + this.xDetRetira + "</xDetRetira>");
+                texto.Append("<xDetRetira>" + System.Security.SecurityElement.Escape(this.xDetRetira) + "</xDetRetira>");
             texto.Append("<indIEToma>" + ((int)this.indIEToma).ToString() + "</indIEToma>");
-            // toma3 is always written, even when toma4 is also written below.
-            texto.Append("<toma3><toma>" + ((int)this.Toma3).ToString() + "</toma></toma3>");
+            // toma3 is written only when toma4 is not written below.
+            if (Toma4 == null || Toma4.CNPJ.Length == 0)
+                texto.Append("<toma3><toma>" + ((int)this.Toma3).ToString() + "</toma></toma3>");
             if (Toma4 != null)
             {
                 // A Toma4 with an empty CNPJ is treated as absent.
@@ -409,7 +410,7 @@ namespace MileLor
             {
                 texto.Append("<dhCont>" + ConvertDataUTC(this.dhCont.Value) + "</dhCont>");
                 if (this.xJust.Length > 0)
-                    texto.Append("<xJust>" + this.xJust + "</xJust>");
+                    texto.Append("<xJust>" + System.Security.SecurityElement.Escape(this.xJust) + "</xJust>");
             }
             texto.Append("</ide>");
             return texto.ToString();
