@@ -188,15 +188,15 @@ namespace MileLor
         /// <param name="caminho"></param>
         public void SalvarXml(string caminho)
         {
-            // Any existing file is deleted before the XML is built. If GeraXml or LoadXml then
-            // throws, the old file is already gone.
+            // Any existing file is deleted only after the XML is built, so if GeraXml or LoadXml
+            // throws, the old file stays.
             System.IO.FileInfo arquivo = new System.IO.FileInfo(caminho);
-            if (arquivo.Exists) arquivo.Delete();
             System.Xml.XmlDocument XmlDoc = new System.Xml.XmlDocument();
 
             // Round-tripping through XmlDocument checks that the generated text is well-formed
             // before anything is written.
             XmlDoc.LoadXml(GeraXml());
+            if (arquivo.Exists) arquivo.Delete();
 
             XmlDoc.Save(arquivo.FullName);
 
@@ -267,7 +267,7 @@ namespace MileLor
         public void LerXml(string xml)
         {
             // Every part is reset before parsing, so no value from an earlier read survives. Imp,
-            // Recebedor and the infCte* parts are not reset here.
+            // Recebedor and the infCte* parts are reset here too.
             Ide = new DadosCTe();
             Emitente = new Emitente();
             Remetente = new Remetente();
@@ -278,6 +278,11 @@ namespace MileLor
             infCpl = string.Empty;
             Chave = string.Empty;
             vPrest = new vPrest();
+            Recebedor = null;
+            Imp = new Impostos();
+            InfCteAnu = new infCteAnu();
+            InfCteComp = new infCteComp();
+            InfCTeNorm = new infCTeNorm();
 
             Erro = string.Empty;
 
@@ -526,8 +531,7 @@ namespace MileLor
             System.Text.StringBuilder sb = new System.Text.StringBuilder();
 
             sb.Append("<?xml version=\"1.0\" encoding=\"utf-8\"?>");
-            // The XML is built by concatenation, so motivo is inserted without escaping.
-            // Characters such as < or & in it produce malformed XML.
+            // The XML is built by concatenation; motivo is escaped where it is inserted.
             sb.Append("<eventoMDFe versao=\"" + objEvento.versao + "\" xmlns=\"" + targetNamespace + "\">");
 
             sb.Append("  <infEvento Id=\"" + objEvento.Id + "\">");
@@ -548,7 +552,7 @@ namespace MileLor
             // nProt comes from ProtocoloAut, so LerXml must have loaded the authorized XML first,
             // or the element is empty.
             sb.Append("        <nProt>" + ProtocoloAut + "</nProt>");
-            sb.Append("        <xJust>" + objEvento.xJust + "</xJust>");
+            sb.Append("        <xJust>" + System.Security.SecurityElement.Escape(objEvento.xJust) + "</xJust>");
             sb.Append("     </evCancMDFe>");
             sb.Append("    </detEvento>");
 
@@ -722,10 +726,11 @@ namespace MileLor
 
             XmlDoc.LoadXml(xml);
 
-            // Only the first protMDFe is read. With none present, every field keeps its reset
-            // value and cStat is 0.
+            // Only the first protMDFe, or else the first protCTe, is read. With neither present,
+            // every field keeps its reset value and cStat is 0.
             System.Xml.XmlNodeList intList = XmlDoc.GetElementsByTagName("protMDFe");
             if (intList == null) return;
+            if (intList.Count == 0) intList = XmlDoc.GetElementsByTagName("protCTe");
             if (intList.Count == 0) return;
             System.Xml.XmlElement rootProt = (System.Xml.XmlElement)intList[0];
             for (int k = 0; k < rootProt.Attributes.Count; k++)
@@ -733,8 +738,8 @@ namespace MileLor
                 System.Xml.XmlAttribute xAtributo = rootProt.Attributes[k];
                 if (xAtributo.Name == "Id") Chave = NFeDllv2.Apoio.Fn.RemoveChar(xAtributo.Value);
             }
-            // Fields are filled from the first infProt under protMDFe only; without infProt they
-            // stay empty.
+            // Fields are filled from the first infProt under the protocol element only; without
+            // infProt they stay empty.
             if (rootProt.GetElementsByTagName("infProt") != null)
             {
                 if (rootProt.GetElementsByTagName("infProt").Count > 0)
@@ -823,6 +828,7 @@ namespace MileLor
         public override void ReadXmlNode(System.Xml.XmlNode node)
         {
             CNPJ = LerElementoXml(node, "CNPJ");
+            if (string.IsNullOrEmpty(CNPJ)) CNPJ = LerElementoXml(node, "CPF");
             IE = LerElementoXml(node, "IE");
             xNome = LerElementoXml(node, "xNome");
             xFant = LerElementoXml(node, "xFant");
