@@ -58,16 +58,14 @@ namespace MileLor
         {
             if (row.Length == 0)
                 row = "0";
-            // Commas are treated as thousands separators and dropped, then the dot becomes a
-            // comma, so "1,234.56" becomes "1234,56". This parses correctly only under a culture
-            // that uses a comma as the decimal separator.
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            // Commas are treated as thousands separators and dropped, and the dot is the decimal
+            // separator whatever the culture, so "1,234.56" becomes 1234.56.
+            row = row.Replace(",", string.Empty);
             try
             {
-                decimal nTmp = Convert.ToDecimal(row);
-                // Rounds to two places through N2 text; under a different culture, parsing that
-                // text again can change the value.
-                return Convert.ToDecimal(nTmp.ToString("N2"));
+                decimal nTmp = Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
+                // Rounds to two places.
+                return Math.Round(nTmp, 2, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -83,15 +81,13 @@ namespace MileLor
 
 
 
-            string nrCasa = "N" + nCasas;
-
             if (row.Length == 0)
                 row = "0";
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            row = row.Replace(",", string.Empty);
             try
             {
-                decimal nTmp = Convert.ToDecimal(row);
-                return Convert.ToDecimal(nTmp.ToString(nrCasa));
+                decimal nTmp = Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
+                return Math.Round(nTmp, nCasas, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -105,11 +101,11 @@ namespace MileLor
 
             if (row.Length == 0)
                 row = "0";
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            row = row.Replace(",", string.Empty);
             try
             {
-                double nTmp = Convert.ToDouble(row);
-                return Convert.ToDouble(nTmp.ToString("N2"));
+                double nTmp = Convert.ToDouble(row, System.Globalization.CultureInfo.InvariantCulture);
+                return Math.Round(nTmp, 2, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -120,14 +116,13 @@ namespace MileLor
         protected double CDbl(string row, int nCasas)
         {
 
-            string nrCasa = "N" + nCasas;
             if (row.Length == 0)
                 row = "0";
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            row = row.Replace(",", string.Empty);
             try
             {
-                double nTmp = Convert.ToDouble(row);
-                return Convert.ToDouble(nTmp.ToString(nrCasa));
+                double nTmp = Convert.ToDouble(row, System.Globalization.CultureInfo.InvariantCulture);
+                return Math.Round(nTmp, nCasas, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -249,24 +244,23 @@ namespace MileLor
                     Texto = Fn.Left(Texto, Texto.Length - 1);
                 if (Fn.Left(Texto, 1) == " ")
                     Texto = Fn.Right(Texto, Texto.Length - 1);
-                // Entities are written without a trailing semicolon and double quotes are removed,
-                // so the text does not round-trip back to its original form.
-                Texto = Texto.Replace("&", "&amp");
-                Texto = Texto.Replace("<", "&lt").Replace(">", "&gt");
-                Texto = Texto.Replace("\"", "").Replace("'", "&#39;");
-                Texto = Texto.Replace("#", "&num").Replace("'", "&#39;");
+                // Double quotes are removed, so the text does not round-trip back to its
+                // original form.
+                Texto = Texto.Replace("&", "&amp;");
+                Texto = Texto.Replace("<", "&lt;").Replace(">", "&gt;");
+                Texto = Texto.Replace("\"", "");
+                Texto = Texto.Replace("'", "&#39;");
                 return Texto;
             }
         }
         /// <summary>
-        /// Escapes the text, trims it, cuts it to Lenght characters and escapes it again, so
-        /// "&amp;" ends up double-escaped.
+        /// Trims the text, cuts it to Lenght characters and then escapes it.
         /// </summary>
         public string AjustaTextos(string Texto, int Lenght)
         {
             try
             {
-                Texto = ValorLinha(Texto).Trim();
+                Texto = (Texto ?? string.Empty).Trim();
                 if (Lenght > Texto.Length)
                     Lenght = Texto.Length;
                 if (Fn.Left(Texto, 1) == " ")
