@@ -14,7 +14,7 @@ namespace MileLor
         /// </summary>
         public ICMSUFFim()
         {
-            // Every value starts at zero, and GeraXml writes no element for a zero value. A new
+            // Every value starts at zero, and GeraXml writes nothing when all values are zero. A new
             // instance therefore produces no XML until at least one field is set.
             this.vBCUFFim = 0;
             this.pFCPUFFim = 0;
@@ -78,32 +78,33 @@ namespace MileLor
 
             StringBuilder s = new StringBuilder();
 
-            // Each element is written only when its value is nonzero, so an explicit zero can
-            // never appear in the output. The elements are appended in a fixed order: base,
-            // percentages, then amounts.
-            if (this.vBCUFFim != 0)
+            // Once any value is nonzero the group is present, and its mandatory elements are all
+            // written, zeros included; pICMSInterPart only when nonzero. The elements are appended
+            // in a fixed order: base, percentages, then amounts.
+            bool presente = this.vBCUFFim != 0 || this.pFCPUFFim != 0 || this.pICMSUFFim != 0 || this.pICMSInter != 0 || this.pICMSInterPart != 0 || this.vFCPUFFim != 0 || this.vICMSUFFim != 0 || this.vICMSUFIni != 0;
+            if (presente)
                 s.Append("<vBCUFFim>" + SetValue(ValorLinha(this.vBCUFFim), 2) + "</vBCUFFim>");
 
-            if (this.pFCPUFFim != 0)
+            if (presente)
                 s.Append("<pFCPUFFim>" + SetValue(ValorLinha(this.pFCPUFFim), 2) + "</pFCPUFFim>");
                 
             // The percentage fields use the same two-decimal formatting as the monetary amounts.
-            if (this.pICMSUFFim != 0)
+            if (presente)
                 s.Append("<pICMSUFFim>" + SetValue( ValorLinha(this.pICMSUFFim), 2) +"</pICMSUFFim>");
 
-            if (this.pICMSInter != 0)
+            if (presente)
                 s.Append("<pICMSInter>" + SetValue(ValorLinha(this.pICMSInter), 2) + "</pICMSInter>");
                 
             if (this.pICMSInterPart != 0)
                 s.Append("<pICMSInterPart>" + SetValue(ValorLinha(this.pICMSInterPart), 2) + "</pICMSInterPart>");
 
-            if (this.vFCPUFFim != 0)
+            if (presente)
                 s.Append("<vFCPUFFim>" + SetValue(ValorLinha(this.vFCPUFFim), 2) + "</vFCPUFFim>");
 
-            if (this.vICMSUFFim != 0)
+            if (presente)
                 s.Append("<vICMSUFFim>" + SetValue(ValorLinha(this.vICMSUFFim), 2) + "</vICMSUFFim>");
 
-            if (this.vICMSUFIni != 0)
+            if (presente)
                 s.Append("<vICMSUFIni>" + SetValue(ValorLinha(this.vICMSUFIni), 2) + "</vICMSUFIni>");
 
             // If every value is zero, the method returns an empty string rather than an empty
