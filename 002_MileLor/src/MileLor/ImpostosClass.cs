@@ -62,7 +62,7 @@ namespace MileLor
             if (vTotTrib != 0)
 				sTmp.Append("<vTotTrib>" + SetValue(ValorLinha(vTotTrib), 2 ) + "</vTotTrib>");
 			if (infAdFisco.Length > 0)
-				sTmp.Append("<infAdFisco>" + infAdFisco + "</infAdFisco>");
+				sTmp.Append("<infAdFisco>" + System.Security.SecurityElement.Escape(infAdFisco) + "</infAdFisco>");
 
 			// ICMSUFFim may be set to null by the caller to leave its group out; the constructor
 			// never leaves it null.
