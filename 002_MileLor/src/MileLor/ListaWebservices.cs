@@ -452,8 +452,8 @@ namespace MileLor
           Url = "https://nfe.sefaz.go.gov.br/nfe/services/v2/RecepcaoEvento?wsdl"
         });
 
-        // MA is remapped to "SVAN" before lookup, so a call with "MA" searches the SVAN rows, not
-        // this one.
+        // MA is remapped to "SVAN" before lookup, so a call with "MA" reads this row only when the
+        // SVAN rows have no match.
         Servidores.Add(new Wsdl()
         {
           Ambiente = 1,
@@ -1352,7 +1352,8 @@ namespace MileLor
         });
 
         // "SVRS" rows serve every state that RetornaUrl remaps to SVRS: AC, AL, AP, DF, ES, PB,
-        // PI, RJ, RN, RO, RR, SC, SE and TO. A service missing here is missing for all of them.
+        // PI, RJ, RN, RO, RR, SC, SE and TO. A service missing here is missing for all of them,
+        // except states that have their own row for it.
         Servidores.Add(new Wsdl()
         {
           Ambiente = 1,
@@ -2050,8 +2051,8 @@ namespace MileLor
           Url = "https://nfehomolog.sefaz.pe.gov.br/nfe-service/services/RecepcaoEvento"
         });
 
-        // RN is remapped to "SVRS" before lookup, so a call with "RN" searches the SVRS test rows,
-        // not this one.
+        // RN is remapped to "SVRS" before lookup, so a call with "RN" reads this row only when the
+        // SVRS test rows have no match.
         Servidores.Add(new Wsdl()
         {
           Ambiente = 2,
@@ -2378,8 +2379,8 @@ namespace MileLor
 
         // The rows from here repeat one national address per state code. The lookup needs an exact
         // state match, and there is no generic fallback to "AN". Codes remapped to SVAN or SVRS
-        // never reach their own rows in this block; they search the virtual authority rows
-        // instead.
+        // reach their own rows in this block only when the virtual authority rows have no
+        // match.
         Servidores.Add(new Wsdl()
         {
           Ambiente = 1,
@@ -3625,22 +3626,22 @@ namespace MileLor
       // Hyphens are stripped, so "S-P" becomes "SP". Nothing else is removed; surrounding spaces
       // stay and make the lookup miss.
       Uf = Uf.Replace("-", string.Empty);
+      var UfOriginal = Uf;
 
       // States without their own servers are redirected to the virtual authority that serves them.
-      // The redirected code is what the recursive calls below receive. On recursion the code is
-      // already "SVAN" or "SVRS", which no case matches, so it passes through unchanged. Codes not
+      // The recursive calls below receive the original code and redirect it again. Codes not
       // listed keep their own value, so a state whose rows are missing returns an empty string
       // rather than being redirected.
       switch (Uf)
       {
-        // MA and PA go to SVAN. Any rows stored under "MA" or "PA" themselves are never read by
-        // this method.
+        // MA and PA go to SVAN. Rows stored under "MA" or "PA" themselves are read only when
+        // SVAN has no match.
         case "MA":
         case "PA":
           Uf = "SVAN";
           break;
-        // These fourteen codes go to SVRS. Adding a state here also hides any rows stored under
-        // its own code from this method.
+        // These fourteen codes go to SVRS. Rows stored under a state's own code are read only
+        // when SVRS has no match.
         case "AC":
         case "AL":
         case "AP":
@@ -3673,7 +3674,9 @@ namespace MileLor
         // Version is compared exactly and case-sensitively, while state and service ignore case.
         // For example, "4.0" or "4.00 " never matches a row. Where several rows match, First()
         // returns the earliest added.
-        var web = Servidores.Where(c => c.Ambiente.Equals(iAmb) && c.Uf.ToUpper().Equals(Uf.ToUpper()) && c.Servico.ToUpper().Equals(Servico.ToUpper()) && c.Versao.Equals(Versao)).First();
+        var web = Servidores.Where(c => c.Ambiente.Equals(iAmb) && c.Uf.ToUpper().Equals(Uf.ToUpper()) && c.Servico.ToUpper().Equals(Servico.ToUpper()) && c.Versao.Equals(Versao)).FirstOrDefault();
+        if (web == null)
+          web = Servidores.Where(c => c.Ambiente.Equals(iAmb) && c.Uf.ToUpper().Equals(UfOriginal.ToUpper()) && c.Servico.ToUpper().Equals(Servico.ToUpper()) && c.Versao.Equals(Versao)).First();
         // First() either returns a row or throws, so this check is always true when reached.
         if (web != null)
           Url = web.Url;
@@ -3695,19 +3698,19 @@ namespace MileLor
         return Url;
       else if (Versao.Equals("4.00"))
       {
-        // Only the version changes on recursion. The already remapped Uf is passed along, and
+        // Only the version changes on recursion. The original state code is passed along, and
         // Ambiente is passed as the original text, so it is parsed again at each step.
-        return RetornaUrl(Ambiente, Uf, Servico, "3.10");
+        return RetornaUrl(Ambiente, UfOriginal, Servico, "3.10");
       }
       else if (Versao.Equals("3.10"))
       {
-        return RetornaUrl(Ambiente, Uf, Servico, "2.00");
+        return RetornaUrl(Ambiente, UfOriginal, Servico, "2.00");
       }
       else if (Versao.Equals("2.00"))
       {
         // 1.00 is the last step. A miss on it reaches the final else and returns an empty string,
         // never null.
-        return RetornaUrl(Ambiente, Uf, Servico, "1.00");
+        return RetornaUrl(Ambiente, UfOriginal, Servico, "1.00");
       }
       else
         return string.Empty;
