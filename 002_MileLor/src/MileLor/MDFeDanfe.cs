@@ -124,8 +124,8 @@ namespace MileLor
             //Configura o dataSource no Crystal
             DanfeDataSource.CapaDataTable Capa = new DanfeDataSource.CapaDataTable();
 
-            // Any failure while filling the row skips AddCapaRow, so the report still gets a data
-            // source but with an empty Capa table instead of a half-filled row.
+            // Any failure while filling the row is passed on to the caller, so no report is built
+            // from a half-filled row.
             try
             {
                 //Linkando os campos com o crystal
@@ -307,7 +307,7 @@ namespace MileLor
 
                 Capa.AddCapaRow(newCapaRow);
             }
-            catch (Exception) { }
+            catch (Exception) { throw; }
 
             //Popula o relatório com os dados da nota
             DataSet DataSetdados = new DataSet();
