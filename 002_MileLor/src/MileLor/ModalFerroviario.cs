@@ -37,12 +37,14 @@ namespace MileLor
             qVag = Vagoes.Count;
             StringBuilder xml = new StringBuilder();
             xml.Append("<ferrov xmlns=\"http://www.portalfiscal.inf.br/mdfe\">");
+            xml.Append("<trem>");
             // Prefix, origin and destination are cut to 10, 3 and 3 characters.
             xml.Append("<xPref>" + AjustaTextos(xPref, 10) + "</xPref>");
             xml.Append("<dhTrem>" + ConvertDataUTC(dhTrem) + "</dhTrem>");
             xml.Append("<xOri>" + AjustaTextos(xOri, 3) + "</xOri>");
             xml.Append("<xDest>" + AjustaTextos(xDest, 3) + "</xDest>");
             xml.Append("<qVag>" + qVag.ToString() + "</qVag>");
+            xml.Append("</trem>");
             foreach(Vagao vag in Vagoes)
                 xml.Append(vag.GeraXml());
             xml.Append("</ferrov>");
@@ -58,12 +60,12 @@ namespace MileLor
             {
                 if (nodeFilho.Name.Equals("trem"))
                 {
-                    xPref = LerNodeInfoProt(nodeFilho.ChildNodes, "xPref");                    
-                    dhTrem = ConvertStringToDate(LerNodeInfoProt(nodeFilho.ChildNodes, "dhTrem"));
-                    xOri = LerNodeInfoProt(nodeFilho.ChildNodes, "xOri");
-                    xDest = LerNodeInfoProt(nodeFilho.ChildNodes, "xDest");
+                    xPref = LerElementoXml(nodeFilho, "xPref");                    
+                    dhTrem = ConvertStringToDate(LerElementoXml(nodeFilho, "dhTrem"));
+                    xOri = LerElementoXml(nodeFilho, "xOri");
+                    xDest = LerElementoXml(nodeFilho, "xDest");
                     // The qVag read here is replaced by Vagoes.Count on the next GeraXml.
-                    qVag = NFeDllv2.Apoio.Fn.CInt(LerNodeInfoProt(nodeFilho.ChildNodes, "qVag"));
+                    qVag = NFeDllv2.Apoio.Fn.CInt(LerElementoXml(nodeFilho, "qVag"));
                 }
                 if (nodeFilho.Name.Equals("vag"))
                 {
@@ -105,10 +107,10 @@ namespace MileLor
             }
             public override void ReadXmlNode(System.Xml.XmlNode node)
             {
-                Serie = LerNodeInfoProt(node.ChildNodes, "serie");
-                nVag = LerNodeInfoProt(node.ChildNodes, "nVag");
-                nSeq = LerNodeInfoProt(node.ChildNodes, "nSeq");
-                TU = CDec(LerNodeInfoProt(node.ChildNodes, "TU"));
+                Serie = LerElementoXml(node, "serie");
+                nVag = LerElementoXml(node, "nVag");
+                nSeq = LerElementoXml(node, "nSeq");
+                TU = CDec(LerElementoXml(node, "TU"));
             }
         }
 
