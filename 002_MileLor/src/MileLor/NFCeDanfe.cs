@@ -629,6 +629,9 @@ namespace MileLor
                     {
                         XmlElement Elemento = (XmlElement)lstTag.Item(0);
                         this.dhEmi = Functions.LerTag(Elemento, "dhEmi", false);
+                        string amb = Functions.LerTag(Elemento, "tpAmb", false);
+                        if (amb.Length > 0)
+                            this.tpAmb = amb;
                         if (Elemento.Attributes.Count > 0)
                         {
                             for (int a = 0; a < Elemento.Attributes.Count; a++)
