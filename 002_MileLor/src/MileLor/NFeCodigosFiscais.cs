@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Xml;
 using System.IO;
+using System.Globalization;
 using NFe.ConvertTxt;
 
 namespace MileLor
@@ -589,7 +590,7 @@ namespace MileLor
                 foreach (var Dup in this.ObjNfe.nfe.Cobr.Dup)
                 {
                     nDup = Dup.nDup.ToString();
-                    sdVenc = Dup.dVenc.ToString("dd/MM/yyyy");
+                    sdVenc = Dup.dVenc.ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
                     da = Dup.vDup;
 
                     conta += 1;
@@ -610,8 +611,8 @@ namespace MileLor
         private void AdicionaLinhaDuplicatas(string _nDup, string _dVenc, string _vDup)
         {
             // The due date arrives already formatted as dd/MM/yyyy. Dashes and dots are turned
-            // into slashes, and doubled slashes are then collapsed, so that IsDate and
-            // Convert.ToDateTime see a single separator style. Both of them parse with the current
+            // into slashes, and doubled slashes are then collapsed, so that the parse sees a
+            // single separator style. The text is parsed as dd/MM/yyyy whatever the current
             // culture.
             _dVenc = _dVenc.Replace("-", "/").Replace(".", "/");
             _dVenc = _dVenc.Replace("//", "/");
@@ -621,13 +622,13 @@ namespace MileLor
 
             // A due date that cannot be parsed is replaced by the current date and time rather
             // than rejected, so an unreadable date still yields a row.
-            if (!this.IsDate(_dVenc))
+            if (!DateTime.TryParseExact(_dVenc, "dd/MM/yyyy", CultureInfo.InvariantCulture, DateTimeStyles.None, out dVenc))
             {
                 dVenc = DateTime.Now;
             }
             else
             {
-                dVenc = Convert.ToDateTime(_dVenc);
+                dVenc = DateTime.ParseExact(_dVenc, "dd/MM/yyyy", CultureInfo.InvariantCulture);
             }
 
 
@@ -707,11 +708,11 @@ namespace MileLor
 
             try
             {
-                // Dots are replaced by commas before parsing, so the text is read as if the comma
-                // were the decimal separator, which depends on the current culture. For example,
-                // "150.5" becomes "150,5", which gives 150.5 under a comma-decimal culture. Any
+                // Dots are replaced by commas before parsing, so the text is read with the comma
+                // as the decimal separator, whatever the current culture. For example,
+                // "150.5" becomes "150,5", which gives 150.5. Any
                 // conversion error returns 0 instead of throwing.
-                return (System.Convert.ToDouble(System.Convert.ToDouble(NumeroTxt.Replace(".", ","))));
+                return (System.Convert.ToDouble(System.Convert.ToDouble(NumeroTxt.Replace(".", ","), new NumberFormatInfo { NumberDecimalSeparator = ",", NumberGroupSeparator = "." })));
             }
             catch (Exception)
             {
