@@ -211,12 +211,12 @@ namespace MileLor
                             NodCodOrig = AddElement(impElem, "orig", it.stOrigem.ToString());
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseIcms = AddElement(impElem, "modBC", it.stModeloBcIcms);
-                            // When the issuer is in Simples Nacional, vBC and vICMS are sent as
-                            // 0.00 whatever the item holds, while pICMS still carries the
-                            // registered rate.
-                            NodAliqBaseIcms = AddElement(impElem, "vBC", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
+                            // When the issuer is in Simples Nacional within its limit, vBC and
+                            // vICMS are sent as 0.00 whatever the item holds, while pICMS still
+                            // carries the registered rate.
+                            NodAliqBaseIcms = AddElement(impElem, "vBC", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
                             NodAliqSt = AddElement(impElem, "pICMS", SetValue(it.vrAliquotaIcms, 2));
-                            NodValorIcms = AddElement(impElem, "vICMS", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
+                            NodValorIcms = AddElement(impElem, "vICMS", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
                             break;
 
                         case "10":
@@ -225,12 +225,12 @@ namespace MileLor
                             NodCodOrig = AddElement(impElem, "orig", it.stOrigem.ToString());
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseIcms = AddElement(impElem, "modBC", it.stModeloBcIcms.ToString());
-                            NodAliqBaseIcms = AddElement(impElem, "vBC", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
+                            NodAliqBaseIcms = AddElement(impElem, "vBC", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
                             NodAliqSt = AddElement(impElem, "pICMS", SetValue(it.vrAliquotaIcms, 2));
-                            NodValorIcms = AddElement(impElem, "vICMS", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
+                            NodValorIcms = AddElement(impElem, "vICMS", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
                             NodModBaseSt = AddElement(impElem, "modBCST", it.stModeloBcSt.ToString());
                             NodBaseSt = AddElement(impElem, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                             NodValorSt = AddElement(impElem, "vICMSST", SetValue(it.vrSt, 2));
                             break;
 
@@ -241,9 +241,9 @@ namespace MileLor
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseIcms = AddElement(impElem, "modBC", it.stModeloBcIcms.ToString());
                             NodAliqReducao = AddElement(impElem, "pRedBC", SetValue(it.vrReducaoBcIcms, 2));
-                            NodAliqBaseIcms = AddElement(impElem, "vBC", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
+                            NodAliqBaseIcms = AddElement(impElem, "vBC", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
                             NodAliqSt = AddElement(impElem, "pICMS", SetValue(it.vrAliquotaIcms, 2));
-                            NodValorIcms = AddElement(impElem, "vICMS", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
+                            NodValorIcms = AddElement(impElem, "vICMS", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
                             break;
 
                         case "30":
@@ -253,7 +253,7 @@ namespace MileLor
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseSt = AddElement(impElem, "modBCST", it.stModeloBcSt.ToString());
                             NodAliqBaseIcms = AddElement(impElem, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                             NodValorIcms = AddElement(impElem, "vICMSST", SetValue(it.vrSt, 2));
                             break;
 
@@ -271,7 +271,7 @@ namespace MileLor
                             if (Venda.Destinatario != null && Venda.Destinatario.flDesoneracao
                                 && (Venda.Destinatario.idMotivoDesoneracao > 0))
                             {
-                                NodValorIcms = AddElement(impElem, "vICMS", "18");
+                                NodValorIcms = AddElement(impElem, "vICMS", SetValue(it.vrIcms, 2));
                                 NodValorMotDesoneracao = AddElement(impElem, "motDesICMS", Venda.Destinatario.idMotivoDesoneracao.ToString());
                             }
                             break;
@@ -334,9 +334,9 @@ namespace MileLor
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseIcms = AddElement(impElem, "modBC", it.stModeloBcIcms.ToString());
                             NodAliqReducao = AddElement(impElem, "pRedBC", SetValue(it.vrReducaoBcIcms, 2));
-                            NodAliqBaseIcms = AddElement(impElem, "vBC", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
+                            NodAliqBaseIcms = AddElement(impElem, "vBC", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
                             NodAliqSt = AddElement(impElem, "pICMS", SetValue(it.vrAliquotaIcms, 2));
-                            NodValorIcms = AddElement(impElem, "vICMS", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
+                            NodValorIcms = AddElement(impElem, "vICMS", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
                             NodModBaseSt = AddElement(impElem, "modBCST", it.stModeloBcSt.ToString());
 
                             // The ST base is reduced by the same percentage as the ICMS base, and
@@ -347,7 +347,7 @@ namespace MileLor
                             }
                             NodBaseSt = AddElement(impElem, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
 
-                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                             NodValorIcms = AddElement(impElem, "vICMSST", SetValue(it.vrSt, 2));
                             break;
 
@@ -357,7 +357,7 @@ namespace MileLor
                             NodCodOrig = AddElement(impElem, "orig", it.stOrigem.ToString());
                             Node = AddElement(impElem, "CST", it.stCst);
                             NodModBaseIcms = AddElement(impElem, "modBC", it.stModeloBcIcms.ToString());
-                            NodAliqBaseIcms = AddElement(impElem, "vBC", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
+                            NodAliqBaseIcms = AddElement(impElem, "vBC", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrBaseCalculoIcms, 2));
 
                             if (it.vrReducaoBcIcms != 0)
                             {
@@ -365,7 +365,7 @@ namespace MileLor
                             }
 
                             NodAliqSt = AddElement(impElem, "pICMS", SetValue(it.vrAliquotaIcms, 2));
-                            NodValorIcms = AddElement(impElem, "vICMS", Venda.Emitente.flSimplesNacional ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
+                            NodValorIcms = AddElement(impElem, "vICMS", (Venda.Emitente.flSimplesNacional && !Venda.Emitente.flSimplesNacionalExcesso) ? SetValue(0, 2) : SetValue(it.vrIcms, 2));
 
                             NodModBaseSt = AddElement(impElem, "modBCST", it.stModeloBcSt.ToString());
 
@@ -375,7 +375,7 @@ namespace MileLor
                             }
 
                             NodBaseSt = AddElement(impElem, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                            NodAliqSt = AddElement(impElem, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                             NodValorIcms = AddElement(impElem, "vICMSST", SetValue(it.vrSt, 2));
                             break;
                     }
@@ -788,17 +788,17 @@ namespace MileLor
                         if (Venda.vrFrete > 0)
                         {
                             // Invoice freight is split evenly across the items and each share is
-                            // rounded to 2 places. For example, 10.00 over 3 items gives 3.33
-                            // each, which adds up to 9.99 against a header vFrete of 10.00.
-                            Node_vrFrete = AddElement(nodProduto, "vFrete", SetValue(Venda.vrFrete / Venda.Itens.Count, 2));
+                            // rounded to 2 places, with the last item taking the remainder. For
+                            // example, 10.00 over 3 items gives 3.33, 3.33 and 3.34.
+                            Node_vrFrete = AddElement(nodProduto, "vFrete", SetValue(sequ == Venda.Itens.Count ? Venda.vrFrete - Math.Round(Venda.vrFrete / Venda.Itens.Count, 2) * (Venda.Itens.Count - 1) : Math.Round(Venda.vrFrete / Venda.Itens.Count, 2), 2));
                         }
 
                         //Elemento de valor do seguro(acessório) 
                         if (Venda.vrSeguro > 0)
                         {
                             // Insurance is split the same way as freight, so the per-item shares
-                            // can differ from the header vSeg by rounding.
-                            Node_vrSeguro = AddElement(nodProduto, "vSeg", SetValue(Venda.vrSeguro / Venda.Itens.Count, 2));
+                            // add up to the header vSeg.
+                            Node_vrSeguro = AddElement(nodProduto, "vSeg", SetValue(sequ == Venda.Itens.Count ? Venda.vrSeguro - Math.Round(Venda.vrSeguro / Venda.Itens.Count, 2) * (Venda.Itens.Count - 1) : Math.Round(Venda.vrSeguro / Venda.Itens.Count, 2), 2));
                         }
 
                         //Elemento de valor do desconto
@@ -969,7 +969,7 @@ namespace MileLor
                                     QtdeTributar = QtdeTributar * (it.vrAliquotaPis / 100);
                                 }
 
-                                XmlElement NodPisAliquotaQntd = AddElement(NodePIS_qtde, "pPIS", SetValue(QtdeTributar, 4));
+                                XmlElement NodPisAliquotaQntd = AddElement(NodePIS_qtde, "vAliqProd", SetValue(QtdeTributar, 4));
 
                                 XmlElement NodPisQntdVal = AddElement(NodePIS_qtde, "vPIS", SetValue(it.vrPis, 2));
                             }
@@ -1037,7 +1037,7 @@ namespace MileLor
                                     QtdeTributar = QtdeTributar * (it.vrAliquotaCofins / 100);
                                 }
 
-                                XmlElement NodeCofinsAliquotaQtde = AddElement(NodeCOFINS_qtde, "pCOFINS", SetValue(QtdeTributar, 4));
+                                XmlElement NodeCofinsAliquotaQtde = AddElement(NodeCOFINS_qtde, "vAliqProd", SetValue(QtdeTributar, 4));
                                 XmlElement NodeCofinsQtdeVal = AddElement(NodeCOFINS_qtde, "vCOFINS", SetValue(it.vrCofins, 2));
                             }
 
@@ -1197,12 +1197,15 @@ namespace MileLor
                     double TxtNodvPis = Convert.ToDouble(ValorLinha(Venda.vrPisServicos));
                     double TxtNodvCofins = Convert.ToDouble(ValorLinha(Venda.vrCofinsServicos));
 
-                    // IM and CNAE are appended to emit at this point, after CRT. When the IM is
-                    // filled, the earlier step has already added them once.
-                    NodIM = AddElement(NodEmit, "IM", Venda.Emitente.stIm);
-                    // CNAE is left-padded to 7 digits. For example, 4751201 stays as it is, and
-                    // 475120 becomes 0475120.
-                    NodCNAE = AddElement(NodEmit, "CNAE", Venda.Emitente.stCnaeFiscal.PadLeft(7, '0'));
+                    // For a layout other than 2.00, IM and CNAE are appended to emit at this
+                    // point. The 2.00 layout has already added them before CRT.
+                    if (Versao != "2.00")
+                    {
+                        NodIM = AddElement(NodEmit, "IM", Venda.Emitente.stIm);
+                        // CNAE is left-padded to 7 digits. For example, 4751201 stays as it is, and
+                        // 475120 becomes 0475120.
+                        NodCNAE = AddElement(NodEmit, "CNAE", Venda.Emitente.stCnaeFiscal.PadLeft(7, '0'));
+                    }
 
                     NodIssTot = AddElement(NodeTot, "ISSQNtot");
                     if (txtNodvServ > 0d) NodVserv = AddElement(NodIssTot, "vServ", SetValue(txtNodvServ, 2));
