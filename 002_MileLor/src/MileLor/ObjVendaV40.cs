@@ -25,16 +25,13 @@ namespace MileLor
             if (row.Length == 0)
                 row = "0";
 
-            // Drops every comma and then turns the dot into a comma, so "1,234.56" becomes
-            // "1234,56". Convert.ToDecimal then parses with the current culture, so the result is
-            // 1234.56 only where the comma is the decimal separator. An unparseable string yields
-            // 0 instead of throwing, and an empty string yields 0 as well.
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            // Drops every comma and reads the dot as the decimal separator whatever the culture,
+            // so "1,234.56" becomes 1234.56. An unparseable string yields 0 instead of throwing,
+            // and an empty string yields 0 as well.
+            row = row.Replace(",", string.Empty);
             try
             {
-                // The outer Convert.ToDecimal receives a decimal that is already converted, so
-                // this converts once in effect.
-                return Convert.ToDecimal(Convert.ToDecimal(row));
+                return Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
             }
             catch (Exception)
             {
@@ -50,22 +47,16 @@ namespace MileLor
         /// <returns></returns>
         protected decimal CDec(string row, int nCasas)
         {
-            // "N" + nCasas rounds to that many places in the current culture. For example, nCasas
-            // 2 turns 3.14159 into "3,14", which is parsed back as 3.14. Group separators written
-            // by "N" are accepted back by Convert.ToDecimal in the same culture.
-            string Formato = "N" + nCasas;
-
             if (row.Length == 0)
                 row = "0";
 
-            // Same separator swap as the single-argument CDec, so the outcome also depends on the
-            // current culture.
-            row = row.Replace(",", string.Empty).Replace(".", ",");
+            // Same reading as the single-argument CDec, then rounded to nCasas places. For
+            // example, nCasas 2 turns 3.14159 into 3.14.
+            row = row.Replace(",", string.Empty);
             try
             {
-                decimal numeroD = Convert.ToDecimal(row);
-                string eStr = numeroD.ToString(Formato);
-                return Convert.ToDecimal(eStr);
+                decimal numeroD = Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
+                return Math.Round(numeroD, nCasas, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -80,6 +71,7 @@ namespace MileLor
         private int indFinal = 0;
         private int finNFe = 0;
         private bool geraICMSUFDest = true;
+        private bool itemSemICMSUFDest = false;
         #region NFCe
         private bool isNFCe = false;
         #endregion
@@ -291,11 +283,12 @@ namespace MileLor
             }
 
 
-            // These codes turn off the interstate destination split for the whole note, not only
-            // for this item, because geraICMSUFDest is never reset per item.
+            // These codes leave only this item without the interstate destination split; the
+            // note-wide geraICMSUFDest is not changed by them.
+            itemSemICMSUFDest = false;
             if (new string[] { "40", "103", "41", "300", "400" }.Contains(stCst))
             {
-                geraICMSUFDest = false;
+                itemSemICMSUFDest = true;
             }
 
             // A complementary note never carries the interstate destination split.
@@ -361,9 +354,8 @@ namespace MileLor
                     AddElement(Imposto, "pRedBCST", SetValue(it.vrReducaoBcIcms, 2));
                     AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
                     AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
-                    // vICMSST is taken from vrBaseCalculoSt here, while the other ST groups use
-                    // vrSt.
-                    AddElement(Imposto, "vICMSST", SetValue(it.vrBaseCalculoSt, 2));
+                    // vICMSST is taken from vrSt, as in the other ST groups.
+                    AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
 
                     break;
                 // ICMS COBRADO ANTERIORMENTE POR ST (SUBSTITUTO OU
@@ -408,9 +400,9 @@ namespace MileLor
                                 AddElement(Imposto, "pRedBCST", SetValue(it.nrpRedBCST, 2));
                             }
                             AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                            // pICMSST is taken from vrAliquotaIcms, the same field as pICMS. The
-                            // same holds in the 10, 30, 70 and 90 groups.
-                            AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                            // pICMSST is taken from vrAliquotaSt, the ST rate. The same holds in
+                            // the 10, 30, 70 and 90 groups.
+                            AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                             AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
                             if (it.pFCPST != 0)
                             {
@@ -455,7 +447,7 @@ namespace MileLor
                     AddElement(Imposto, "vICMS", SetValue(it.vrIcms, 2));
                     AddElement(Imposto, "modBCST", it.stModeloBcSt.ToString());
                     AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                     AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
                     // The FCP-ST tags are written only when pFCPST is non-zero. The same rule
                     // applies in the 30, 70 and 90 groups.
@@ -486,7 +478,7 @@ namespace MileLor
                     AddElement(Imposto, "CST", it.stCst );
                     AddElement(Imposto, "modBCST", it.stModeloBcSt.ToString());
                     AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                     AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
                     if (it.pFCPST != 0)
                     {
@@ -505,13 +497,13 @@ namespace MileLor
                     AddElement(Imposto, "CST", it.stCst );
 
                     // The exemption pair is written only for a recipient flagged for exemption
-                    // with a positive reason code. vICMS is the literal "18" in that case.
+                    // with a positive reason code, with the item's ICMS as vICMS.
                     if (Venda.Destinatario != null
                         && Venda.Destinatario.flDesoneracao
                         && Venda.Destinatario.idMotivoDesoneracao > 0
                         )
                     {
-                        AddElement(Imposto, "vICMS", "18");
+                        AddElement(Imposto, "vICMS", SetValue(it.vrIcms, 2));
                         AddElement(Imposto, "motDesICMS", Venda.Destinatario.idMotivoDesoneracao.ToString());
                     }
                     break;
@@ -591,7 +583,7 @@ namespace MileLor
                     }
 
                     AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                     AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
                     if (it.pFCPST != 0)
                     {
@@ -621,7 +613,7 @@ namespace MileLor
                         AddElement(Imposto, "pRedBCST", SetValue(it.vrReducaoBcIcms , 2));
                     }
                     AddElement(Imposto, "vBCST", SetValue(it.vrBaseCalculoSt, 2));
-                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaIcms, 2));
+                    AddElement(Imposto, "pICMSST", SetValue(it.vrAliquotaSt, 2));
                     AddElement(Imposto, "vICMSST", SetValue(it.vrSt, 2));
                     if (it.pFCPST != 0)
                     {
@@ -646,8 +638,8 @@ namespace MileLor
         {
             // geraICMSUFDest is a field shared by every item of the note. Once any item or rule
             // clears it, it is never set back to true: the only assignment to true is inside this
-            // method, after this guard. So a single item with CST 40/41/103/300/400 suppresses
-            // ICMSUFDest for all later items and for the three totals written after the loop.
+            // method, after this guard. Items with CST 40/41/103/300/400 are skipped one by one
+            // through itemSemICMSUFDest and do not clear it.
             if (!geraICMSUFDest)
                 return false;
 
@@ -675,7 +667,7 @@ namespace MileLor
                 geraICMSUFDest = false;
             }
 
-            if (geraICMSUFDest)
+            if (geraICMSUFDest && !itemSemICMSUFDest)
             {
                 XmlElement ICMSUFDest = AddElement(imposto, "ICMSUFDest");
                 // Worked example: vrTotal 100, frete 10, seguro 0, despesas 0 gives a base of 110.
@@ -1654,7 +1646,7 @@ namespace MileLor
                                 qPis = it.nrQuantidade / it.vrTotal;
                                 pPis = it.vrAliquotaPis == 0 ? 0 : qPis * (it.vrAliquotaPis / 100);
 
-                                AddElement(pisqtde, "pPIS", SetValue(pPis, 4));
+                                AddElement(pisqtde, "vAliqProd", SetValue(pPis, 4));
                                 AddElement(pisqtde, "vPIS", SetValue(it.vrPis, 2));
 
                             }
@@ -1707,7 +1699,7 @@ namespace MileLor
                                 AddElement(cofinsqtde, "qBCProd", SetValue(it.nrQuantidade, 4));
                                 qPis = it.nrQuantidade / it.vrTotal;
                                 pPis = it.vrAliquotaCofins == 0 ? 0 : qPis * (it.vrAliquotaCofins / 100);
-                                AddElement(cofinsqtde, "pCOFINS", SetValue(pPis, 4));
+                                AddElement(cofinsqtde, "vAliqProd", SetValue(pPis, 4));
                                 AddElement(cofinsqtde, "vCOFINS", SetValue(it.vrCofins, 2));
 
                             }
@@ -1883,7 +1875,6 @@ namespace MileLor
                         m_Error = "ESTA NOTA CONTÉM ITENS DE SERVIÇO. PARA FAZER SUA ASSINATURA VOCÊ PRECISA PREENCHER OS CAMPOS \"INSCRIÇÃO MUNICIPAL\" E \"CNAE FISCAL\" NO CADASTRO DO EMITENTE.";
                         return false;
                     }
-                    AddElement(emit, "CNAE", Venda.Emitente.stCnaeFiscal.PadLeft(7, '0'));
                 }
 
                 // NFC-e and complementary notes always use freight mode 9, whatever the stored
