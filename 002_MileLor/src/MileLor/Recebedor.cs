@@ -95,6 +95,8 @@ namespace MileLor
 		public override void ReadXmlNode(System.Xml.XmlNode node)
 		{
 			CNPJ = LerElementoXml(node, "CNPJ");
+			if (string.IsNullOrEmpty(CNPJ))
+				CNPJ = LerElementoXml(node, "CPF");
 			IE = LerElementoXml(node, "IE");
 			xNome = LerElementoXml(node, "xNome");
 			xFant = LerElementoXml(node, "xFant");
