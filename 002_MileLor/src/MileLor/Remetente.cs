@@ -99,9 +99,10 @@ namespace MileLor
 
         public override void ReadXmlNode(XmlNode node)
         {
-            // Only the CNPJ element is read, so a sender written with CPF comes back with an empty
-            // CNPJ.
+            // The CNPJ element is read first; when it is absent the CPF element fills the same field.
             CNPJ = LerElementoXml(node, "CNPJ");
+            if (string.IsNullOrEmpty(CNPJ))
+                CNPJ = LerElementoXml(node, "CPF");
             IE = LerElementoXml(node, "IE");
             xNome = LerElementoXml(node, "xNome");
             xFant = LerElementoXml(node, "xFant");
