@@ -78,7 +78,7 @@ namespace MileLor
             public enum TpRespSeg
             {
                 EmitenteMDFe = 1,
-                Contratante = 22
+                Contratante = 2
             }
 
 
