@@ -72,7 +72,7 @@ namespace MileLor
                     s.Append(q.GeraXml());
 
             if (this.vCargaAverb > 0)
-                s.Append("<vCargaAverb>" + SetValue(ValorLinha(this.vCargaAverb), 4) + "</vCargaAverb>");
+                s.Append("<vCargaAverb>" + SetValue(ValorLinha(this.vCargaAverb), 2) + "</vCargaAverb>");
 
             // Unlike the other sections, an empty cargo block still yields a self-closing infCarga
             // element rather than an empty string.
