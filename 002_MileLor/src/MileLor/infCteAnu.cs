@@ -39,9 +39,8 @@ namespace MileLor
 
         public override void ReadXmlNode(XmlNode node)
         {
-            // Reads element chCTe, while the constructor names it chCte, so the tag name after a
-            // read differs from a freshly built instance.
-            chCte = new TChNFe("chCTe");
+            // Reads element chCte, the name the constructor gives it and GeraXml writes.
+            chCte = new TChNFe("chCte");
             chCte.ReadXmlNode(node);
 
             string strDEmi = LerElementoXml(node, "dEmi");
