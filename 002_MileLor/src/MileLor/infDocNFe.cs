@@ -43,7 +43,7 @@ namespace MileLor
         {
             // The key object is created here, so GeraXml writes it unless chave is later set to
             // null.
-            this.chave = new TChNFe("nRoma");
+            this.chave = new TChNFe("chave");
             this.PIN = string.Empty;
             this.dPrev = null;
             this.InfUnidCarga = new List<InfUnidCarga>();
@@ -57,7 +57,7 @@ namespace MileLor
         public override void ReadXmlNode(XmlNode node)
         {
             // A new key reads its own value from the same node that holds PIN and dPrev.
-            this.chave = new TChNFe("nRoma");
+            this.chave = new TChNFe("chave");
             this.chave.ReadXmlNode(node);
             this.PIN = string.Empty;
             this.dPrev = null;
