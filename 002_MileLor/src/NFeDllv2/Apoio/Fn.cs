@@ -45,9 +45,9 @@ namespace NFeDllv2.Apoio
             // Monta a chave totalmente
             SBase1 = SCodUF + SAnoMes + emitCnpj + SModelo + SSerie + SNro + STipoEmis;
 
-            // The fixed seed makes every call produce the same sequence, so Next() returns the
-            // same value on each call and within the process.
-            Random CodRandom = new Random(100000000);
+            // A fresh seed on each call gives a different sequence, so Next() varies between
+            // calls within the process.
+            Random CodRandom = new Random(Guid.NewGuid().GetHashCode());
             string SCod = CodRandom.Next().ToString("000000000");
             // Next() can return up to ten digits; keeping the rightmost 8 gives the fixed-width
             // numeric code so the key before the check digit is 43 characters when the CNPJ has 14
