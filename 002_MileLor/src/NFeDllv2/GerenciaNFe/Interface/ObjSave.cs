@@ -52,8 +52,7 @@ namespace NFeDllv2.GerenciaNFe.Interface
                 if (DBNull.Value.Equals(_obj))
                     _obj = null;
 
-                // Every Nullable type is converted as a date here, so a non-null value for an int?
-                // or decimal? member fails and null is returned.
+                // A Nullable type keeps null and converts any other value as its underlying type.
                 if (IsNullableType(_type))
                 {
                     if (_obj == null)
@@ -63,7 +62,7 @@ namespace NFeDllv2.GerenciaNFe.Interface
                     }
                     else
                     {
-                        _obj = Convert.ToDateTime(_obj);
+                        _obj = GetObj(_obj, Nullable.GetUnderlyingType(_type));
 
                     }
                     return _obj;
@@ -217,7 +216,7 @@ namespace NFeDllv2.GerenciaNFe.Interface
 
                             }
 
-                            value = Convert.ToBoolean(value);
+                            value = this.GetObj(value, _information.FieldType);
 
                         }
 
