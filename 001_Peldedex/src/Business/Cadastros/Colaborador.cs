@@ -26,10 +26,9 @@ namespace Peldedex.Business.Cadastros
         {
             SetDefaultValues();
             NomeObjeto = "Colaborador";
+            this.tipoEmpresa = 4;
 
             if (codigoCliente != 0){
-                this.tipoEmpresa = 4;
-                                
                 base.Load(codigoCliente);
 
                 DetectaTipoPessoa();

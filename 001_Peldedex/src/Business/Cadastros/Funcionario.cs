@@ -47,9 +47,9 @@ namespace Peldedex.Business.Cadastros
             this.NomeObjeto = "Funcionario";
             this.UsaStructTable = true;
             SetDefaultValues();
+            this.tipoEmpresa = (int)TipoEmpresa.Funcionario;
             if (codigoCliente != 0)
             {
-                this.tipoEmpresa = (int)TipoEmpresa.Funcionario;
                 this.Load(codigoCliente);
                 this.DetectaTipoPessoa();
             }
