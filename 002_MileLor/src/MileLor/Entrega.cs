@@ -316,9 +316,7 @@ namespace MileLor
                 if (filho.Name == "comHora")
                 {
                     tpHor = (TPerHor)LerElementoXml(filho, "tpHor").CInt();
-                    // hProg is read with LerNodeInfoProt over the children, unlike hIni and hFim,
-                    // which use LerElementoXml.
-                    string hora = LerNodeInfoProt(filho.ChildNodes, "hProg");
+                    string hora = LerElementoXml(filho, "hProg");
                     hProg = SetarHora(hora);
                 }
                 if (filho.Name == "noInter")

@@ -74,8 +74,6 @@ namespace MileLor
         /// <param name="node"></param>
         public override void ReadXmlNode(XmlNode node)
         {
-            // Here nLacre is read with LerElementoXml, while InfUnidTransp reads its seals with
-            // LerNodeInfoProt.
             this.tpUnidCarga = (TUnidCarga)Apoio.Fn.CInt(this.LerElementoXml(node, "tpUnidCarga"));
             this.idUnidCarga = this.LerElementoXml(node, "idUnidCarga");
             this.QtdRat = CDec(this.LerElementoXml(node,"qtdRat"));

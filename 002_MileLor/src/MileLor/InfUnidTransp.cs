@@ -99,7 +99,7 @@ namespace MileLor
             {
                 if (node2.Name == "lacUnidTransp")
                 {
-                    string sNlac = this.LerNodeInfoProt(node2.ChildNodes, "nLacre");
+                    string sNlac = this.LerElementoXml(node2, "nLacre");
                     this.Lacres.Add(sNlac);
                 }
 

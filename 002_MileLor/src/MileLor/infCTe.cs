@@ -55,8 +55,8 @@ namespace MileLor
             // the direct children.
             base.ReadXmlNode(node);
 
-            this.Chave = this.LerNodeInfoProt(node.ChildNodes, "chCTe");
-            this.SegCodBarra = this.LerNodeInfoProt(node.ChildNodes, "SegCodBarra");
+            this.Chave = this.LerElementoXml(node, "chCTe");
+            this.SegCodBarra = this.LerElementoXml(node, "SegCodBarra");
         }
     }
 }

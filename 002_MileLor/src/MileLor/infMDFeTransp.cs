@@ -46,7 +46,7 @@ namespace MileLor
             base.ReadXmlNode(node);
             // The key is read from the direct children after the base has filled the transport
             // units.
-            this.Chave = this.LerNodeInfoProt(node.ChildNodes, "chMDFe");
+            this.Chave = this.LerElementoXml(node, "chMDFe");
         }
     }
 }

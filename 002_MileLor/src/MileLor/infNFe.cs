@@ -51,8 +51,6 @@ namespace MileLor
         /// <param name="node"></param>
         public override void ReadXmlNode(XmlNode node)
         {
-            // Unlike infCTe, key and SegCodBarra are read with LerElementoXml, not
-            // LerNodeInfoProt.
             base.ReadXmlNode(node);
             
             this.Chave = this.LerElementoXml(node, "chNFe");
