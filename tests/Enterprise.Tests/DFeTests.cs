@@ -95,5 +95,14 @@ namespace Enterprise.Tests
             Assert.Equal(DFe.statusOperacao.Confirmado, nota.cSitConf);
             Assert.Equal(ret.NumeroProtocolo, nota.NrProt);
         }
+
+        [Fact]
+        public void A_reply_short_of_maxNSU_says_more_documents_remain()
+        {
+            string arq = Path.Combine(Path.GetTempPath(), "retDistDFeInt-" + Guid.NewGuid() + ".xml");
+            File.WriteAllText(arq, "<retDistDFeInt xmlns=\"http://www.portalfiscal.inf.br/nfe\" versao=\"1.01\"><tpAmb>2</tpAmb><cStat>138</cStat>" +
+                "<xMotivo>Documento localizado</xMotivo><ultNSU>000000000000005</ultNSU><maxNSU>000000000000009</maxNSU></retDistDFeInt>");
+            Assert.StartsWith("SEFAZ possui mais documentos", new DFe(arq, Fn.User.Empresas[0].Codigo).MensagemContinuacao);
+        }
     }
 }

@@ -66,6 +66,11 @@ namespace Enterprise.Tests
             Assert.True(ok, doc.Config.Erro);
             Assert.Equal(MDFe.StatusMDFe.Autorizado, doc.Config.Situacao);
             Assert.Matches("^[0-9]{15}$", doc.Config.NumeroProtocolo);
+            // the distributed document wraps the whole manifest, MDFe element included, beside its protocol
+            var proc = new System.Xml.XmlDocument();
+            proc.LoadXml(new DalHelper(Fn.User.ConexaoDB).GetData("SELECT XmlDanfe FROM NFE_MDFe WHERE Codigo = " + cod, "XmlDanfe"));
+            Assert.Equal("mdfeProc", proc.DocumentElement.LocalName);
+            Assert.Equal("MDFe", proc.DocumentElement.FirstChild.LocalName);
 
             // close: the signed XML the server kept, then the 110112 event with the unloading municipality
             cfg = Acao(cod, AcoesMDFeConfig.TpAcao.ObterXMLAssinado);
@@ -80,9 +85,20 @@ namespace Enterprise.Tests
             Assert.True(doc.IsEncerrado());
             Assert.Equal("5", new DalHelper(Fn.User.ConexaoDB).GetData("SELECT cSitMDFe FROM NFE_MDFe WHERE Codigo = " + cod, "cSitMDFe", true));
 
-            // a closed manifest can no longer be closed (the program's own check)
+            // a closed manifest can no longer be closed nor sent again (the program's own checks)
             Assert.False(doc.EncerrarMDFe());
             Assert.Contains("Encerrado", doc.Config.Erro);
+            Assert.False(doc.TransmitirMDFe(new FuncoesNFe().CriaNumeroLote()));
+            Assert.Contains("ENCERRADO", doc.Config.Erro);
+        }
+
+        [Fact]
+        public void Cancel_reason_is_escaped_once_for_the_event_xml()
+        {
+            // ExcluirSEFAZ hands the reason through ValorLinha into the event's xJust
+            var xJust = new System.Xml.XmlDocument();
+            xJust.LoadXml("<xJust>" + new MileLor.DocumentoMDFe().ValorLinha("Pedido #12 & <urgente> d'agua") + "</xJust>");
+            Assert.Equal("Pedido #12 & <urgente> d'agua", xJust.DocumentElement.InnerText);
         }
     }
 }

@@ -63,12 +63,21 @@ namespace Enterprise.Tests
         [Fact]
         public void Transmitir_autoriza_a_nota_e_grava_o_protocolo()
         {
-            var cfg = Transmite(NovaNota());
+            // the note of an order: the authorized number goes onto that order, whose code is not the note's
+            int cod = NovaNota();
+            var db = new DalHelper(Fn.User.ConexaoDB);
+            int pedido = Math.Max(cod, Fn.CInt(db.GetData("SELECT MAX(Codigo) AS M FROM Documentos", "M", true))) + 1;
+            db.ExecuteNonQuery("INSERT INTO Documentos (Codigo, NroNotaFiscal) VALUES (@p, 0)", CommandType.Text, db.CriarParametro("@p", DbType.Int32, pedido));
+            db.ExecuteNonQuery("UPDATE NFE_Capa SET NroPedido = @p WHERE Codigo = @c", CommandType.Text,
+                db.CriarParametro("@p", DbType.Int32, pedido), db.CriarParametro("@c", DbType.Int32, cod));
+            var cfg = Transmite(cod);
             Assert.Equal(GerenciaCapaNFe.status.Autorizada, cfg.Situacao);
             Assert.Matches(@"^\d{15}$", cfg.ProtocoloNFE);
             DataRow r = Fn.ExecuteDataTable(Nota(cfg.Codigo)).Rows[0];
             Assert.Equal(3, Fn.GetInt(r, "stStatus"));
             Assert.Equal(cfg.ProtocoloNFE, Fn.GetString(r, "ProtocoloNFE"));
+            Assert.Equal(db.GetData("SELECT NroNfe FROM NFE_Capa WHERE Codigo = " + cod, "NroNfe", true),
+                db.GetData("SELECT NroNotaFiscal FROM Documentos WHERE Codigo = " + pedido, "NroNotaFiscal", true));
         }
 
         [Fact]

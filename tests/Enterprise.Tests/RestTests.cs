@@ -158,6 +158,17 @@ namespace Enterprise.Tests
         // ---- Records (ObjSave and Business/Cadastros) ----
 
         [Fact]
+        public void Masked_documents_are_checked_by_their_digits_and_values_show_every_thousands_point()
+        {
+            // the CPF/CNPJ box switches to the CNPJ mask at 11 characters, so a CPF may come as 52.998.224/725
+            Assert.True(Fn.ValidaCPF_CNPJ("529.982.247-25"));
+            Assert.True(Fn.ValidaCPF_CNPJ("52.998.224/725"));
+            Assert.False(Fn.ValidaCPF_CNPJ("529.982.247-26"));
+            Assert.True(Fn.ValidaCPF_CNPJ("11.222.333/0001-81"));
+            Assert.Equal("1.234.567,00", 1234567m.GetValue(2));
+        }
+
+        [Fact]
         public void Record_copied_from_another_takes_its_fields_too()
         {
             var origem = new Peldedex.Business.Cadastros.Cliente { Numero = "10", NomeFantasia = "LOJA A", Observacao = "CLIENTE ANTIGO" };
