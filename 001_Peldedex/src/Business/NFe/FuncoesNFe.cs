@@ -2231,7 +2231,7 @@ namespace Peldedex.Business.NFe
 
         /// <summary>
         /// Trims single edge spaces, strips double quotes and newlines, and escapes the XML
-        /// characters. &amp; is escaped after &lt; and &gt;, so "&amp;lt;" becomes "&amp;amp;lt;".
+        /// characters, &amp; first so that the other entities are not escaped twice.
         /// </summary>
         protected string ParseString(string Texto)
         {
@@ -2248,7 +2248,7 @@ namespace Peldedex.Business.NFe
             Texto = Texto.Replace("<", "<").Replace(">", ">");
             Texto = Texto.Replace("&", "&").Replace("'", "'");
             Texto = Texto.Replace("\"", "");
-            Texto = Texto.Replace("<", "&lt;").Replace(">", "&gt;").Replace("&", "&amp;").Replace("'", "&#39;");
+            Texto = Texto.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;").Replace("'", "&#39;");
             Texto = Texto.Replace(System.Environment.NewLine, string.Empty);
             return Texto.Trim();
         }
