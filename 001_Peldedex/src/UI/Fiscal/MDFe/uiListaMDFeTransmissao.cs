@@ -244,8 +244,8 @@ namespace Peldedex.UI.Fiscal.MDFe {
             foreach (var it in Config.Dados) {
                 if (it.Cod != 0 && it.Emit == Empresa.Codigo ) {
                     StatusMDFe s = (StatusMDFe)it.cSit;
-                    bool mostra = (s == StatusMDFe.Encerrado || s == StatusMDFe.Cancelado);
-                    if (!mostra) {
+                    bool oculta = (s == StatusMDFe.Encerrado || s == StatusMDFe.Cancelado);
+                    if (!oculta) {
                         DataGridViewRow row = new DataGridViewRow();
                         // This row height overrides the template height of 18 set in the designer.
                         row.Height = 30;

@@ -329,17 +329,17 @@ namespace Peldedex.UI.Fiscal.NFe
             }
         }
 
-        private bool isAutorizada(int situacao)
+        private bool isSituacaoFinal(int situacao)
         {
             GerenciaCapaNFe.status sit = (GerenciaCapaNFe.status)situacao;
-            return isAutorizada(sit);
+            return isSituacaoFinal(sit);
         }
 
         /// <summary>
         /// Cancelada, Denegada and Inutilizado count as final along with Autorizada. This decides
         /// both the grid filter and which menu actions are offered.
         /// </summary>
-        private bool isAutorizada(GerenciaCapaNFe.status situacao)
+        private bool isSituacaoFinal(GerenciaCapaNFe.status situacao)
         {
             return (situacao == GerenciaCapaNFe.status.Autorizada ||
                     situacao == GerenciaCapaNFe.status.Cancelada ||
@@ -373,24 +373,24 @@ namespace Peldedex.UI.Fiscal.NFe
                         {
                             GerenciaCapaNFe.status sit = (GerenciaCapaNFe.status)dl.NFeCodStat;
 
-                            bool acao = true;
+                            bool oculta = true;
                             // In Pendentes mode a note is listed only when it is flagged NFeIsFin
-                            // and its status is none of the final ones from isAutorizada. Notes
+                            // and its status is none of the final ones from isSituacaoFinal. Notes
                             // without NFeIsFin never appear in this mode. In Autorizadas mode only
                             // the final statuses are listed, whatever NFeIsFin holds.
                             if (Situacao == TpSituacao.Finalizadas)
                             {
-                                acao = isAutorizada(sit);
-                                if (!dl.NFeIsFin) acao = true;
+                                oculta = isSituacaoFinal(sit);
+                                if (!dl.NFeIsFin) oculta = true;
                             }
                             else
                             {
-                                acao = !isAutorizada(sit);
+                                oculta = !isSituacaoFinal(sit);
                             }
 
-                            // acao true means the record is skipped. idx advances only after a row
-                            // is really added, so it always matches the index UpdateRow writes to.
-                            if (!acao)
+                            // idx advances only after a row is really added, so it always matches the
+                            // index UpdateRow writes to.
+                            if (!oculta)
                             {
                                 System.Windows.Forms.DataGridViewRow dr = new System.Windows.Forms.DataGridViewRow();
                                 dr.Height = 30;
@@ -437,7 +437,7 @@ namespace Peldedex.UI.Fiscal.NFe
                     if (idx == -1) return;
 
                     NFeData data = Lista.Config.Dados[idx];
-                    bool isAutorizado = isAutorizada(data.NFeCodStat);
+                    bool situacaoFinal = isSituacaoFinal(data.NFeCodStat);
 
                     uiGetOpcao frm = new uiGetOpcao(false);
                     frm.AddOpcao("Visualizar XML", "0");
@@ -446,7 +446,7 @@ namespace Peldedex.UI.Fiscal.NFe
 
                     // The distribution file, cancellation and correction letter are offered only
                     // for final statuses.
-                    if (isAutorizado)
+                    if (situacaoFinal)
                     {
                         frm.AddOpcao("Gerar XML Distribuição", "3");
                         frm.AddOpcao("Cancelar Nota", "5");
@@ -462,8 +462,8 @@ namespace Peldedex.UI.Fiscal.NFe
                         
                         // Options 2, 3, 5 and 6 return on their own; only 0 and 1 reach the file
                         // check at the end.
-                        if (op == 0) cfg = DownloadXML(cod, true, isAutorizado);
-                        if (op == 1) cfg = DownloadDanfe(cod, true, isAutorizado);
+                        if (op == 0) cfg = DownloadXML(cod, true, situacaoFinal);
+                        if (op == 1) cfg = DownloadDanfe(cod, true, situacaoFinal);
                         if (op == 2)
                         {
                             cfg = ConsultarProcessamento(cod, true);
@@ -707,9 +707,9 @@ namespace Peldedex.UI.Fiscal.NFe
         private void GeraArquivoDistribuicao(NFeData data)
         {
             GerenciaCapaNFe.status sit = (GerenciaCapaNFe.status)data.NFeCodStat;
-            bool isAutorizado = isAutorizada(sit);
+            bool situacaoFinal = isSituacaoFinal(sit);
 
-            if (!isAutorizado)
+            if (!situacaoFinal)
             {
                 Fn.msgBox("A Nota Fiscal tem que estar autorizada!");
                 return;
