@@ -1847,8 +1847,8 @@ namespace Peldedex.ClassesApoio
                 {
                     return false;
                 }
-                string opa = Convert.ToString(Str);
-                int i = int.Parse(opa);
+                string valorTexto = Convert.ToString(Str);
+                int i = int.Parse(valorTexto);
                 return true;
             }
             catch
@@ -1868,8 +1868,8 @@ namespace Peldedex.ClassesApoio
             bool retorno = false;
             try
             {
-                string opa = Convert.ToString(Str);
-                DateTime i = DateTime.Parse(opa);
+                string valorTexto = Convert.ToString(Str);
+                DateTime i = DateTime.Parse(valorTexto);
                 retorno = true;
                 return retorno;
             }

@@ -168,8 +168,8 @@ namespace Peldedex.Servicos
 
             FolderInfo info = Peldedex.Business.NFe.NFeAux.GetFolders(Fn.User.Empresa);
 
-            XmlDocument oXMLRecebido = null;
-            XmlDocument oXMLEnviado = null;
+            XmlDocument xmlEnvio = null;
+            XmlDocument xmlRetorno = null;
             XmlDocument oXmlDistribuicao = null;
             System.IO.FileInfo arquivo = null;
 
@@ -187,27 +187,27 @@ namespace Peldedex.Servicos
                      {
                         XmlDocument doc = new XmlDocument();
                         doc.Load(s);
-                        string enEvE = Fn.LerNodeInfoProt(doc, "retEnvEvento");
-                        string eE = Fn.LerNodeInfoProt(doc, "envEvento");
-                        string rE = Fn.LerNodeInfoProt(doc, "retEvento");
+                        string tagRetEnvEvento = Fn.LerNodeInfoProt(doc, "retEnvEvento");
+                        string tagEnvEvento = Fn.LerNodeInfoProt(doc, "envEvento");
+                        string tagRetEvento = Fn.LerNodeInfoProt(doc, "retEvento");
 
                         // A retEnvEvento file is the preferred reply. A bare retEvento is used
                         // only when no reply has been found yet.
-                        if (enEvE.Length > 0)
+                        if (tagRetEnvEvento.Length > 0)
                         {
-                           oXMLEnviado = doc;
+                           xmlRetorno = doc;
                            arquivo = x;
                         }
 
-                        if (rE.Length > 0 && oXMLEnviado == null)
+                        if (tagRetEvento.Length > 0 && xmlRetorno == null)
                         {
-                           oXMLEnviado = doc;
+                           xmlRetorno = doc;
                            arquivo = x;
                         }
 
-                        if (eE.Length > 0)
+                        if (tagEnvEvento.Length > 0)
                         {
-                           oXMLRecebido = doc;
+                           xmlEnvio = doc;
                            // The file name used later is taken from the reply when one exists,
                            // otherwise from the sent event.
                            if (arquivo == null) arquivo = x;
@@ -220,7 +220,7 @@ namespace Peldedex.Servicos
             {
             }
 
-            if (oXMLRecebido == null || oXMLEnviado == null)
+            if (xmlEnvio == null || xmlRetorno == null)
             {
                // A response already starting with "Erro:" is passed through unchanged as the
                // error.
@@ -234,8 +234,8 @@ namespace Peldedex.Servicos
                return;
             }
 
-            XmlNodeList listAux = oXMLEnviado.GetElementsByTagName("infEvento");
-            XmlNodeList nodeLst = oXMLRecebido.GetElementsByTagName("infEvento");
+            XmlNodeList listAux = xmlRetorno.GetElementsByTagName("infEvento");
+            XmlNodeList nodeLst = xmlEnvio.GetElementsByTagName("infEvento");
 
             NrProtocolo = Fn.LerNodeInfoProt(listAux, "nProt");
             xJust = Fn.LerNodeInfoProt(listAux, "xMotivo");
@@ -248,8 +248,8 @@ namespace Peldedex.Servicos
             // used instead.
             if (cStat == 0)
             {
-               cStat = Fn.CInt(Fn.LerNodeInfoProt(oXMLEnviado.GetElementsByTagName("retEnvEvento"), "cStat"));
-               xJust = Fn.LerNodeInfoProt(oXMLEnviado.GetElementsByTagName("retEnvEvento"), "xMotivo");
+               cStat = Fn.CInt(Fn.LerNodeInfoProt(xmlRetorno.GetElementsByTagName("retEnvEvento"), "cStat"));
+               xJust = Fn.LerNodeInfoProt(xmlRetorno.GetElementsByTagName("retEnvEvento"), "xMotivo");
             }
 
             if (cStat == 0 && xJust.Length == 0) xJust = "Não Foi Possível Obter as Info do Evento";
@@ -292,8 +292,8 @@ namespace Peldedex.Servicos
                   string stXmlns = NFe.ConvertTxt.versoes.VersaoXMLEvento;
                   try
                   {
-                     if (((XmlElement)oXMLRecebido.GetElementsByTagName(oXMLRecebido.DocumentElement.Name)[0]).Attributes[NFe.Components.TpcnResources.versao.ToString()] != null)
-                        stXmlns = ((XmlElement)oXMLRecebido.GetElementsByTagName(oXMLRecebido.DocumentElement.Name)[0]).Attributes[NFe.Components.TpcnResources.versao.ToString()].Value;
+                     if (((XmlElement)xmlEnvio.GetElementsByTagName(xmlEnvio.DocumentElement.Name)[0]).Attributes[NFe.Components.TpcnResources.versao.ToString()] != null)
+                        stXmlns = ((XmlElement)xmlEnvio.GetElementsByTagName(xmlEnvio.DocumentElement.Name)[0]).Attributes[NFe.Components.TpcnResources.versao.ToString()].Value;
                   }
                   catch (Exception) { }
 
@@ -303,8 +303,8 @@ namespace Peldedex.Servicos
                   strXML.Append("<procEventoNFe xmlns=\"" + strXmlns + "\" versao=\"" + stXmlns + "\">");
                   // Only the first evento and retEvento are combined; a missing node throws here
                   // uncaught.
-                  strXML.Append(oXMLRecebido.GetElementsByTagName("evento")[0].OuterXml);
-                  strXML.Append(oXMLEnviado.GetElementsByTagName("retEvento")[0].OuterXml);
+                  strXML.Append(xmlEnvio.GetElementsByTagName("evento")[0].OuterXml);
+                  strXML.Append(xmlRetorno.GetElementsByTagName("retEvento")[0].OuterXml);
                   strXML.Append("</procEventoNFe>");
 
                   XML = strXML.ToString();

@@ -1395,7 +1395,7 @@ namespace MileLor
                     cod++;
                     try
                     {
-                        XmlElement ising;
+                        XmlElement pis;
                         decimal qPis;
                         decimal pPis;
 
@@ -1614,19 +1614,19 @@ namespace MileLor
 
                         if (!it.TributarPis)
                         {
-                            ising = AddElement(imposto, "PIS");
-                            var pisnt = AddElement(ising, "PISNT");
+                            pis = AddElement(imposto, "PIS");
+                            var pisnt = AddElement(pis, "PISNT");
                             AddElement(pisnt, "CST", "08");
                         }
                         else
                         {
-                            ising = AddElement(imposto, "PIS");
+                            pis = AddElement(imposto, "PIS");
                             // PIS CST 01/02 use a rate, 03 uses quantity, 04-09 are non-taxed, and
                             // 49/99 are "other". Any other CST leaves the PIS element empty.
                             // COFINS below follows the same rule.
                             if (it.stCstPis == "01" || it.stCstPis == "02")
                             {
-                                XmlElement pisaliq = AddElement(ising, "PISAliq");
+                                XmlElement pisaliq = AddElement(pis, "PISAliq");
                                 AddElement(pisaliq, "CST", ValorLinha(it.stCstPis));
                                 AddElement(pisaliq, "vBC", SetValue(it.vrBaseCalculoPis, 2));
                                 AddElement(pisaliq, "pPIS", SetValue(it.vrAliquotaPis, 2));
@@ -1635,7 +1635,7 @@ namespace MileLor
 
                             if (it.stCstPis == "03")
                             {
-                                XmlElement pisqtde = AddElement(ising, "PISQtde");
+                                XmlElement pisqtde = AddElement(pis, "PISQtde");
                                 AddElement(pisqtde, "CST", ValorLinha(it.stCstPis));
                                 AddElement(pisqtde, "qBCProd", SetValue(it.nrQuantidade, 4));
                                 // The unit rate is the quantity divided by the item total, times
@@ -1654,7 +1654,7 @@ namespace MileLor
                             if (it.stCstPis == "04" || it.stCstPis == "06" || it.stCstPis == "05" || it.stCstPis == "07" || it.stCstPis == "08" || it.stCstPis == "09")
                             {
 
-                                XmlElement pisnt = AddElement(ising, "PISNT");
+                                XmlElement pisnt = AddElement(pis, "PISNT");
                                 AddElement(pisnt, "CST", ValorLinha(it.stCstPis));
 
                             }
@@ -1662,7 +1662,7 @@ namespace MileLor
                             if (it.stCstPis == "99" || it.stCstPis == "49")//Outras Operações
                             {
 
-                                XmlElement pisoutr = AddElement(ising, "PISOutr");
+                                XmlElement pisoutr = AddElement(pis, "PISOutr");
                                 AddElement(pisoutr, "CST", ValorLinha(it.stCstPis));
                                 AddElement(pisoutr, "vBC", SetValue(it.vrBaseCalculoPis, 2));
                                 AddElement(pisoutr, "pPIS", SetValue(it.vrAliquotaPis, 2));

@@ -908,7 +908,7 @@ namespace Peldedex.Business.Cadastros
                 {
                     // Matches by Indice, not by reference, so a different instance with the same
                     // Indice removes the entry at that position.
-                    int i = this.FindIndex(zz => zz.Indice == item.Indice);
+                    int i = this.FindIndex(d => d.Indice == item.Indice);
                     this.RemoveAt(i);
                     return true;
                 }
@@ -950,24 +950,24 @@ namespace Peldedex.Business.Cadastros
 
                 public override string ToString()
                 {
-                    StringBuilder svmnt_tbl = new StringBuilder();
+                    StringBuilder texto = new StringBuilder();
                     for (int i = 0; i <= Count - 1; i++)
                     {
-                        svmnt_tbl.Append(this[i].Indice + ";");
+                        texto.Append(this[i].Indice + ";");
                         // ";" and "@" are stripped from the text fields because they are the field
                         // and entry separators that LoadLista splits on. Left in, they would shift
                         // or split entries when the list is read back.
-                        svmnt_tbl.Append(this[i].Nome.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
-                        svmnt_tbl.Append(this[i].IR.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
-                        svmnt_tbl.Append(this[i].SF.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
+                        texto.Append(this[i].Nome.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
+                        texto.Append(this[i].IR.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
+                        texto.Append(this[i].SF.Replace(";", string.Empty).Replace("@", string.Empty) + ";");
                         // A missing date is written as an empty field, which LoadLista reads back
                         // as null. The fixed dd/MM/yyyy format is what LoadLista parses again.
-                        svmnt_tbl.Append(!this[i].DtNascimento.HasValue ? string.Empty : this[i].DtNascimento.Value.ToString("dd/MM/yyyy"));
+                        texto.Append(!this[i].DtNascimento.HasValue ? string.Empty : this[i].DtNascimento.Value.ToString("dd/MM/yyyy"));
                         // Every entry, including the last, ends with the separator. LoadLista
                         // relies on this and skips the empty piece that follows it.
-                        svmnt_tbl.Append(Fn.VbCrLf + "@");
+                        texto.Append(Fn.VbCrLf + "@");
                     }
-                    return svmnt_tbl.ToString();
+                    return texto.ToString();
                 }
 
                 /// <summary>
@@ -977,11 +977,11 @@ namespace Peldedex.Business.Cadastros
                 /// </summary>
                 protected void LoadIndices()
                 {
-                    int indw = 0;
+                    int contador = 0;
                     for (int i = 0; i < Count; i++)
                     {
-                        this[i].Indice = indw;
-                        indw++;
+                        this[i].Indice = contador;
+                        contador++;
                     }
                 }
 

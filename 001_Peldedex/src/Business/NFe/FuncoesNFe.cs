@@ -3349,9 +3349,9 @@ namespace Peldedex.Business.NFe
                 {
                     if(string.IsNullOrEmpty(dados.ArquivoRetorno))
                     {
-                        GerenciaArquivos calcula = new GerenciaArquivos(this.NFeAux.Settings.Pastas);
-                        calcula.CriaArquivosNfeRetRecepcao(dados.NroProtocolo);
-                        dados.ArquivoRetorno = calcula.ArquivoRetorno.FullName;
+                        GerenciaArquivos gerenciaArquivos = new GerenciaArquivos(this.NFeAux.Settings.Pastas);
+                        gerenciaArquivos.CriaArquivosNfeRetRecepcao(dados.NroProtocolo);
+                        dados.ArquivoRetorno = gerenciaArquivos.ArquivoRetorno.FullName;
                     }
 
                     // When the return file is not on disk, the distribution is requested from
@@ -3371,9 +3371,9 @@ namespace Peldedex.Business.NFe
                     {
                         if(string.IsNullOrEmpty(dados.ArquivoRetorno))
                         {
-                            GerenciaArquivos calcula = new GerenciaArquivos(this.NFeAux.Settings.Pastas);
-                            calcula.CriaArquivosNfeRetRecepcao(dados.NroProtocolo);
-                            dados.ArquivoRetorno = calcula.ArquivoRetorno.FullName;
+                            GerenciaArquivos gerenciaArquivos = new GerenciaArquivos(this.NFeAux.Settings.Pastas);
+                            gerenciaArquivos.CriaArquivosNfeRetRecepcao(dados.NroProtocolo);
+                            dados.ArquivoRetorno = gerenciaArquivos.ArquivoRetorno.FullName;
                         }
 
                         if(!Fn.IsFile(dados.ArquivoRetorno))

@@ -118,15 +118,15 @@ namespace Peldedex.UI.Fiscal.MDFe {
             DateTime mesAtual = new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1);
             DateTime mesProximo = mesAtual.AddMonths(1);
             DateTime mesAnterior = mesAtual.AddMonths(-1);
-            DateTime mesAnt = mesAnterior.AddMonths(-1);
-            DateTime mesAnte = mesAnt.AddMonths(-1);
+            DateTime mesAnterior2 = mesAnterior.AddMonths(-1);
+            DateTime mesAnterior3 = mesAnterior2.AddMonths(-1);
             ListaPeriodo = new List<DropValue>();
             ListaPeriodo.Add(new DropValue("Todos", "999"));
             ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesProximo.Month) + "/" + mesProximo.ToString("yyyy"), mesProximo.ToString("dd/MM/yyyy")));
             ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAtual.Month) + "/" + mesAtual.ToString("yyyy"), mesAtual.ToString("dd/MM/yyyy")));
             ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAnterior.Month) + "/" + mesAnterior.ToString("yyyy"), mesAnterior.ToString("dd/MM/yyyy")));
-            ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAnt.Month) + "/" + mesAnt.ToString("yyyy"), mesAnt.ToString("dd/MM/yyyy")));
-            ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAnte.Month) + "/" + mesAnte.ToString("yyyy"), mesAnte.ToString("dd/MM/yyyy")));
+            ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAnterior2.Month) + "/" + mesAnterior2.ToString("yyyy"), mesAnterior2.ToString("dd/MM/yyyy")));
+            ListaPeriodo.Add(new DropValue(Fn.DescricaoMes(mesAnterior3.Month) + "/" + mesAnterior3.ToString("yyyy"), mesAnterior3.ToString("dd/MM/yyyy")));
             ListaPeriodo.Add(new DropValue("Adicionar Período", "-1"));
             return ListaPeriodo;
         }
