@@ -383,15 +383,15 @@ namespace Peldedex.Business.NFe
                     {
                         return "Erro: Não foi localizado o arquivo " + nomeArquivo;
                     }
-                    StreamReader objNfe = null;
-                    objNfe = File.OpenText(nomeArquivo);
-                    TextNfe = objNfe.ReadToEnd();
-                    objNfe.Close();
-                    XmlDocument xmlIntNFEW = new XmlDocument();
-                    xmlIntNFEW.LoadXml(TextNfe);
-                    XmlNodeList Nodelist = xmlIntNFEW.GetElementsByTagName("nProt");
-                    string lNodeValorCorrigido = (Nodelist.Item(0).InnerText);
-                    Result = lNodeValorCorrigido;
+                    StreamReader leitor = null;
+                    leitor = File.OpenText(nomeArquivo);
+                    TextNfe = leitor.ReadToEnd();
+                    leitor.Close();
+                    XmlDocument xmlRetorno = new XmlDocument();
+                    xmlRetorno.LoadXml(TextNfe);
+                    XmlNodeList Nodelist = xmlRetorno.GetElementsByTagName("nProt");
+                    string numeroProtocolo = (Nodelist.Item(0).InnerText);
+                    Result = numeroProtocolo;
                 }
                 catch (Exception Erro)
                 {

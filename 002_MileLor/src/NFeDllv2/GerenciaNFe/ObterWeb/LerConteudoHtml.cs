@@ -661,112 +661,112 @@ namespace NFeDllv2.GerenciaNFe.ObterWeb
                     if (sc == "fixo-prod-serv-vb")
                         n.vrTotal = CDec(removeTag(td.InnerText));
                 }
-                var l0 = new List<Value>();
-                var lc = new List<Value>();
-                var li = new List<Value>();
-                var ljo = new List<Value>();
-                var ljg = new List<Value>();
-                var l5 = new List<Value>();
-                var l7 = new List<Value>();
+                var valoresProduto = new List<Value>();
+                var valoresComercial = new List<Value>();
+                var valoresIcms = new List<Value>();
+                var valoresIpi = new List<Value>();
+                var valoresPis = new List<Value>();
+                var valoresCofins = new List<Value>();
+                var valoresInfAdic = new List<Value>();
                 // Item details are paired with the summary table by index a. Fewer "toggable box"
                 // tables than "toggle box" tables makes listComp[a] throw, which ends the whole
                 // products block. When there is no second inner table, every tax list stays empty,
                 // so each tax field below reads as "" and becomes 0.
                 if (listComp[a].GetElementsByTagName("table").Count > 1)
                 {
-                    l0 = criaListaValores(listComp[a].GetElementsByTagName("table")[0]);
+                    valoresProduto = criaListaValores(listComp[a].GetElementsByTagName("table")[0]);
                     var tbl1 = listComp[a].GetElementsByTagName("table")[1];
-                    lc = criaListaValores(tbl1);
+                    valoresComercial = criaListaValores(tbl1);
                     foreach (HtmlElement fs in tbl1.GetElementsByTagName("fieldset"))
                     {
                         var nome = (fs.GetElementsByTagName("legend").Count == 0) ? string.Empty : fs.GetElementsByTagName("legend")[0].InnerText.Trim();
                         if (nome == "ICMS Normal e ST")
-                            li = CriaListaValores(fs);
+                            valoresIcms = CriaListaValores(fs);
                         if (nome == "Imposto Sobre Produtos Industrializados")
-                            ljo = CriaListaValores(fs);
+                            valoresIpi = CriaListaValores(fs);
                         if (nome == "PIS")
-                            ljg = CriaListaValores(fs);
+                            valoresPis = CriaListaValores(fs);
                         if (nome == "COFINS")
-                            l5 = CriaListaValores(fs);
+                            valoresCofins = CriaListaValores(fs);
                         if (nome == "Informações adicionais do produto")
-                            l7 = CriaListaValores(fs);
+                            valoresInfAdic = CriaListaValores(fs);
                     }
                 }
-                n.txtInfAdProd = GetValorLista(l7, "Descrição");
-                n.stCstCofins = ExtrairNumeros(GetValorLista(l5, "CST"));
-                n.vrBaseCalculoCofins = CDec(GetValorLista(l5, "Base de Cálculo"));
-                n.vrAliquotaCofins = CDec(GetValorLista(l5, "Alíquota"));
-                n.vrCofins = CDec(GetValorLista(l5, "Valor"));
-                n.OrigemMercadoria = CInt(ExtrairNumeros(GetValorLista(li, "Origem da Mercadoria")));
-                n.nrCSOSN = CInt(ExtrairNumeros(GetCodSitTributacao(li)));
-                n.stCst = ExtrairNumeros(GetValorLista(li, "Tributação do ICMS"));
+                n.txtInfAdProd = GetValorLista(valoresInfAdic, "Descrição");
+                n.stCstCofins = ExtrairNumeros(GetValorLista(valoresCofins, "CST"));
+                n.vrBaseCalculoCofins = CDec(GetValorLista(valoresCofins, "Base de Cálculo"));
+                n.vrAliquotaCofins = CDec(GetValorLista(valoresCofins, "Alíquota"));
+                n.vrCofins = CDec(GetValorLista(valoresCofins, "Valor"));
+                n.OrigemMercadoria = CInt(ExtrairNumeros(GetValorLista(valoresIcms, "Origem da Mercadoria")));
+                n.nrCSOSN = CInt(ExtrairNumeros(GetCodSitTributacao(valoresIcms)));
+                n.stCst = ExtrairNumeros(GetValorLista(valoresIcms, "Tributação do ICMS"));
                 // A nonzero CSOSN clears stCst, so an item keeps either a CSOSN or a CST but never
                 // both.
                 if (n.nrCSOSN != 0)
                     n.stCst = string.Empty;
-                n.nrpCREDSN = CDec(GetValorLista(li, "Alíquota aplicável de cálculo do crédito"));
-                n.vCredICMSSN = CDec(GetValorLista(li, "Valor de crédito do ICMS"));
-                n.vrBaseCalculoIcms = CDec(GetValorLista(li, "Base de Cálculo do ICMS Normal"));
-                n.vrAliquotaIcms = CDec(GetValorLista(li, "Alíquota do ICMS Normal"));
-                n.vrIcms = CDec(GetValorLista(li, "Valor do ICMS Normal"));
-                n.vBCSTRet = CDec(GetValorLista(li, "Valor da BC do ICMS ST retido"));
-                n.vICMSSTRet = CDec(GetValorLista(li, "Valor do ICMS ST retido"));
-                n.stOrigem = ExtrairNumeros(GetValorLista(li, "Origem da Mercadoria"));
-                n.stModeloBcIcms = ExtrairNumeros(GetValorLista(li, "Modalidade Definição da BC do ICMS"));
-                n.vrReducaoBcIcms = CDec(GetValorLista(li, "Percentual Redução de BC do ICMS Normal"));
+                n.nrpCREDSN = CDec(GetValorLista(valoresIcms, "Alíquota aplicável de cálculo do crédito"));
+                n.vCredICMSSN = CDec(GetValorLista(valoresIcms, "Valor de crédito do ICMS"));
+                n.vrBaseCalculoIcms = CDec(GetValorLista(valoresIcms, "Base de Cálculo do ICMS Normal"));
+                n.vrAliquotaIcms = CDec(GetValorLista(valoresIcms, "Alíquota do ICMS Normal"));
+                n.vrIcms = CDec(GetValorLista(valoresIcms, "Valor do ICMS Normal"));
+                n.vBCSTRet = CDec(GetValorLista(valoresIcms, "Valor da BC do ICMS ST retido"));
+                n.vICMSSTRet = CDec(GetValorLista(valoresIcms, "Valor do ICMS ST retido"));
+                n.stOrigem = ExtrairNumeros(GetValorLista(valoresIcms, "Origem da Mercadoria"));
+                n.stModeloBcIcms = ExtrairNumeros(GetValorLista(valoresIcms, "Modalidade Definição da BC do ICMS"));
+                n.vrReducaoBcIcms = CDec(GetValorLista(valoresIcms, "Percentual Redução de BC do ICMS Normal"));
                 // Only the first item with a nonzero reason sets the recipient's exemption reason;
                 // later items cannot change it.
                 if (Dados.Destinatario.idMotivoDesoneracao == 0)
-                    Dados.Destinatario.idMotivoDesoneracao = CInt(ExtrairNumeros(GetValorLista(li, "Motivo Desoneração ICMS")));
-                n.vrBaseCalculoSt = CDec(GetValorLista(li, "Valor da BC do ICMS ST retido"));
-                n.vICMSST = CDec(GetValorLista(li, "Valor do ICMS ST retido"));
-                n.nrmodBCST = CInt(ExtrairNumeros(GetValorLista(li, "Modalidade Definição da BC do ICMS ST")));
-                n.nrpRedBCST = CDec(GetValorLista(li, "Percentual de Redução de BC do ICMS ST"));
-                n.nrpMVAST = CDec(GetValorLista(li, "Percentual do MVA do ICMS ST"));
-                n.vBCST = CDec(GetValorLista(li, "Base de Cálculo do ICMS ST"));
+                    Dados.Destinatario.idMotivoDesoneracao = CInt(ExtrairNumeros(GetValorLista(valoresIcms, "Motivo Desoneração ICMS")));
+                n.vrBaseCalculoSt = CDec(GetValorLista(valoresIcms, "Valor da BC do ICMS ST retido"));
+                n.vICMSST = CDec(GetValorLista(valoresIcms, "Valor do ICMS ST retido"));
+                n.nrmodBCST = CInt(ExtrairNumeros(GetValorLista(valoresIcms, "Modalidade Definição da BC do ICMS ST")));
+                n.nrpRedBCST = CDec(GetValorLista(valoresIcms, "Percentual de Redução de BC do ICMS ST"));
+                n.nrpMVAST = CDec(GetValorLista(valoresIcms, "Percentual do MVA do ICMS ST"));
+                n.vBCST = CDec(GetValorLista(valoresIcms, "Base de Cálculo do ICMS ST"));
                 if (n.vBCST == 0)
-                    n.vBCST = CDec(GetValorLista(li, "Valor da BC do ICMS ST"));
+                    n.vBCST = CDec(GetValorLista(valoresIcms, "Valor da BC do ICMS ST"));
                 // Reassigns vICMSST after line 670 set it from the retained-ST field, so the
                 // "Valor do ICMS ST" label takes precedence. If that label is missing the result
                 // is 0.
-                n.vICMSST = CDec(GetValorLista(li, "Valor do ICMS ST"));
-                n.vrAliquotaSt = CDec(GetValorLista(li, "Alíquota do ICMS ST"));
+                n.vICMSST = CDec(GetValorLista(valoresIcms, "Valor do ICMS ST"));
+                n.vrAliquotaSt = CDec(GetValorLista(valoresIcms, "Alíquota do ICMS ST"));
                 if (n.vrAliquotaSt == 0)
-                    n.vrAliquotaSt = CDec(GetValorLista(li, "Alíquota do Imposto do ICMS ST"));
+                    n.vrAliquotaSt = CDec(GetValorLista(valoresIcms, "Alíquota do Imposto do ICMS ST"));
                 // For CSOSN 202 the page uses different labels, so the four ST fields are read
                 // again under those names and replace the earlier values.
                 if (n.nrCSOSN == 202)
                 {
-                    n.nrpMVAST = CDec(GetValorLista(li, "Percentual Margem Valor Adicionado ICMS ST"));
-                    n.vBCST = CDec(GetValorLista(li, "Valor BC do ICMS ST"));
-                    n.vrAliquotaSt = CDec(GetValorLista(li, "Alíquota Imposto ICMS ST"));
-                    n.vICMSST = CDec(GetValorLista(li, "Valor do ICMS ST"));
+                    n.nrpMVAST = CDec(GetValorLista(valoresIcms, "Percentual Margem Valor Adicionado ICMS ST"));
+                    n.vBCST = CDec(GetValorLista(valoresIcms, "Valor BC do ICMS ST"));
+                    n.vrAliquotaSt = CDec(GetValorLista(valoresIcms, "Alíquota Imposto ICMS ST"));
+                    n.vICMSST = CDec(GetValorLista(valoresIcms, "Valor do ICMS ST"));
                 }
-                n.stClasseEnqIpi = ExtrairNumeros(GetValorLista(ljo, "Classe de Enquadramento"));
-                n.stCodigoEnqIpi = ExtrairNumeros(GetValorLista(ljo, "Código de Enquadramento"));
-                n.stCstIpi = ExtrairNumeros(GetValorLista(ljo, "CST"));
-                n.vrIpi = CDec(GetValorLista(ljo, "Valor IPI"));
-                n.vrBaseCalculoIpi = CDec(GetValorLista(ljo, "Base de Cálculo"));
-                n.vrAliquotaIpi = CDec(GetValorLista(ljo, "Alíquota"));
-                n.stCstPis = ExtrairNumeros(GetValorLista(ljg, "CST"));
-                n.vrBaseCalculoPis = CDec(GetValorLista(ljg, "Base de Cálculo"));
-                n.vrAliquotaPis = CDec(GetValorLista(ljg, "Alíquota"));
-                n.vrPis = CDec(GetValorLista(ljg, "Valor"));
+                n.stClasseEnqIpi = ExtrairNumeros(GetValorLista(valoresIpi, "Classe de Enquadramento"));
+                n.stCodigoEnqIpi = ExtrairNumeros(GetValorLista(valoresIpi, "Código de Enquadramento"));
+                n.stCstIpi = ExtrairNumeros(GetValorLista(valoresIpi, "CST"));
+                n.vrIpi = CDec(GetValorLista(valoresIpi, "Valor IPI"));
+                n.vrBaseCalculoIpi = CDec(GetValorLista(valoresIpi, "Base de Cálculo"));
+                n.vrAliquotaIpi = CDec(GetValorLista(valoresIpi, "Alíquota"));
+                n.stCstPis = ExtrairNumeros(GetValorLista(valoresPis, "CST"));
+                n.vrBaseCalculoPis = CDec(GetValorLista(valoresPis, "Base de Cálculo"));
+                n.vrAliquotaPis = CDec(GetValorLista(valoresPis, "Alíquota"));
+                n.vrPis = CDec(GetValorLista(valoresPis, "Valor"));
                 // Overwrites the code taken from the "fixo-prod-serv-numero" cell, while
                 // nrCodigoReferencia keeps that earlier number. Quantity and unit below likewise
                 // replace the summary-row values, so a missing detail field ends up as 0 or "".
-                n.nrCodigoProduto = CInt(GetValorLista(l0, "Código do Produto"));
-                n.stNcm = GetValorLista(l0, "Código NCM");
-                n.nrCfop = CInt(GetValorLista(l0, "CFOP"));
-                n.vrOutros = CDec(GetValorLista(l0, "Outras Despesas Acessórias"));
-                n.vrDesconto = CDec(GetValorLista(l0, "Valor do Desconto"));
-                n.VrFrete = CDec(GetValorLista(l0, "Valor Total do Frete"));
-                n.VrSeguro = CDec(GetValorLista(l0, "Valor do Seguro"));
-                n.stEAN = GetValorLista(lc, "Código EAN Comercial");
-                n.stMedida = GetValorLista(lc, "Unidade Comercial");
-                n.nrQuantidade = CDec(GetValorLista(lc, "Quantidade Comercial"));
-                n.vrUnitario = CDec(GetValorLista(lc, "Valor unitário de comercialização"));
-                n.vrTotalTributos = CDec(GetValorLista(lc, "Valor Aproximado dos Tributos"));
+                n.nrCodigoProduto = CInt(GetValorLista(valoresProduto, "Código do Produto"));
+                n.stNcm = GetValorLista(valoresProduto, "Código NCM");
+                n.nrCfop = CInt(GetValorLista(valoresProduto, "CFOP"));
+                n.vrOutros = CDec(GetValorLista(valoresProduto, "Outras Despesas Acessórias"));
+                n.vrDesconto = CDec(GetValorLista(valoresProduto, "Valor do Desconto"));
+                n.VrFrete = CDec(GetValorLista(valoresProduto, "Valor Total do Frete"));
+                n.VrSeguro = CDec(GetValorLista(valoresProduto, "Valor do Seguro"));
+                n.stEAN = GetValorLista(valoresComercial, "Código EAN Comercial");
+                n.stMedida = GetValorLista(valoresComercial, "Unidade Comercial");
+                n.nrQuantidade = CDec(GetValorLista(valoresComercial, "Quantidade Comercial"));
+                n.vrUnitario = CDec(GetValorLista(valoresComercial, "Valor unitário de comercialização"));
+                n.vrTotalTributos = CDec(GetValorLista(valoresComercial, "Valor Aproximado dos Tributos"));
                 n.Capa = Dados;
                 Dados.Itens.Add(n);
             }
