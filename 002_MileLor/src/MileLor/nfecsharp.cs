@@ -4458,10 +4458,10 @@ namespace MileLor
                 NFe.Service.Evento dados = new NFe.Service.Evento();
 
                 dados.chNFe = chNFe;
-                if (tpEvento == 210200) dados.descEvento = "Confirmacao da Operacao";
-                if (tpEvento == 210210) dados.descEvento = "Ciencia da Operacao";
-                if (tpEvento == 210220) dados.descEvento = "Desconhecimento da Operacao";
-                if (tpEvento == 210240) dados.descEvento = "Operacao nao Realizada";
+                if (tpEvento == (int)NFe.ConvertTxt.tpEventos.ManifestaDest_Confirmacao) dados.descEvento = "Confirmacao da Operacao";
+                if (tpEvento == (int)NFe.ConvertTxt.tpEventos.ManifestaDest_Ciencia) dados.descEvento = "Ciencia da Operacao";
+                if (tpEvento == (int)NFe.ConvertTxt.tpEventos.ManifestaDest_Desconhecimento) dados.descEvento = "Desconhecimento da Operacao";
+                if (tpEvento == (int)NFe.ConvertTxt.tpEventos.ManifestaDest_NaoRealizada) dados.descEvento = "Operacao nao Realizada";
                 dados.xJust = NFeDllv2.Apoio.Fn.AjustaTextos(xJust);
                 dados.tpEvento = tpEvento.ToString();
                 dados.nSeqEvento = GetNrSeqEvento(arquivo.FullName); //Controle de sequencia dos eventos

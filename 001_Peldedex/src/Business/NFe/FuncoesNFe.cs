@@ -1900,7 +1900,7 @@ namespace Peldedex.Business.NFe
                 if (System.IO.File.Exists(path))
                 {
                     nfeRead nfeconv = this.NFeAux.NFe.LerArquivoXml(path);
-                    pModeloNFe = ((int)nfeconv.nfe.ide.mod).ToString();
+                    pModeloNFe = nfeconv.nfe.ide.mod.ToString();
                     pSerieNFe = nfeconv.nfe.ide.serie.ToString();
                     nroNotaFiscal = nfeconv.nfe.ide.nNF.ToString();
                     dtEmissao = nfeconv.nfe.ide.dEmi.ToString("dd/MM/yyyy HH:mm:ss");
@@ -1916,7 +1916,7 @@ namespace Peldedex.Business.NFe
                     bairro = Fn.SetTexto(nfeconv.nfe.dest.enderDest.xBairro);
                     cidade = Fn.SetTexto(nfeconv.nfe.dest.enderDest.xMun);
                     uf = Fn.SetTexto(nfeconv.nfe.dest.enderDest.UF);
-                    cep = Fn.SetTexto((object)nfeconv.nfe.dest.enderDest.CEP);
+                    cep = Fn.SetTexto(nfeconv.nfe.dest.enderDest.CEP);
                     fone = Fn.SetTexto(nfeconv.nfe.dest.enderDest.fone);
 
                     identificado = true;
@@ -3992,8 +3992,8 @@ namespace Peldedex.Business.NFe
         }
 
         /// <summary>
-        /// Reopens a finalized note for editing and fixes numbering. Status codes 3 and 4 are
-        /// authorized and cancelled in the messages, and only a system admin may reopen those.
+        /// Reopens a finalized note for editing and fixes numbering. Only a system admin may reopen
+        /// an authorized or cancelled note.
         /// </summary>
         public bool AlterarStatusPendente(int NroNotaFiscal)
         {
@@ -4004,14 +4004,14 @@ namespace Peldedex.Business.NFe
             
             int stStatus = Fn.CInt(Fn.GetData("SELECT stStatus FROM NFE_Capa WHERE Codigo = " + NroNotaFiscal, "stStatus", true));
 
-            if (stStatus == 3 && !User.IsSystemAdm)
+            if (stStatus == (int)GerenciaCapaNFe.status.Autorizada && !User.IsSystemAdm)
             {
                 SetMensagemErro("Não é Possível Alterar o Status da Nota. Motivo: Nota Autorizada");
                                 
                 return false;
             }
 
-            if (stStatus == 4 && !User.IsSystemAdm)
+            if (stStatus == (int)GerenciaCapaNFe.status.Cancelada && !User.IsSystemAdm)
             {
                 SetMensagemErro("Não é Possível Alterar o Status da Nota. Motivo: Nota Cancelada");                
                 return false;

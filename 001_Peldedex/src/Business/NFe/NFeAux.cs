@@ -725,16 +725,16 @@ namespace Peldedex.Business.NFe
             global::NFe.Service.DadosenvEvento objEnv = new DadosenvEvento();
             global::NFe.Service.Evento objEve = new Evento();
             objEve.chNFe = chNFe;
-            if (tpEvento == 210200)
+            if (tpEvento == (int)tpEventos.ManifestaDest_Confirmacao)
                 objEve.descEvento = "Confirmacao da Operacao";
 
-            if (tpEvento == 210210)
+            if (tpEvento == (int)tpEventos.ManifestaDest_Ciencia)
                 objEve.descEvento = "Ciencia da Operacao";
 
-            if (tpEvento == 210220)
+            if (tpEvento == (int)tpEventos.ManifestaDest_Desconhecimento)
                 objEve.descEvento = "Desconhecimento da Operacao";
 
-            if (tpEvento == 210240)
+            if (tpEvento == (int)tpEventos.ManifestaDest_NaoRealizada)
                 objEve.descEvento = "Operacao nao Realizada";
 
             objEve.xJust = Fn.AjustaTextos(xJust);

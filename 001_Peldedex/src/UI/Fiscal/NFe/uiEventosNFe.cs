@@ -136,8 +136,8 @@ namespace Peldedex.UI.Fiscal.NFe {
         }
         private void SelecionaEvento(int codigo) {
 
-            // Only cancellation (110111) needs the authorization protocol.
-            if (codigo == 110111) {
+            // Only cancellation needs the authorization protocol.
+            if (codigo == (int)global::NFe.ConvertTxt.tpEventos.Cancelamento) {
                 this.txtNroProtocolo.Visible = true;
                 this.lblAutorizacao.Visible = true;
             } else {
