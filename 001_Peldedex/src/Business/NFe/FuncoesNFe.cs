@@ -630,8 +630,7 @@ namespace Peldedex.Business.NFe
         /// </summary>
         public string PathXmlAssinar(string stChave)
         {
-            string nomeArqXml = NFeAux.Settings.Pastas.PastaXmlAssinar + "\\NFe" + stChave + ".xml";
-            return nomeArqXml;
+            return NFeAux.Settings.Pastas.PastaXmlAssinar + "\\NFe" + stChave + ".xml";
         }
 
         /// <summary>
@@ -640,14 +639,12 @@ namespace Peldedex.Business.NFe
         /// </summary>
         public string PathXmlAssinado(string stChave)
         {
-            string nomeArqXml = NFeAux.Settings.Pastas.PastaXmlEnvio + "\\NFe" + stChave + "-assinado.xml";
-            return nomeArqXml;
+            return NFeAux.Settings.Pastas.PastaXmlEnvio + "\\NFe" + stChave + "-assinado.xml";
         }
 
         public string PathXmlDistribuicao(string stChave)
         {
-            string arquivo = NFeAux.GetFolders(0).GetArquivoAutorizado(stChave);
-            return arquivo;
+            return NFeAux.GetFolders(0).GetArquivoAutorizado(stChave);
         }
 
         public bool VerificaPastas()

@@ -373,8 +373,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.NfeStatusServico();
-                return resultado;
+                return NFe.NfeStatusServico();
             }
             catch (Exception ex)
             {
@@ -386,8 +385,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.AssinarArquivoXML(path, "infNFe");
-                return resultado;
+                return NFe.AssinarArquivoXML(path, "infNFe");
             }
             catch (Exception ex)
             {
@@ -399,8 +397,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.ValidarArquivoXML(pathArquivo);
-                return resultado;
+                return NFe.ValidarArquivoXML(pathArquivo);
             }
             catch (Exception ex)
             {
@@ -412,8 +409,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.NfeConsulta(chave);
-                return resultado;
+                return NFe.NfeConsulta(chave);
             }
             catch (Exception ex)
             {
@@ -425,8 +421,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.NfeRetRecepcao(nrLote);
-                return resultado;
+                return NFe.NfeRetRecepcao(nrLote);
             }
             catch (Exception ex)
             {
@@ -438,8 +433,7 @@ namespace Peldedex.Business.NFe
         {
             try
             {
-                string resultado = NFe.NfeRecepcao(pathArquivo);
-                return resultado;
+                return NFe.NfeRecepcao(pathArquivo);
             }
             catch (Exception ex)
             {
