@@ -16,11 +16,11 @@ namespace Enterprise.Tests
     /// Fiscal › NFe, Funções SEFAZ and Parâmetros as the program joins them: the server stand-in's NF-e endpoints (GetXMLNFe, EnviarEventosNFe,
     /// UploadArquivosFiscais, InutilizarNumeracao) with the engine and the SEFAZ stand-in (services of stubs/start).
     /// </summary>
-    public class NFeJobTests
+    public class NFeTests
     {
         static readonly Random Sorteio = new Random();
 
-        public NFeJobTests() { Sessao.LoginFiscal(); }
+        public NFeTests() { Sessao.LoginFiscal(); }
 
         static string Nota(int codigo) { return "SELECT Codigo, stStatus, ProtocoloNFE FROM NFE_Capa WHERE Codigo = " + codigo; }
 

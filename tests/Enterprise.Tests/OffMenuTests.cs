@@ -17,10 +17,10 @@ using Xunit;
 namespace Enterprise.Tests
 {
     /// <summary>
-    /// The first-commit parts no screen of the menu reaches (e-mail, download dialog, drag and drop between trees,
+    /// The parts no screen of the menu reaches (e-mail, download dialog, drag and drop between trees,
     /// the quote address, records, the MDF-e road modal), each through its own classes as its callers join them.
     /// </summary>
-    public class RestTests
+    public class OffMenuTests
     {
         // ---- E-mail (EnviaEmail) ----
 
