@@ -56,6 +56,12 @@ namespace MileLor
 
         protected decimal CDec(string row)
         {
+            return CDec(row, 2);
+        }
+
+
+        protected decimal CDec(string row, int nCasas)
+        {
             if (row.Length == 0)
                 row = "0";
             // Commas are treated as thousands separators and dropped, and the dot is the decimal
@@ -64,8 +70,7 @@ namespace MileLor
             try
             {
                 decimal nTmp = Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
-                // Rounds to two places.
-                return Math.Round(nTmp, 2, MidpointRounding.AwayFromZero);
+                return Math.Round(nTmp, nCasas, MidpointRounding.AwayFromZero);
             }
             catch (Exception)
             {
@@ -75,43 +80,9 @@ namespace MileLor
 
         }
 
-
-        protected decimal CDec(string row, int nCasas)
-        {
-
-
-
-            if (row.Length == 0)
-                row = "0";
-            row = row.Replace(",", string.Empty);
-            try
-            {
-                decimal nTmp = Convert.ToDecimal(row, System.Globalization.CultureInfo.InvariantCulture);
-                return Math.Round(nTmp, nCasas, MidpointRounding.AwayFromZero);
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
-
-        }
-
         protected double CDbl(string row)
         {
-
-            if (row.Length == 0)
-                row = "0";
-            row = row.Replace(",", string.Empty);
-            try
-            {
-                double nTmp = Convert.ToDouble(row, System.Globalization.CultureInfo.InvariantCulture);
-                return Math.Round(nTmp, 2, MidpointRounding.AwayFromZero);
-            }
-            catch (Exception)
-            {
-                return 0;
-            }
-
+            return CDbl(row, 2);
         }
         protected double CDbl(string row, int nCasas)
         {
