@@ -78,41 +78,32 @@ namespace MileLor
 
             StringBuilder s = new StringBuilder();
 
-            // Once any value is nonzero the group is present, and its mandatory elements are all
-            // written, zeros included; pICMSInterPart only when nonzero. The elements are appended
-            // in a fixed order: base, percentages, then amounts.
-            bool presente = this.vBCUFFim != 0 || this.pFCPUFFim != 0 || this.pICMSUFFim != 0 || this.pICMSInter != 0 || this.pICMSInterPart != 0 || this.vFCPUFFim != 0 || this.vICMSUFFim != 0 || this.vICMSUFIni != 0;
-            if (presente)
-                s.Append("<vBCUFFim>" + SetValue(ValorLinha(this.vBCUFFim), 2) + "</vBCUFFim>");
+            // If every value is zero, the method returns an empty string rather than an empty
+            // ICMSUFFim wrapper, so the caller can append the result without checking it. Otherwise
+            // the mandatory elements are all written, zeros included; pICMSInterPart only when
+            // nonzero. The elements are appended in a fixed order: base, percentages, then amounts.
+            if (this.vBCUFFim == 0 && this.pFCPUFFim == 0 && this.pICMSUFFim == 0 && this.pICMSInter == 0 && this.pICMSInterPart == 0 && this.vFCPUFFim == 0 && this.vICMSUFFim == 0 && this.vICMSUFIni == 0)
+                return string.Empty;
 
-            if (presente)
-                s.Append("<pFCPUFFim>" + SetValue(ValorLinha(this.pFCPUFFim), 2) + "</pFCPUFFim>");
+            s.Append("<vBCUFFim>" + SetValue(ValorLinha(this.vBCUFFim), 2) + "</vBCUFFim>");
+
+            s.Append("<pFCPUFFim>" + SetValue(ValorLinha(this.pFCPUFFim), 2) + "</pFCPUFFim>");
                 
             // The percentage fields use the same two-decimal formatting as the monetary amounts.
-            if (presente)
-                s.Append("<pICMSUFFim>" + SetValue( ValorLinha(this.pICMSUFFim), 2) +"</pICMSUFFim>");
+            s.Append("<pICMSUFFim>" + SetValue( ValorLinha(this.pICMSUFFim), 2) +"</pICMSUFFim>");
 
-            if (presente)
-                s.Append("<pICMSInter>" + SetValue(ValorLinha(this.pICMSInter), 2) + "</pICMSInter>");
+            s.Append("<pICMSInter>" + SetValue(ValorLinha(this.pICMSInter), 2) + "</pICMSInter>");
                 
             if (this.pICMSInterPart != 0)
                 s.Append("<pICMSInterPart>" + SetValue(ValorLinha(this.pICMSInterPart), 2) + "</pICMSInterPart>");
 
-            if (presente)
-                s.Append("<vFCPUFFim>" + SetValue(ValorLinha(this.vFCPUFFim), 2) + "</vFCPUFFim>");
+            s.Append("<vFCPUFFim>" + SetValue(ValorLinha(this.vFCPUFFim), 2) + "</vFCPUFFim>");
 
-            if (presente)
-                s.Append("<vICMSUFFim>" + SetValue(ValorLinha(this.vICMSUFFim), 2) + "</vICMSUFFim>");
+            s.Append("<vICMSUFFim>" + SetValue(ValorLinha(this.vICMSUFFim), 2) + "</vICMSUFFim>");
 
-            if (presente)
-                s.Append("<vICMSUFIni>" + SetValue(ValorLinha(this.vICMSUFIni), 2) + "</vICMSUFIni>");
+            s.Append("<vICMSUFIni>" + SetValue(ValorLinha(this.vICMSUFIni), 2) + "</vICMSUFIni>");
 
-            // If every value is zero, the method returns an empty string rather than an empty
-            // ICMSUFFim wrapper, so the caller can append the result without checking it.
-            if (s.ToString().Length > 0)
-                return "<ICMSUFFim>" + s.ToString() + "</ICMSUFFim>";
-            else
-                return string.Empty;
+            return "<ICMSUFFim>" + s.ToString() + "</ICMSUFFim>";
         }
 
         /// <summary>
