@@ -1115,7 +1115,6 @@ namespace Peldedex.Business.NFe
                 // This fallback returns the number after the last used one, for a company
                 // without a stored sequence.
                 if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe) + 1;
-                NNota = NNota == 0 ? 1 : NNota;
                 // Read and write are separate statements, so two simultaneous calls can receive
                 // the same number.
                 if (update) Fn.ExecuteCommand("UPDATE Empresa set nroSeqNfe = " + (NNota +1) + " where Codigo = " + nrEmpresa);
@@ -1124,7 +1123,6 @@ namespace Peldedex.Business.NFe
             {
                 NNota = Fn.CInt(Fn.GetData("select nroSeqNFCe from Empresa where Codigo = " + nrEmpresa, "nroSeqNFCe",true));
                 if (NNota == 0) NNota = ObterUltimaNroUtilizado(nrEmpresa, isNFCe) + 1;
-                NNota = NNota == 0 ? 1 : NNota;
                 if (update) Fn.ExecuteCommand("UPDATE Empresa set nroSeqNFCe = " + (NNota + 1) + " where Codigo = " + nrEmpresa);
 
             }
