@@ -425,33 +425,6 @@ namespace Peldedex.Business.Cadastros
             {
                 get
                 {
-                    if (DBNull.Value.Equals(Ferias_Goz_Fim) || !Ferias_Goz_Fim.HasValue)
-                    {
-                        return string.Empty;
-                    }
-                    else
-                    {
-                        return this.Ferias_Goz_Fim.Value.ToString("dd/MM/yyyy");
-                    }
-                }
-
-                set
-                {
-                    if (value.Length == 0)
-                    {
-                        Ferias_Goz_Fim = null;
-                    }
-                    else
-                    {
-                        Ferias_Goz_Fim = Convert.ToDateTime(value);
-                    }
-                }
-            }
-
-            public string DtFeriasFim
-            {
-                get
-                {
                     if (DBNull.Value.Equals(Ferias_Goz_Ini) || !Ferias_Goz_Ini.HasValue)
                     {
                         return string.Empty;
@@ -471,6 +444,33 @@ namespace Peldedex.Business.Cadastros
                     else
                     {
                         Ferias_Goz_Ini = Convert.ToDateTime(value);
+                    }
+                }
+            }
+
+            public string DtFeriasFim
+            {
+                get
+                {
+                    if (DBNull.Value.Equals(Ferias_Goz_Fim) || !Ferias_Goz_Fim.HasValue)
+                    {
+                        return string.Empty;
+                    }
+                    else
+                    {
+                        return this.Ferias_Goz_Fim.Value.ToString("dd/MM/yyyy");
+                    }
+                }
+
+                set
+                {
+                    if (value.Length == 0)
+                    {
+                        Ferias_Goz_Fim = null;
+                    }
+                    else
+                    {
+                        Ferias_Goz_Fim = Convert.ToDateTime(value);
                     }
                 }
             }
