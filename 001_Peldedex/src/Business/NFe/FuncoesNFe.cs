@@ -2899,7 +2899,7 @@ namespace Peldedex.Business.NFe
                 ReportProgress(20, "Gerando Documento XML");
                 if (dados.Modelo == 65)
                 {
-                    if (dados.ConsumidorCpfCnpj.Length > 0) GerenciaCapaNFe.SetCpfCnpjCupomFiscal(dados);
+                    GerenciaCapaNFe.SetCpfCnpjCupomFiscal(dados);
                     // A pending NFC-e is re-dated to today and its key cleared, because the key
                     // includes the issue month and must be rebuilt.
                     if (dados.Situacao == GerenciaCapaNFe.status.Pendente)

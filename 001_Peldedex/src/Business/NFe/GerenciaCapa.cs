@@ -57,9 +57,6 @@ namespace Peldedex.Business.NFe
             // issued without an identified buyer.
             Int32 dbpDfltCliente = -5;
 
-            // With no consumer CPF/CNPJ there is nothing to store, so the database is not queried.
-            if (dados.ConsumidorCpfCnpj.Length == 0) return;
-
             dados.Modelo = Fn.CInt(Fn.GetData("SELECT nrModeloNF FROM NFE_Capa WHERE Codigo = " + dados.Codigo, "nrModeloNF", true));
 
             // Only model 65, the consumer receipt (NFC-e), is handled; other models keep the
@@ -72,7 +69,7 @@ namespace Peldedex.Business.NFe
             if (!(idCliente == 0 || idCliente == dbpDfltCliente)) return;
 
             // This changes the default customer row for every later invoice that uses it, not only
-            // this one.
+            // this one; a receipt without CPF/CNPJ clears it.
             Fn.ExecuteCommand("UPDATE Empresa SET cpfCnpj = @cpfCnpj WHERE Codigo = " + dbpDfltCliente, Fn.CriarParametro("@cpfCnpj", DbType.String, dados.ConsumidorCpfCnpj));
         }
     }
