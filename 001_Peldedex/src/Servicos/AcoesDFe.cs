@@ -301,8 +301,8 @@ namespace Peldedex.Servicos
             }
 
             /// <summary>
-            /// Rewrites Arquivo from XML. The old file is deleted before parsing, so invalid XML
-            /// leaves no file at all.
+            /// Rewrites Arquivo from XML. The old file is deleted only after parsing, so invalid XML
+            /// keeps it.
             /// </summary>
             public bool CriaXmlFile()
             {
@@ -318,13 +318,12 @@ namespace Peldedex.Servicos
                     return false;
                 }
 
-                Fn.ExcluiArquivo(this.Arquivo);
-
                 XmlDocument x = new XmlDocument();
 
                 try
                 {
                     x.LoadXml(this.XML);
+                    Fn.ExcluiArquivo(this.Arquivo);
                     x.Save(this.Arquivo);
                     return true;
                 }

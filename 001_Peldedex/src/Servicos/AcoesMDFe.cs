@@ -264,14 +264,13 @@ namespace Peldedex.Servicos
                     return false;
                 }
 
-                // The old file is removed before saving; if the XML then fails to parse, the
-                // previous file is already gone.
-                Fn.ExcluiArquivo(Arquivo);
-
+                // The old file is removed only once the XML has parsed, so a malformed XML keeps
+                // the previous file.
                 XmlDocument xml = new XmlDocument();
                 try
                 {
                     xml.LoadXml(XML);
+                    Fn.ExcluiArquivo(Arquivo);
                     xml.Save(Arquivo);
                     return true;
                 }

@@ -334,8 +334,8 @@ namespace Peldedex.Servicos
          }
 
          /// <summary>
-         /// Rewrites Arquivo from the XML property. The existing file is deleted before parsing, so
-         /// a parse failure leaves no file at all.
+         /// Rewrites Arquivo from the XML property. The existing file is deleted only after parsing,
+         /// so a parse failure keeps it.
          /// </summary>
          public bool CriaXmlFile()
          {
@@ -350,12 +350,11 @@ namespace Peldedex.Servicos
                return false;
             }
 
-            Fn.ExcluiArquivo(Arquivo);
-
             System.Xml.XmlDocument documentoXml = new System.Xml.XmlDocument();
             try
             {
                documentoXml.LoadXml(XML);
+               Fn.ExcluiArquivo(Arquivo);
                documentoXml.Save(Arquivo);
                return true;
             }
