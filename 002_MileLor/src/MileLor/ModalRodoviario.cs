@@ -436,7 +436,7 @@ namespace MileLor
                 xml.Append("<capKG>" + NFeDllv2.Apoio.Fn.CInt(capKG).ToString() + "</capKG>");
             if (capM3 != 0 && NFeDllv2.Apoio.Fn.CInt(capM3) > 0)
                 xml.Append("<capM3>" + NFeDllv2.Apoio.Fn.CInt(capM3).ToString() + "</capM3>");
-            if (prop != null)
+            if (prop != null && prop.ContemDados())
                 xml.Append(prop.GeraXml());
             if (Condutores != null)
             {
@@ -525,7 +525,7 @@ namespace MileLor
             xml.Append("<tara>" + SetValue(ValorLinha(tara), 3) + "</tara>");
             xml.Append("<capKG>" + SetValue(ValorLinha(capKG), 3) + "</capKG>");
             xml.Append("<capM3>" + SetValue(ValorLinha(capM3), 3) + "</capM3>");
-            if (prop != null)
+            if (prop != null && prop.ContemDados())
                 xml.Append(prop.GeraXml());
             
             // The leading "0" builds the two-digit code, for example Aberta → "01" and
@@ -610,7 +610,7 @@ namespace MileLor
                 xml.Append("<UF>" + UF + "</UF>");
             
             // Since IE is always appended, tpProp and the prop wrapper are always emitted, even
-            // for an owner with no data. Callers can use ContemDados to decide whether to include
+            // for an owner with no data. The vehicles use ContemDados to decide whether to include
             // prop at all.
             if (xml.ToString().Length > 0)
                 xml.Append("<tpProp>" + ((int)tpProp).ToString() + "</tpProp>");
