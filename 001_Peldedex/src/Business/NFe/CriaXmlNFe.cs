@@ -233,7 +233,7 @@ namespace Peldedex.Business.NFe {
                 #region "Tipo de Emissao"
 
                 if (User.Config.Parametros.UNID_FEDERATIVA.ToUpper() == "SCAN") {
-                    tpEmis = global::NFe.Components.TipoEmissao.teFS;
+                    tpEmis = global::NFe.Components.TipoEmissao.teSCAN;
                 }
 
                 if (User.Config.Parametros.AMBIENTE == 1) tpAmb = global::NFe.Components.TipoAmbiente.taProducao;

@@ -11,7 +11,7 @@ namespace NFe.Components
     public enum TipoProtocolo { Original, Provisorio_de_SCAN }
 
     /// <summary>Valores do tpEmis da SEFAZ.</summary>
-    public enum TipoEmissao { teNormal = 1, teFS = 2 }
+    public enum TipoEmissao { teNormal = 1, teFS = 2, teSCAN = 3 }
 
     /// <summary>Valores do tpAmb da SEFAZ.</summary>
     public enum TipoAmbiente { taProducao = 1, taHomologacao = 2 }
