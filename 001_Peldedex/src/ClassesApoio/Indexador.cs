@@ -75,8 +75,10 @@ namespace Peldedex.ClassesApoio
             }
 
             // Runs on both paths and leaves the stored Indice equal to ProxIndice. Stored 10 gives
-            // UltIndice 10, ProxIndice 11, stored 11.
-            DAL.ExecuteNonQuery("update indexador set indice = " + ProxIndice + " where tabela = '" + TabelaTexto + "'");
+            // UltIndice 10, ProxIndice 11, stored 11. It matches only the value read here: when
+            // another client advanced the counter in between, no row matches and a code is taken again.
+            if (DAL.ExecuteNonQuery("update indexador set indice = " + ProxIndice + " where tabela = '" + TabelaTexto + "' and indice = " + UltIndice) == 0)
+                BuscaIndice();
             DAL.Dispose();
 
         }
