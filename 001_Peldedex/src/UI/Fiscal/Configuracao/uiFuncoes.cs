@@ -191,9 +191,9 @@ namespace Peldedex.UI.Fiscal.Configuracao
                 Wait.Close();
 
                 var oRetLote = new System.Text.StringBuilder();
-                // Mensagem is shown only for an Erro status that has text. Every other outcome
-                // gets the authorized text with the file path.
-                if (oLote.Status == NFE_Lotes.status.Erro && oLote.Mensagem.Length > 0) oRetLote.Append(oLote.Mensagem);
+                // Only a batch that ended Enviado gets the authorized text with the file path.
+                // Every other outcome shows its Mensagem.
+                if (oLote.Status != NFE_Lotes.status.Enviado) oRetLote.Append(oLote.Mensagem);
                 else oRetLote.Append("NFe Autorizada: " + oLote.CaminhoArquivo);
 
                 oRetLote.AppendLine("Detalhes do Arquivo: " + oLote.CaminhoArquivo);
