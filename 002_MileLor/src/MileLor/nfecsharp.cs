@@ -1229,8 +1229,8 @@ namespace MileLor
             // as given, so it must already be 14 digits.
             chave = cUF + data + cnpjEmissor + mod + serieStr + nnf + tpEmisStr;
             
-            // The random code is formatted to 9 digits and then cut to the last 8.
-            string nre = GerarCodigoNumerico().ToString("000000000");
+            // The caller's numeric code is formatted to 9 digits and then cut to the last 8.
+            string nre = codNum.ToString("000000000");
             nre = NFeDllv2.Apoio.Fn.Right("00000000"+nre, 8);
             chave2 = chave + nre;
             return GeraDigito(chave2);
@@ -1607,6 +1607,8 @@ namespace MileLor
                     string _retDownload = DownloadNfe(chNFe);
 
                     string xmlNfePath = LocalizaXmlNota(chNFe);
+                    // A note not kept here is taken from the download's proc file.
+                    if (xmlNfePath.Length == 0 && File.Exists(_retDownload)) xmlNfePath = _retDownload;
 
                     if (xmlNfePath.Length == 0)
                     {
@@ -1645,10 +1647,10 @@ namespace MileLor
                 if (arqConsulta.Length == 0)
                 {
                     string arqTemp = NfeRetRecepcao(nrRecibo);
-                    // The second lookup treats the returned text as a receipt. A message text
-                    // matches no file, so the returned text is used as is.
-                    if (File.Exists(GetArqConsultaLote(arqTemp)))
-                        arqConsulta = GetArqConsultaLote(arqTemp);
+                    // An authorized reply names its answer file after "Arquivo Xml:"; any other
+                    // returned text is used as is.
+                    if (File.Exists(GetFilePathFromLog(arqTemp)))
+                        arqConsulta = GetFilePathFromLog(arqTemp);
                     else
                         arqConsulta = arqTemp;
                 }
