@@ -392,10 +392,9 @@ namespace NFeDllv2.GerenciaNFe.Interface
                 {
                     decimal soma = 0;
 
-                    // The plain FCP total leaves out any item that has an FCP ST value, so no item
-                    // is counted in both totals, and negative values count as zero.
+                    // Every item's own FCP counts, whether or not it also has an FCP ST value;
+                    // negative values count as zero.
                     foreach (NFE_Produtos VARIAVEL in Itens)
-                        if (VARIAVEL.vFCPST == 0)
                             soma = soma + (VARIAVEL.vFCP > 0 ? VARIAVEL.vFCP : 0);
 
                     return soma;
@@ -466,10 +465,9 @@ namespace NFeDllv2.GerenciaNFe.Interface
             {
                 decimal soma = 0;
 
-                // This sums the vICMSSTRet values of service items, the same figure that
-                // vrISSRetido returns.
+                // The service items' gross values, as each item's vProd is written.
                 foreach (NFE_Produtos VARIAVEL in Itens)
-                    soma = soma + (VARIAVEL.IsServico ? VARIAVEL.vICMSSTRet : 0);
+                    soma = soma + (VARIAVEL.IsServico ? VARIAVEL.vrTotalBruto : 0);
 
                 return soma;
             }
