@@ -417,14 +417,11 @@ namespace MileLor
                 if (rowPrincipal.DestinatarioRazao.Length == 0)
                     rowPrincipal.DestinatarioRazao = "Consumidor Não Informado";
                 // The testing-environment notice replaces the complementary info when tpAmb is not
-                // "1". It also does so whenever there is no authorization protocol, even in
-                // production.
+                // "1".
                 if (objQCode.tpAmb != "1")
                     rowPrincipal.InfoComplementar = "EMITIDA EM AMBIENTE DE HOMOLOGAÇÃO – SEM VALOR FISCAL";
                 else
                     rowPrincipal.InfoComplementar = DadosNota.nfe.InfAdic.infCpl;
-                if (DadosNota.nfe.protNFe.nProt.Length == 0)
-                    rowPrincipal.InfoComplementar = "EMITIDA EM AMBIENTE DE HOMOLOGAÇÃO – SEM VALOR FISCAL";
                 dtPrincipal.AddCapaRow(rowPrincipal);
             }
             catch (Exception) { }
