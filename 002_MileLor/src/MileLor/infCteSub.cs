@@ -31,7 +31,7 @@ namespace MileLor
         public tomaICMS TomaICMS { get; set; }
 
         /// <summary>
-        /// Output order is chCte, refCteAnu, indAlteraToma, tomaICMS, and it follows the sequence
+        /// Output order is chCte, refCteAnu, tomaICMS, indAlteraToma, and it follows the sequence
         /// the schema expects.
         /// </summary>
         public override string GeraXml()
@@ -44,11 +44,11 @@ namespace MileLor
             if ( refCteAnu != null )
                 strRetorno.Append(refCteAnu.GeraXml());
 
-            if (indAlteraToma == true)
-                strRetorno.Append("<indAlteraToma>1</indAlteraToma>");
-
             if (TomaICMS != null)
                 strRetorno.Append(TomaICMS.GeraXml());
+
+            if (indAlteraToma == true)
+                strRetorno.Append("<indAlteraToma>1</indAlteraToma>");
 
 
 
