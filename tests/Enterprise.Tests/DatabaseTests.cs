@@ -42,5 +42,15 @@ namespace Enterprise.Tests
                 lote.Delete();
             }
         }
+
+        [Fact]
+        public void Records_saved_at_the_same_time_get_codes_of_their_own()
+        {
+            // as ObjSave.NextIndice for new records of one table, from several clients at once
+            var codigos = new System.Collections.Concurrent.ConcurrentBag<int>();
+            System.Threading.Tasks.Parallel.For(0, 40, new System.Threading.Tasks.ParallelOptions { MaxDegreeOfParallelism = 8 },
+                i => codigos.Add(new Indexador(Fn.User.ConexaoDB, "NFE_Lotes").ProxIndice));
+            Assert.Equal(40, System.Linq.Enumerable.Count(System.Linq.Enumerable.Distinct(codigos)));
+        }
     }
 }

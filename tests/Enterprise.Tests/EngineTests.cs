@@ -60,5 +60,18 @@ namespace Enterprise.Tests
 
             Assert.Contains("'foo'", nfe.AssinarArquivoXML(Nota(emp, "invalida", "<foo/>"), "infNFe"));
         }
+
+        [Fact]
+        public void Chave_e_totais_vem_dos_codigos_e_dos_itens_da_nota()
+        {
+            // the access key carries the caller's numeric code before its check digit
+            Assert.Equal("12345678", new nfecsharp(NovaEmpresa()).ChaveAcessoNFe("35", "2024-01-10", "11222333000181", 55, 1, 1, 1, 12345678).Substring(35, 8));
+
+            var capa = new NFeDllv2.GerenciaNFe.Interface.NFE_Capa();
+            capa.Itens.Add(new NFeDllv2.GerenciaNFe.Interface.NFE_Produtos { vFCP = 1.5m, vFCPST = 2m, idTipoServico = 1, vrTotalBruto = 100m, vICMSSTRet = 3m });
+            capa.Itens.Add(new NFeDllv2.GerenciaNFe.Interface.NFE_Produtos { vFCP = 0.5m, vrTotalBruto = 40m });
+            Assert.Equal(2m, capa.vFCP);
+            Assert.Equal(100m, capa.cRegTribISS);
+        }
     }
 }

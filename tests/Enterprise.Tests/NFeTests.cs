@@ -25,12 +25,13 @@ namespace Enterprise.Tests
         static string Nota(int codigo) { return "SELECT Codigo, stStatus, ProtocoloNFE FROM NFE_Capa WHERE Codigo = " + codigo; }
 
         /// <summary>A new finalized note of the company, made as seed-nfe.sql makes them, with a number of its own.</summary>
-        static int NovaNota()
+        static int NovaNota(int modelo = 55, int cliente = 2)
         {
             var db = new DalHelper(Fn.User.ConexaoDB);
             int cod = Fn.CInt(db.GetData("SELECT MAX(Codigo) AS M FROM NFE_Capa", "M", true)) + 1;
             db.ExecuteNonQuery("INSERT INTO NFE_Capa (Codigo, NroNfe, dtEmissao, ValorTotal, stStatus, flFinalizado, idEmitente, idCliente, nrModeloNF) " +
-                "VALUES (@c, @n, @d, 57.80, 0, 1, 1, 2, 55)", CommandType.Text, db.CriarParametro("@c", DbType.Int32, cod),
+                "VALUES (@c, @n, @d, 57.80, 0, 1, 1, @cl, @m)", CommandType.Text, db.CriarParametro("@c", DbType.Int32, cod),
+                db.CriarParametro("@cl", DbType.Int32, cliente), db.CriarParametro("@m", DbType.Int32, modelo),
                 db.CriarParametro("@n", DbType.Int32, Sorteio.Next(100000, 999999999)), db.CriarParametro("@d", DbType.DateTime, DateTime.Now));
             db.ExecuteNonQuery("INSERT INTO NFE_Produtos (nrNotaFiscal, nrCodigoProduto, nrCfop, nrQuantidade, vrUnitario) VALUES (@c, 3, 5102, 2, 28.90)",
                 CommandType.Text, db.CriarParametro("@c", DbType.Int32, cod));
@@ -78,6 +79,28 @@ namespace Enterprise.Tests
             Assert.Equal(cfg.ProtocoloNFE, Fn.GetString(r, "ProtocoloNFE"));
             Assert.Equal(db.GetData("SELECT NroNfe FROM NFE_Capa WHERE Codigo = " + cod, "NroNfe", true),
                 db.GetData("SELECT NroNotaFiscal FROM Documentos WHERE Codigo = " + pedido, "NroNotaFiscal", true));
+
+            // on a computer that does not keep the note, the distribution is built from the SEFAZ download
+            var aux = new NFeAux(Fn.User.Empresas[0]);
+            foreach (var pasta in new[] { aux.Settings.Pastas.PastaXmlEnvio, aux.Settings.Pastas.PastaValidado, aux.Settings.Pastas.PastaValidar })
+                foreach (var f in Directory.GetFiles(pasta.Replace('\\', '/'), "*" + cfg.Chave + "*")) File.Delete(f);
+            string proc = aux.NFe.DistribuicaoNFe(cfg.Chave);
+            Assert.True(File.Exists(proc), proc);
+            Assert.Contains("<nProt>" + cfg.ProtocoloNFE + "</nProt>", File.ReadAllText(proc));
+        }
+
+        [Fact]
+        public void Cupom_sem_CPF_limpa_o_documento_do_consumidor_padrao()
+        {
+            // the shared default customer (-5) still holds an earlier buyer's CPF
+            var db = new DalHelper(Fn.User.ConexaoDB);
+            db.ExecuteNonQuery("INSERT IGNORE INTO Empresa (Codigo, tipoEmpresa, Nome, UF) VALUES (-5, 1, 'CONSUMIDOR', 'SP')");
+            db.ExecuteNonQuery("UPDATE Empresa SET cpfCnpj = '52998224725' WHERE Codigo = -5");
+            var cfg = new GetXMLNFeConfig { Codigo = NovaNota(65, -5), userHash = Fn.User.ID };
+            Assert.True(cfg.LoadFromJson(new ServerRequest(cfg).GetJsonResponse(cfg)));
+            Assert.Equal("", cfg.ConsumidorCpfCnpj);
+            new FuncoesNFe().TransmitirNFeAssinada(cfg);
+            Assert.Equal("", db.GetData("SELECT cpfCnpj FROM Empresa WHERE Codigo = -5", "cpfCnpj", false));
         }
 
         [Fact]
@@ -109,6 +132,10 @@ namespace Enterprise.Tests
         {
             // as uiFuncoes: Assinar XML overwrites the chosen file, Transmitir XML sends it, Localizar XML finds it by number
             var xml = XmlDoServidor(NovaNota());
+            // a malformed XML fails to be written and keeps the file written before
+            xml.XML = "<NFe>";
+            Assert.False(xml.GerarXML());
+            Assert.True(File.Exists(xml.Arquivo.Replace('\\', '/')));
             string arquivo = Path.Combine(Path.GetTempPath(), "nota-" + Guid.NewGuid().ToString("N") + ".xml");
             File.Copy(xml.Arquivo.Replace('\\', '/'), arquivo, true);
             var aux = new NFeAux(Fn.User.Empresas[0]);

@@ -195,6 +195,19 @@ namespace Enterprise.Tests
             Assert.Equal("123456789012", ciot.CIOT);
             Assert.Equal("11222333000181", ciot.CpfCNPJ);
             Assert.Equal(rodo.GeraXml(), lido.GeraXml());
+            // a vehicle whose owner has no data writes no prop group
+            Assert.DoesNotContain("<prop>", rodo.GeraXml());
+        }
+
+        // ---- CT-e substitute (MileLor.infCteSub) ----
+
+        [Fact]
+        public void Substitute_CTe_writes_the_taker_change_after_tomaICMS()
+        {
+            var sub = new infCteSub { indAlteraToma = true };
+            sub.chCte.Chave = "35240111222333000181570010000000011123456788";
+            sub.TomaICMS.refNFe.Chave = "35240111222333000181550010000000011123456788";
+            Assert.EndsWith("</tomaICMS><indAlteraToma>1</indAlteraToma></infCteSub>", sub.GeraXml());
         }
     }
 }
