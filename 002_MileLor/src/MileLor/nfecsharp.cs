@@ -1237,26 +1237,6 @@ namespace MileLor
         }
 
         /// <summary>
-        /// Gera o código numérico aleatório (8 dígitos) que compõe a chave de acesso
-        /// </summary>
-        /// <returns>Valor entre 0 e 99999999</returns>
-        private static int GerarCodigoNumerico()
-        {
-            // Four bytes give one 32-bit unsigned value in the range 0 to 4294967295.
-            byte[] bytes = new byte[4];
-            using (System.Security.Cryptography.RandomNumberGenerator rng = System.Security.Cryptography.RandomNumberGenerator.Create())
-            {
-                uint valor;
-                do
-                {
-                    rng.GetBytes(bytes);
-                    valor = BitConverter.ToUInt32(bytes, 0);
-                } while (valor >= 4200000000u);
-                return (int)(valor % 100000000u);
-            }
-        }
-
-        /// <summary>
         /// Gera o dígito de verificação da NFe
         /// </summary>
         /// <param name="args">Chave da NFe</param>
@@ -1649,8 +1629,9 @@ namespace MileLor
                     string arqTemp = NfeRetRecepcao(nrRecibo);
                     // An authorized reply names its answer file after "Arquivo Xml:"; any other
                     // returned text is used as is.
-                    if (File.Exists(GetFilePathFromLog(arqTemp)))
-                        arqConsulta = GetFilePathFromLog(arqTemp);
+                    string arqResposta = GetFilePathFromLog(arqTemp);
+                    if (File.Exists(arqResposta))
+                        arqConsulta = arqResposta;
                     else
                         arqConsulta = arqTemp;
                 }

@@ -395,7 +395,7 @@ namespace NFeDllv2.GerenciaNFe.Interface
                     // Every item's own FCP counts, whether or not it also has an FCP ST value;
                     // negative values count as zero.
                     foreach (NFE_Produtos VARIAVEL in Itens)
-                            soma = soma + (VARIAVEL.vFCP > 0 ? VARIAVEL.vFCP : 0);
+                        soma = soma + (VARIAVEL.vFCP > 0 ? VARIAVEL.vFCP : 0);
 
                     return soma;
                 }
